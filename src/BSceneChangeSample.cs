@@ -1,0 +1,33 @@
+using UnityEngine;
+/// <summary>
+/// Demo scene B; each button passes its own scene as the source and the chosen scene as the
+/// destination.
+/// </summary>
+public class BSceneChangeSample : BaseScene
+{
+    protected override void Start ()
+    {
+        base.Start();
+    }
+
+    /// <summary>
+    /// シーンチェンジボタンを押した時の処理
+    /// </summary>
+    public void TapSceneChangeButtonToA()
+    {
+        // The first argument must name the current scene, so copying this call into another scene
+        // needs it changed.
+        base.ChangeScene(SceneDefine.SCENE_NAME.BScene,
+                         SceneDefine.SCENE_NAME.AScene);
+    }
+
+    /// <summary>
+    /// シーンチェンジボタンを押した時の処理
+    /// </summary>
+    public void TapSceneChangeButtonToC()
+    {
+        base.ChangeScene(SceneDefine.SCENE_NAME.BScene,
+                         SceneDefine.SCENE_NAME.CScene);
+    }
+	
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// result is false until something sets it.
+/// </summary>
+public class SSendGutsDataResult
+{
+    public bool result;
+}

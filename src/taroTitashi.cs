@@ -1,0 +1,38 @@
+using UnityEngine;
+
+public class taroTitashi : MonoBehaviour {
+	
+	public void openTirashi () {
+	}
+	
+	public void cancelWindow () {
+		gameObject.SetActive (false);
+	}
+
+	public void openMail () {
+		string subject = "subject";
+		string body = "message";
+		
+		string path = Application.persistentDataPath + "/down.png";
+		
+		string[] toRecipients = {
+			"to@hoge.com",
+		};
+		string[] ccRecipients = {
+			"cc@hoge.com",
+		};
+		string[] bdcRecipients = {
+			"bcc@hoge.com",
+		};
+		
+		SWorker.SocialWorker.PostMail (
+			toRecipients,
+			ccRecipients,
+			bdcRecipients,
+			subject,
+			body,
+			path,
+			null
+		);
+	}
+}
