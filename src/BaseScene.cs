@@ -1445,7 +1445,7 @@ public class BaseScene : PurchaseBase
             Debug.Log("検証に成功しました!");
             // Follows the same order as FailedVerify: the overlay is ended first, then the
             // receiver is notified.
-            nativeTargetObject.SendMessage("SucceededVerifyProduct");
+            nativeTargetObject.SendMessage("SuceededVerifyProduct");
 
         }
         catch

@@ -6,16 +6,6 @@ using System.Collections.Generic;
 using Kender.uGUI;
 using Random = UnityEngine.Random;
 
-using CommonDefine;
-using ConstDBValue;
-using EntityDataDefine;
-using SceneDefine;
-using CharaDefine;
-using AudioDefine;
-using MaterialEntity;
-using ChatDefine;
-using FishingDefine;
-using LotteryDefine;
 
 /// <summary>
 /// Entry scene: agreement, name and prefecture, gender, confirmation, server registration, then the

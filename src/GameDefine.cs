@@ -163,7 +163,7 @@ public class GameDefine : MonoBehaviour {
 		/// Implicit values 0-3; keep appending at the end so existing numbers stay the same.
 		/// </summary>
 		[EnumLabel("通常")]
-		NORMAL,
+		COMMON,
 		[EnumLabel("爆弾")]
 		BOMB,
 		[EnumLabel("スキル(ロッドラッシュ,ガッツショット)")]

@@ -406,7 +406,7 @@ public class GameMaster : BaseScene
 
                 if (false == scGameBlackBoard.blastFlg)
                 {
-                    chainAnimation.GetComponent<ChainAnimationScript>().SetTransform(trSelectedBallList, GameDefine.CHAIN_WAIT, GameDefine.DELETE_METHOD.NORMAL);
+                    chainAnimation.GetComponent<ChainAnimationScript>().SetTransform(trSelectedBallList, GameDefine.CHAIN_WAIT, GameDefine.DELETE_METHOD.COMMON);
                 }
                 else
                 {

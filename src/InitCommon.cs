@@ -9,6 +9,7 @@ public class InitCommon : MonoBehaviour {
 	void Awake () {
 
 		name = "Common";
+		DontDestroyOnLoad(gameObject);
 		
 	}
 	

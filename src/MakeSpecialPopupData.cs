@@ -12,7 +12,7 @@ public class MakeSpecialPopupData : MonoBehaviour
     /// for an unknown kind or if building fails, so callers must check for null before opening
     /// anything.
     /// </summary>
-    public SpecialPopupStatus MakeData(PopupDefine.SPECIAL_POPUP_KIND popupKind, List<object> argsList)
+    public SpecialPopupStatus MakeData(PopupDefine.SPECIAL_POPUP_KIND popupKind, List<object> argsList = null)
     {
         // Stays null unless a case below assigns it. A kind with no case here reaches the default
         // branch and yields null.

@@ -150,7 +150,7 @@ public class SpecialPopup : MonoBehaviour
     /// </summary>
     /// <param name="flgValue">trueだと, ポップアップを閉じる</param>
     /// <param name="returnArgsList">返す引数リスト</param>
-    public void SetCloseFlg(bool flgValue, List<object> returnArgsList)
+    public void SetCloseFlg(bool flgValue, List<object> returnArgsList = null)
     {
         try
         {

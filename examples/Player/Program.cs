@@ -1,0 +1,123 @@
+using System;
+using System.Collections.Concurrent;
+using System.Globalization;
+using System.IO;
+using System.Reflection;
+using System.Threading;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.StandIn;
+
+/// <summary>
+/// `Player fishing|escape`: starts the game at its first scene and runs frames, reading commands
+/// from stdin: tap | send &lt;object&gt; &lt;method&gt; [arg] | frames &lt;n&gt; | quit.
+/// Unless STANDIN_HOSTS is set, it starts the server stand-in in-process on 127.0.0.1:5080 and
+/// points the game's hosts (STANDIN_HOSTS, http_proxy) at it. STANDIN_DATA defaults to ./data.
+/// </summary>
+public static class Program
+{
+	const string Address = "127.0.0.1:5080";
+
+	public static int Main(string[] args)
+	{
+		string game = args.Length > 0 ? args[0] : "";
+		if (game != "fishing" && game != "escape")
+		{
+			Console.Error.WriteLine("usage: Player fishing|escape");
+			return 2;
+		}
+		if (Environment.GetEnvironmentVariable("STANDIN_HOSTS") == null)
+		{
+			GameServer.GameServerApp.Start("http://" + Address);
+			Environment.SetEnvironmentVariable("STANDIN_HOSTS", "app.example=" + Address + ",content.example=" + Address + ",api.example=" + Address);
+			if (Environment.GetEnvironmentVariable("http_proxy") == null) Environment.SetEnvironmentVariable("http_proxy", "http://" + Address);
+		}
+		if (Environment.GetEnvironmentVariable("STANDIN_DATA") == null) Environment.SetEnvironmentVariable("STANDIN_DATA", Path.GetFullPath("data"));
+		Directory.CreateDirectory(Environment.GetEnvironmentVariable("STANDIN_DATA"));
+
+		Host.Reset();
+		Scenes.Install(game);
+		Host.Frame();
+		Console.WriteLine("scene: " + SceneManager.GetActiveScene().name);
+
+		// Typed commands are read on their own thread; frames run here. Typed at a terminal, the
+		// game also runs 60 frames a second between commands; from a file or pipe, only the
+		// frames the commands ask for run, so a script repeats exactly.
+		var lines = new BlockingCollection<string>();
+		new Thread(() => { string l; while ((l = Console.ReadLine()) != null) lines.Add(l); lines.CompleteAdding(); }) { IsBackground = true }.Start();
+		bool live = !Console.IsInputRedirected;
+		while (!Host.QuitRequested)
+		{
+			string line;
+			try
+			{
+				if (!lines.TryTake(out line, live ? 16 : Timeout.Infinite))
+				{
+					if (lines.IsCompleted) break;
+					Host.Frame();
+					continue;
+				}
+			}
+			catch (InvalidOperationException) { break; }
+			var words = line.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
+			if (words.Length == 0) continue;
+			if (words[0] == "quit") break;
+			try { Run(words); }
+			catch (Exception e) when (e is FormatException || e is ArgumentException || e is InvalidCastException) { Console.WriteLine("? " + e.Message); }
+			Console.WriteLine("scene: " + SceneManager.GetActiveScene().name);
+		}
+		return 0;
+	}
+
+	static void Run(string[] words)
+	{
+		switch (words[0])
+		{
+		case "tap":
+			// Held for one frame, released on the next, at the centre of the screen.
+			Host.Tap(new Vector3(Screen.width / 2f, Screen.height / 2f, 0f));
+			Frames(2);
+			break;
+		case "send":
+			// The object's name may hold spaces ("Main Camera"): the shortest leading words that name
+			// an active object.
+			for (int k = 2; k < words.Length; k++)
+			{
+				var target = GameObject.Find(string.Join(" ", words, 1, k - 1));
+				if (target == null) continue;
+				// What a Button's onClick does: call the method by name, with its one argument if any.
+				if (k + 1 < words.Length) target.SendMessage(words[k], Arg(target, words[k], string.Join(" ", words, k + 1, words.Length - k - 1)));
+				else target.SendMessage(words[k]);
+				Frames(1);
+				return;
+			}
+			throw new ArgumentException("send <object> <method> [arg]: no such active object");
+		case "frames":
+			Frames(words.Length > 1 ? int.Parse(words[1], CultureInfo.InvariantCulture) : 1);
+			break;
+		default:
+			throw new ArgumentException("commands: tap | send <object> <method> [arg] | frames <n> | quit");
+		}
+	}
+
+	/// <summary>The argument converted to the parameter type of the method the object's scripts have (an enum by name or number).</summary>
+	static object Arg(GameObject target, string method, string s)
+	{
+		foreach (var c in target.GetComponents<Component>())
+			for (var t = c.GetType(); t != null; t = t.BaseType)
+				foreach (var m in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+				{
+					if (m.Name != method || m.GetParameters().Length != 1) continue;
+					var p = m.GetParameters()[0].ParameterType;
+					if (p.IsEnum) return Enum.Parse(p, s);
+					if (p == typeof(string) || p == typeof(object)) return s;
+					return Convert.ChangeType(s, p, CultureInfo.InvariantCulture);
+				}
+		return s;
+	}
+
+	static void Frames(int n)
+	{
+		for (int i = 0; i < n && !Host.QuitRequested; i++) Host.Frame();
+	}
+}

@@ -1,0 +1,120 @@
+/// <summary>
+/// ポップアップ定数クラス
+/// </summary>
+public class PopupDefine {
+
+	/// <summary>
+	/// ポップアップのボタン(押された結果)
+	/// NONE must stay the default (0): Popup waits while its result is NONE.
+	/// </summary>
+	public enum POPUP_BUTTON {
+		NONE,
+		OK,
+		YES,
+		NO,
+		CANCEL,
+		BUY,
+		SELL,
+		RETRY,
+	}
+
+	/// <summary>
+	/// 汎用ポップアップの種類(MakePopupData.MakeData)
+	/// </summary>
+	public enum POPUP_KIND {
+		CHANGE_ENTRY,
+		CHANGE_ITEM_BACK,
+		CHECK_BUYING,
+		DEBUG_DELETEID,
+		DEBUG_DELETEID_OK,
+		DERETE_FRIEND,
+		ERROR_CONNECT,
+		ERROR_MAINTAINANCE,
+		FAILED_PURCHASE_POPUP,
+		FULL_ITEM,
+		GACHA_CONFIRM,
+		GATSU_PRESENT,
+		GO_TITLE,
+		ITEMEXTEND_LIMIT,
+		ITEM_EVOLUTION,
+		ITEM_LEVELMAX,
+		ITEM_SOLD,
+		ITEM_UP,
+		LOAD_ERROR_GO_TITLE,
+		LOAD_RETRY,
+		NO_FRIEND,
+		NO_PRODUCT_POPUP,
+		OK_FRIEND,
+		RECEIVE_ALL_MAIL,
+		RECEIVE_GATSU,
+		RETRY,
+		REVIEW,
+		SELECT_GENDER,
+		SELL_POPUP,
+		SET_CHARACTER,
+		SHOP_SHORTAGE_GOLD,
+		SHORTAGE_CP,
+		SHORTAGE_GUTS,
+		SUCCESS_BUY,
+		UNCONSUMED_PRODUCT_POPUP,
+	}
+
+	/// <summary>
+	/// 特殊ポップアップの種類(MakeSpecialPopupData.MakeData)
+	/// </summary>
+	public enum SPECIAL_POPUP_KIND {
+		ASK_EXCUSE,
+		ASK_EXCUSE_U16,
+		BUY_GOLD,
+		CHECK_AGE,
+		COMPLETE_BUYING,
+		CONFIRM_TRADE_CP,
+		CONFIRM_TRADE_GOLD,
+		CONFIRM_TRADE_GUTS,
+		CONFIRM_TRADE_ITEM,
+		DETAILED_PICTURE_BOOK,
+		EXTEND_FRIEND_BOX,
+		EXTEND_ITEM_BOX,
+		FIRST_COMMUNITY,
+		FIRST_GACHA,
+		FIRST_ITEM_LIST,
+		FIRST_MY_STATUS,
+		FIRST_PICTURE_BOOK,
+		FIRST_PLAY,
+		FIRST_RANKING,
+		FRIEND_DETAIL,
+		FRIEND_SEARCH,
+		FRIEND_SEARCH_RESULT,
+		GAME_EXTEND,
+		GAME_HIGH_SCORE,
+		GAME_RESULT01,
+		GAME_RESULT02,
+		GAME_REWARD,
+		GAME_STOP,
+		HOME_SELECT_EVENT,
+		HOME_SELECT_ITEM,
+		ITEM_INFORMATION,
+		ITEM_LIST,
+		LOGIN_GACHA,
+		NORMAL_GACHA,
+		PURCHASE_INFO,
+		SELF_POPUP,
+		SETTING,
+		SHORTAGE_GOLD,
+		SPECIAL_GACHA,
+		STATUS_NO_POPUP,
+		STATUS_POPUP,
+		TRADE_CP,
+		TRADE_GUTS,
+		TRADE_ITEM,
+	}
+
+	/// <summary>
+	/// ポップアップの大きさ(PopupManager.LoadPopupBase)
+	/// </summary>
+	public enum POPUP_SIZE {
+		SMALL,
+		MIDDIUM,
+		BIG,
+	}
+}

@@ -1,0 +1,8 @@
+/// <summary>
+/// ランキングの1行
+/// </summary>
+public class TblRanking
+{
+    public int     rank;
+    public MstUser userData;
+}
