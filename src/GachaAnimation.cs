@@ -91,7 +91,7 @@ public class GachaAnimation : MonoBehaviour
             }
 
             // サウンドイメージの用意
-            GameObject gmSE = GameObject.Find("SE");
+            GameObject gmSE = GameObject.Find("SEFish");
             scSEManager = gmSE.GetComponent<SEManager>();
             if (null == scSEManager)
             {

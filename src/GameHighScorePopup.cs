@@ -42,7 +42,7 @@ public class GameHighScorePopup : MonoBehaviour {
 		// Both blackboard components are read from the same "Common/BlackBoard" object.
 		scGameBlackBoard = GameObject.Find("Common/BlackBoard").GetComponent<GameBlackBoard>();
 		scServerDataShareData = GameObject.Find("Common/BlackBoard").GetComponent<ServerDataShareData> ();
-		scSEManager = GameObject.Find ("Common/SE").GetComponent<SEManager> ();
+		scSEManager = GameObject.Find ("Common/SEFish").GetComponent<SEManager> ();
 		
 		imChara = this.transform.Find("Board/Result/GUTSURIImage").gameObject.GetComponent<Image> ();
 		imChara.sprite = scGameBlackBoard.spCharaStanding;

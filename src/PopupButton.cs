@@ -50,7 +50,7 @@ public class PopupButton : MonoBehaviour {
         }
 
         //SE再生用オブジェクトへの参照を取得
-        GameObject scSE = GameObject.Find("Common/SE");
+        GameObject scSE = GameObject.Find("Common/SEFish");
         if (null == scSE)
         {
             Debug.LogWarning("SE再生用オブジェクトが見つからないため,効果音は鳴らしません!");

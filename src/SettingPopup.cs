@@ -49,14 +49,14 @@ public class SettingPopup : BaseScene
                 return false;
             }
 
-            gmBGM = GameObject.Find("BGM");
+            gmBGM = GameObject.Find("BGMFish");
             if (null == gmBGM)
             {
                 Debug.LogError("BGMオブジェクトが見つかりません!");
                 return false;
             }
 
-            gmSE = GameObject.Find("SE");
+            gmSE = GameObject.Find("SEFish");
             if (null == gmSE)
             {
                 Debug.LogError("SEオブジェクトが見つかりません!");

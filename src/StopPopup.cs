@@ -34,14 +34,14 @@ public class StopPopup : MonoBehaviour
 				return false;
 			}
 
-            gmBGM = GameObject.Find("BGM");
+            gmBGM = GameObject.Find("BGMFish");
             if(null == gmBGM)
             {
                 Debug.LogError("BGMオブジェクトが見つかりません!");
                 return false;
             }
 
-            gmSE = GameObject.Find("SE");
+            gmSE = GameObject.Find("SEFish");
             if(null == gmSE)
             {
                 Debug.LogError("SEオブジェクトが見つかりません!");

@@ -1,0 +1,194 @@
+using System;
+using System.Collections;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.StandIn;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>
+/// The fishing game's managers (MakePopupData, SEManager, BGMManager, LoadAssets) as their callers use them.
+/// </summary>
+public class FishingManagersTests : GameTest
+{
+    // A 1x1 PNG, as DownloadManager leaves in persistentDataPath.
+    static readonly byte[] Png = Convert.FromBase64String(
+        "iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAADUlEQVR42mNkYPhfDwAChwGA60e6kgAAAABJRU5ErkJggg==");
+
+    static GameObject Child(GameObject parent, string name, params Type[] components)
+    {
+        var g = new GameObject(name, components);
+        g.transform.SetParent(parent.transform, false);
+        return g;
+    }
+
+    /// <summary>The "Common" set BaseScene looks up (notes/survey.md 4.1), with the popup frames and buttons as prefabs.</summary>
+    static GameObject BuildCommon()
+    {
+        var common = new GameObject("CommonPrefab", typeof(InitCommon));
+        Child(common, "BlackBoard", typeof(GameBlackBoard), typeof(NetworkBlackBoard), typeof(SceneChangeBlackBoard),
+            typeof(ServerDataShareData), typeof(SelectItemBlackBoard), typeof(RankingShareData), typeof(SpriteBlackBoard),
+            typeof(ShopShareData), typeof(DownloadShareData));
+        Child(common, "State", typeof(SceneChangeState));
+        Child(common, "SEFish", typeof(AudioSource), typeof(SEManager));
+        Child(common, "BGMFish", typeof(AudioSource), typeof(BGMManager));
+        Child(common, "Master", typeof(MasterTable), typeof(InitMaster));
+        Child(common, "UserData", typeof(UserDataTable), typeof(LoadUserData), typeof(SaveUserData));
+        Child(common, "Network", typeof(CommunicateIF));
+        Child(common, "SceneChange", typeof(SceneChangeManager), typeof(SceneChangeEffect));
+        Child(common, "Popup", typeof(PopupManager), typeof(MakePopupData), typeof(SpecialPopupManager), typeof(MakeSpecialPopupData));
+        Child(common, "Load", typeof(LoadAssets));
+        Child(common, "Shop", typeof(ShopManager));
+        Child(common, "Init", typeof(InitGame), typeof(CheckDownloadList));
+        Child(common, "SelectFish", typeof(SelectFish));
+
+        foreach (var size in new[] { "Small", "Middle", "Big" })
+        {
+            var frame = new GameObject("Popup_" + size, typeof(Popup));
+            var board = Child(frame, "Board");
+            Child(board, "PopupText", typeof(Text));
+            var positions = Child(board, "ButtonPosition");
+            for (int i = 1; i <= 5; i++) Child(positions, "Position" + i);
+            Host.RegisterPrefab("Common/Popup/Frame/Popup_" + size, frame);
+        }
+        foreach (var name in new[] { "Button", "BlueButton" })
+        {
+            var button = new GameObject(name, typeof(PopupButton));
+            Child(button, "Text", typeof(Text));
+            Host.RegisterPrefab("Common/Popup/Button/" + name, button);
+        }
+        return common;
+    }
+
+    [Fact]
+    public void RetryPopupOfInitGameShowsYesNoAndNoGoesToTitleKeepingCommon()
+    {
+        var loaded = new System.Collections.Generic.List<string>();
+        Host.SceneLoader = name => loaded.Add(name);
+        BuildCommon();
+        var sceneObject = new GameObject("Canvas");
+        Host.Frame();
+
+        GameObject.Find("Common/Init").GetComponent<InitGame>().OpenRetryPopup();
+        Host.Frames(30);
+
+        var popup = GameObject.Find("Popup").GetComponentInChildren<Popup>();
+        Assert.Equal("データの取得に失敗しました。\nもう一度試しますか?", popup.transform.Find("Board/PopupText").GetComponent<Text>().text);
+        var buttons = popup.GetComponentsInChildren<PopupButton>();
+        Assert.Equal(new[] { "はい", "いいえ" }, buttons.Select(b => b.transform.Find("Text").GetComponent<Text>().text));
+
+        buttons.Single(b => b.popupButton == PopupDefine.POPUP_BUTTON.NO).TapButton();
+        Assert.True(Host.RunUntil(() => loaded.Count > 0, 120));
+        Host.Frames(3);
+
+        Assert.Equal(new[] { "Title" }, loaded);
+        Assert.Equal("Title", SceneManager.GetActiveScene().name);
+        Assert.True(sceneObject == null);
+        var common = GameObject.Find("Common");
+        Assert.NotNull(common);
+        Assert.Equal(SceneDefine.SCENE_CHANGE_STATE.NONE, common.transform.Find("State").GetComponent<SceneChangeState>().getState());
+        Assert.False(common.transform.Find("BlackBoard").GetComponent<SceneChangeBlackBoard>().isChanging);
+    }
+
+    [Fact]
+    public void EveryPopupKindOpensWithOneToThreeLabelledButtons()
+    {
+        var make = new GameObject("Popup", typeof(MakePopupData)).GetComponent<MakePopupData>();
+        foreach (PopupDefine.POPUP_KIND kind in Enum.GetValues(typeof(PopupDefine.POPUP_KIND)))
+        {
+            var status = make.MakeData(kind, "300CP");
+            Assert.False(string.IsNullOrEmpty(status.displayText), kind.ToString());
+            Assert.InRange(status.popupButton.Count, 1, 3);
+            Assert.DoesNotContain(PopupDefine.POPUP_BUTTON.NONE, status.popupButton);
+        }
+        Assert.Equal("300CPを消費して\nガチャを引きますか?", make.MakeData(PopupDefine.POPUP_KIND.GACHA_CONFIRM, "300CP").displayText);
+        Assert.Equal(new[] { PopupDefine.POPUP_BUTTON.BUY, PopupDefine.POPUP_BUTTON.SELL, PopupDefine.POPUP_BUTTON.CANCEL },
+            make.MakeData(PopupDefine.POPUP_KIND.FULL_ITEM).popupButton);
+    }
+
+    [Fact]
+    public void VolumeSetInSettingPopupReachesManagersAndIsKeptForNextStart()
+    {
+        BuildCommon();
+        var setting = new GameObject("SpecialPopup_Setting", typeof(SpecialPopup), typeof(SettingPopup));
+        var board = Child(setting, "Board");
+        Child(board, "BGMSlider", typeof(Slider));
+        Child(board, "SESlider", typeof(Slider));
+        Host.Frame();
+
+        var popup = setting.GetComponent<SettingPopup>();
+        popup.ChangeBGMVolume(0.25f);
+        popup.ChangeSEVolume(0.5f);
+        Assert.Equal(0.25f, GameObject.Find("BGMFish").GetComponent<AudioSource>().volume);
+        Assert.Equal(0.5f, GameObject.Find("SEFish").GetComponent<AudioSource>().volume);
+        popup.TapOkBtn();
+        Assert.Equal(0.75f, PlayerPrefs.GetFloat("Setting_BGMVolume"));
+
+        Host.Reset();
+        BuildCommon();
+        Assert.Equal(0.25f, GameObject.Find("BGMFish").GetComponent<AudioSource>().volume);
+        Assert.Equal(0.5f, GameObject.Find("SEFish").GetComponent<AudioSource>().volume);
+    }
+
+    [Fact]
+    public void StopBGMFadesOutAndCountsAsStoppedAtOnce()
+    {
+        var bgm = new GameObject("BGMFish", typeof(AudioSource), typeof(BGMManager)).GetComponent<BGMManager>();
+        bgm.bgmClips = new[] { "TITLE", "MENU", "GAME_0", "GAME_1" }
+            .Select(n => (AudioClip)Resources.Load("BGM/" + n, typeof(AudioClip))).ToArray();
+        var source = bgm.GetComponent<AudioSource>();
+        bgm.PlayBGM(AudioDefine.BGM_KIND.GAME_0);
+        Assert.True(bgm.isPlayingBGM());
+        Assert.Equal("GAME_0", source.clip.name);
+
+        bgm.StopBGM();
+        Assert.False(bgm.isPlayingBGM());   // Home then starts MENU (HomeScene.StartDisplay)
+        Host.Frames(10);
+        Assert.True(source.isPlaying);
+        Assert.InRange(source.volume, 0.01f, 0.99f);
+        Host.Frames(30);
+        Assert.False(source.isPlaying);
+        Assert.Equal(1f, source.volume);
+    }
+
+    [Fact]
+    public void LoadSpritesFailsWhileAFishImageIsMissingAndFillsTheTablesOnceFound()
+    {
+        var common = BuildCommon();
+        Host.Frame();
+        var master = common.transform.Find("Master").GetComponent<MasterTable>();
+        master.setMstItemTable(new MstItemTable { recs = new() { new MstItem { item_kind_id = 2, item_id = 15 } } });
+        master.setMstFishTable(new MstFishTable { recs = new() { new MstFish { fish_id = 7 } } });
+        Directory.CreateDirectory(Path.Combine(DataDir, "Items/Icons/2"));
+        File.WriteAllBytes(Path.Combine(DataDir, "Items/Icons/2/15.png"), Png);
+
+        var init = common.transform.Find("Init").GetComponent<InitGame>();
+        bool LoadSprites()
+        {
+            var routine = (IEnumerator)typeof(InitGame).GetMethod("LoadSprites", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(init, null);
+            bool done = false;
+            init.StartCoroutine(Then(init, routine, () => done = true));
+            Assert.True(Host.RunUntil(() => done, 300));
+            return (bool)typeof(InitGame).GetField("succeededLoadSpriteFlg", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(init);
+        }
+
+        Assert.False(LoadSprites());
+        var sprites = common.transform.Find("BlackBoard").GetComponent<SpriteBlackBoard>();
+        Assert.NotNull(sprites.item_sprites[2].recs.Find(r => r.data_id == 15).sprite_data);
+
+        Directory.CreateDirectory(Path.Combine(DataDir, "Fishes/7"));
+        File.WriteAllBytes(Path.Combine(DataDir, "Fishes/7/0.png"), Png);
+        Assert.True(LoadSprites());
+        Assert.NotNull(sprites.fish_sprites[0].recs.Find(r => r.data_id == 7).sprite_data);
+        Assert.Single(sprites.item_sprites[2].recs);
+    }
+
+    static IEnumerator Then(MonoBehaviour owner, IEnumerator routine, Action done)
+    {
+        yield return owner.StartCoroutine(routine);
+        done();
+    }
+}
