@@ -10,7 +10,8 @@ using UnityEngine.StandIn;
 namespace UnityEngine
 {
     // One request in flight. STANDIN_HOSTS ("host=addr:port,...", read per request) sends a listed
-    // host to addr over plain http, same path and query. Done once the task has ended and a later
+    // host to addr over plain http, same path and query; a host neither listed nor loopback fails
+    // without a request. Done once the task has ended and a later
     // frame has begun (Host.Frame waits for it), so results never arrive mid-frame.
     internal sealed class WebTransfer
     {
@@ -43,6 +44,7 @@ namespace UnityEngine
                     return;
                 }
                 var target = Route(uri);
+                if (target == null) { Fail("Cannot resolve destination host"); return; }
                 using var response = form == null
                     ? await client.GetAsync(target)
                     : await client.PostAsync(target, new FormUrlEncodedContent(form.fields));
@@ -65,7 +67,7 @@ namespace UnityEngine
                 if (eq <= 0 || !string.Equals(entry.Substring(0, eq).Trim(), uri.Host, StringComparison.OrdinalIgnoreCase)) continue;
                 return new Uri("http://" + entry.Substring(eq + 1).Trim() + uri.PathAndQuery);
             }
-            return uri;
+            return uri.IsLoopback ? uri : null;   // no network here: other hosts are not reached
         }
 
         internal string text => Encoding.UTF8.GetString(bytes);
