@@ -45,7 +45,7 @@ public static class Scenes
 	// ---------------------------------------------------------------- fishing
 
 	/// <summary>The "Common" manager set (BaseScene.GetObjects), kept across scenes.</summary>
-	static void FishingCommon(SceneBuild b)
+	public static void FishingCommon(SceneBuild b)
 	{
 		b.Obj("Common", typeof(InitCommon));
 		b.Obj("Common/BlackBoard", typeof(GameBlackBoard), typeof(NetworkBlackBoard), typeof(SceneChangeBlackBoard),
@@ -63,6 +63,22 @@ public static class Scenes
 		b.Obj("Common/Shop", typeof(ShopManager));
 		b.Obj("Common/Init", typeof(InitGame), typeof(CheckDownloadList));
 		b.Obj("Common/SelectFish", typeof(SelectFish));
+		// The popup frames and buttons PopupManager and Popup instantiate (Resources "Common/Popup/...").
+		foreach (var size in new[] { "Small", "Middle", "Big" })
+		{
+			var frame = new SceneBuild();
+			frame.Obj("Popup_" + size, typeof(Popup));
+			frame.Obj("Popup_" + size + "/Board/PopupText", typeof(Text));
+			for (int i = 1; i <= 5; i++) frame.Obj("Popup_" + size + "/Board/ButtonPosition/Position" + i);
+			frame.Prefab("Common/Popup/Frame/Popup_" + size);
+		}
+		foreach (var name in new[] { "Button", "BlueButton" })
+		{
+			var button = new SceneBuild();
+			button.Obj(name, typeof(Button), typeof(PopupButton));
+			button.Obj(name + "/Text", typeof(Text));
+			button.Prefab("Common/Popup/Button/" + name);
+		}
 	}
 
 	static Dictionary<string, Action<SceneBuild>> Fishing() => new Dictionary<string, Action<SceneBuild>>
@@ -197,7 +213,7 @@ public static class Scenes
 	// ---------------------------------------------------------------- escape
 
 	/// <summary>The objects the escape scenes expect to exist already, kept across scenes.</summary>
-	static void EscapeCommon(SceneBuild b)
+	public static void EscapeCommon(SceneBuild b)
 	{
 		var fade = b.Add<fadeScript>("FadeManager");
 		b.Obj("FadeManager/Curtain", typeof(Image));
@@ -220,7 +236,7 @@ public static class Scenes
 	static void Ads(SceneBuild b)
 	{
 		b.Obj("ADManager", typeof(AdApplovin), typeof(MaioInitializer));
-		b.Obj("AdListener", typeof(AdListener), typeof(AdApplovin), typeof(MaioInitializer));
+		b.Obj("AdListener", typeof(AdListener), typeof(AdApplovin));
 		b.Obj("AdFullScreen", typeof(AdFullScreen));
 	}
 

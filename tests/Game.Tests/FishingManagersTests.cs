@@ -25,42 +25,13 @@ public class FishingManagersTests : GameTest
         return g;
     }
 
-    /// <summary>The "Common" set BaseScene looks up (notes/survey.md 4.1), with the popup frames and buttons as prefabs.</summary>
+    /// <summary>The "Common" set as the start makes it (kept across scenes).</summary>
     static GameObject BuildCommon()
     {
-        var common = new GameObject("CommonPrefab", typeof(InitCommon));
-        Child(common, "BlackBoard", typeof(GameBlackBoard), typeof(NetworkBlackBoard), typeof(SceneChangeBlackBoard),
-            typeof(ServerDataShareData), typeof(SelectItemBlackBoard), typeof(RankingShareData), typeof(SpriteBlackBoard),
-            typeof(ShopShareData), typeof(DownloadShareData));
-        Child(common, "State", typeof(SceneChangeState));
-        Child(common, "SEFish", typeof(AudioSource), typeof(SEManager));
-        Child(common, "BGMFish", typeof(AudioSource), typeof(BGMManager));
-        Child(common, "Master", typeof(MasterTable), typeof(InitMaster));
-        Child(common, "UserData", typeof(UserDataTable), typeof(LoadUserData), typeof(SaveUserData));
-        Child(common, "Network", typeof(CommunicateIF));
-        Child(common, "SceneChange", typeof(SceneChangeManager), typeof(SceneChangeEffect));
-        Child(common, "Popup", typeof(PopupManager), typeof(MakePopupData), typeof(SpecialPopupManager), typeof(MakeSpecialPopupData));
-        Child(common, "Load", typeof(LoadAssets));
-        Child(common, "Shop", typeof(ShopManager));
-        Child(common, "Init", typeof(InitGame), typeof(CheckDownloadList));
-        Child(common, "SelectFish", typeof(SelectFish));
-
-        foreach (var size in new[] { "Small", "Middle", "Big" })
-        {
-            var frame = new GameObject("Popup_" + size, typeof(Popup));
-            var board = Child(frame, "Board");
-            Child(board, "PopupText", typeof(Text));
-            var positions = Child(board, "ButtonPosition");
-            for (int i = 1; i <= 5; i++) Child(positions, "Position" + i);
-            Host.RegisterPrefab("Common/Popup/Frame/Popup_" + size, frame);
-        }
-        foreach (var name in new[] { "Button", "BlueButton" })
-        {
-            var button = new GameObject(name, typeof(PopupButton));
-            Child(button, "Text", typeof(Text));
-            Host.RegisterPrefab("Common/Popup/Button/" + name, button);
-        }
-        return common;
+        var b = new SceneBuild();
+        Scenes.FishingCommon(b);
+        b.Done(true);
+        return GameObject.Find("Common");
     }
 
     [Fact]

@@ -36,22 +36,8 @@ public class ServerTests : GameTest
         ServerFixture.Start();
         // The "Common" set (notes/survey.md 4.1) as the start makes it, and an object that asks.
         var b = new SceneBuild();
-        b.Obj("Common", typeof(InitCommon));
-        b.Obj("Common/BlackBoard", typeof(GameBlackBoard), typeof(NetworkBlackBoard), typeof(SceneChangeBlackBoard),
-            typeof(ServerDataShareData), typeof(SelectItemBlackBoard), typeof(RankingShareData), typeof(SpriteBlackBoard),
-            typeof(ShopShareData), typeof(DownloadShareData));
-        b.Obj("Common/State", typeof(SceneChangeState));
-        b.Obj("Common/SEFish", typeof(AudioSource), typeof(SEManager));
-        b.Obj("Common/BGMFish", typeof(AudioSource), typeof(BGMManager));
-        b.Obj("Common/Master", typeof(MasterTable), typeof(InitMaster));
-        b.Obj("Common/UserData", typeof(UserDataTable), typeof(LoadUserData), typeof(SaveUserData));
-        b.Obj("Common/Network", typeof(CommunicateIF));
-        b.Obj("Common/SceneChange", typeof(SceneChangeManager), typeof(SceneChangeEffect));
-        b.Obj("Common/Popup", typeof(PopupManager), typeof(MakePopupData), typeof(SpecialPopupManager), typeof(MakeSpecialPopupData));
-        b.Obj("Common/Load", typeof(LoadAssets));
-        b.Obj("Common/Shop", typeof(ShopManager));
-        b.Obj("Common/Init", typeof(InitGame), typeof(CheckDownloadList), typeof(CheckDone));
-        b.Obj("Common/SelectFish", typeof(SelectFish));
+        Scenes.FishingCommon(b);
+        b.Obj("Common/Init", typeof(CheckDone));
         b.Obj("Caller", typeof(Caller));
         b.Done(true);
         Host.Frame();
