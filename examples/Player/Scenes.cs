@@ -48,12 +48,7 @@ public static class Scenes
 	public static void FishingCommon(SceneBuild b)
 	{
 		b.Obj("Common", typeof(InitCommon));
-		b.Obj("Common/BlackBoard", typeof(GameBlackBoard), typeof(NetworkBlackBoard), typeof(SceneChangeBlackBoard),
-			typeof(ServerDataShareData), typeof(SelectItemBlackBoard), typeof(RankingShareData), typeof(SpriteBlackBoard),
-			typeof(ShopShareData), typeof(DownloadShareData));
-		b.Obj("Common/State", typeof(SceneChangeState));
-		b.Obj("Common/SEFish", typeof(AudioSource), typeof(SEManager));
-		b.Obj("Common/BGMFish", typeof(AudioSource), typeof(BGMManager));
+		BlackBoardAndAudio(b, "Common/");
 		b.Obj("Common/Master", typeof(MasterTable), typeof(InitMaster));
 		b.Obj("Common/UserData", typeof(UserDataTable), typeof(LoadUserData), typeof(SaveUserData));
 		b.Obj("Common/Network", typeof(CommunicateIF));
@@ -79,6 +74,17 @@ public static class Scenes
 			button.Obj(name + "/Text", typeof(Text));
 			button.Prefab("Common/Popup/Button/" + name);
 		}
+	}
+
+	/// <summary>The first groups BaseScene looks up: the blackboards, the scene-change state, SE and BGM.</summary>
+	static void BlackBoardAndAudio(SceneBuild b, string at)
+	{
+		b.Obj(at + "BlackBoard", typeof(GameBlackBoard), typeof(NetworkBlackBoard), typeof(SceneChangeBlackBoard),
+			typeof(ServerDataShareData), typeof(SelectItemBlackBoard), typeof(RankingShareData), typeof(SpriteBlackBoard),
+			typeof(ShopShareData), typeof(DownloadShareData));
+		b.Obj(at + "State", typeof(SceneChangeState));
+		b.Obj(at + "SEFish", typeof(AudioSource), typeof(SEManager));
+		b.Obj(at + "BGMFish", typeof(AudioSource), typeof(BGMManager));
 	}
 
 	static Dictionary<string, Action<SceneBuild>> Fishing() => new Dictionary<string, Action<SceneBuild>>
@@ -124,18 +130,19 @@ public static class Scenes
 		},
 		["Home"] = b =>
 		{
-			b.Camera(typeof(HomeScene));
-			UserInfoBoard(b);
-			b.Obj("Canvas/Character", typeof(Image));
+			// Made before the camera: the shadow has started when HomeScene.Start sends to it.
 			b.Obj("Canvas/UnderButtons/Play/Fishshadow", typeof(Image), typeof(FishShadowEffect));
+			b.Obj("Canvas/Character", typeof(Image));
 			b.Obj("Canvas/Debug_GetAllDataButton", typeof(Button));
+			UserInfoBoard(b);
+			b.Camera(typeof(HomeScene));
 		},
 		["Gacha"] = b =>
 		{
 			var gacha = b.Camera(typeof(GachaScene)).GetComponent<GachaScene>();
 			SceneBuild.Set(gacha, "gmBlackOut", b.Off("Canvas/BlackOut", typeof(Image)));
 			UserInfoBoard(b);
-			b.Obj("Canvas/SelectGachaScene/List/ScrollView", typeof(MakeListData), typeof(ListManager));
+			List(b, "Canvas/SelectGachaScene/List/ScrollView");
 			b.Each(typeof(RectTransform), "Canvas/GachaResult1", "Canvas/GachaResult10");
 			GachaAnimation(b);
 		},
@@ -143,7 +150,7 @@ public static class Scenes
 		{
 			b.Camera(typeof(PictureBookScene));
 			UserInfoBoard(b);
-			b.Obj("Canvas/ScrollView", typeof(MakeListData), typeof(ListManager));
+			List(b, "Canvas/ScrollView");
 		},
 		["Community"] = b =>
 		{
@@ -151,7 +158,7 @@ public static class Scenes
 			UserInfoBoard(b);
 			b.Each(typeof(RectTransform), "Canvas/Home", "Canvas/FriendList", "Canvas/Approval", "Canvas/Request",
 				"Canvas/Board", "Canvas/Invite", "Canvas/Mail", "Canvas/Shop");
-			b.Obj("Canvas/List/ScrollView/Content", typeof(MakeListData), typeof(ListManager));
+			foreach (var list in new[] { "List", "Request", "Approval", "Mail" }) List(b, "Canvas/" + list + "/ScrollView");
 			b.Obj("Canvas/Mail/Button", typeof(Button));
 			b.Obj("Canvas/BlackPanel", typeof(Image));
 		},
@@ -166,7 +173,9 @@ public static class Scenes
 				"Canvas/MyStatus/GutsShotText", "Canvas/MyStatus/RodRushText", "Canvas/MyStatus/Tsurigu/ATKText");
 			b.Each(typeof(Image), "Canvas/MyStatus/CharacterIcon", "Canvas/MyStatus/AttributionColor",
 				"Canvas/SelectSeibetsu/BoyTexture", "Canvas/SelectSeibetsu/GirlTexture");
-			foreach (var k in new[] { "Sao", "Reel", "Line", "Uki", "Hari" }) b.Obj("Canvas/MyStatus/Tsurigu/" + k + "Button", typeof(Button));
+			var kinds = new[] { "Sao", "Reel", "Line", "Uki", "Hari" };
+			for (int i = 0; i < kinds.Length; i++)
+				Icon(b, "Canvas/MyStatus/Tsurigu/" + kinds[i] + "Button", typeof(EquipIcon)).GetComponent<EquipIcon>().kindId = (ConstDBValue.ITEM_KIND_ID)i;
 			foreach (var a in new[] { "Hot", "Cute", "Charisma", "Genius", "Cool" })
 				for (int i = 1; i <= 2; i++)
 					b.Each(typeof(Image), "Canvas/Evolution/Evolution" + a + i + "Boy", "Canvas/Evolution/Evolution" + a + i + "Girl");
@@ -177,18 +186,74 @@ public static class Scenes
 			list.actionKind = CommunicateDefine.ACTION_KIND.SELL_ITEM;
 			list.actionKind2 = CommunicateDefine.ACTION_KIND.EVOLUTE_ITEM;
 			list.actionKind3 = CommunicateDefine.ACTION_KIND.ENFORCE_ITEM;
+			b.Obj("Main Camera", typeof(CreateItemList));
 			UserInfoBoard(b);
-			b.Obj("Canvas/ItemList/ListScrollView", typeof(MakeListData), typeof(ListManager));
+			ItemListObjects(b);
 		},
 		["Ranking"] = b =>
 		{
 			b.Camera(typeof(RankingScene));
 			UserInfoBoard(b);
-			b.Each(typeof(RectTransform), "Canvas/pageTop", "Canvas/pageFriend");
-			b.Obj("Canvas/pageNational/ScrollView", typeof(MakeListData), typeof(ListManager));
+			b.Each(typeof(Button), "Canvas/pageTop/Target/btnFriend", "Canvas/pageTop/Target/btnNational", "Canvas/pageTop/Target/btnUser",
+				"Canvas/pageTop/Term/btnMonthly", "Canvas/pageTop/Term/btnWeekly");
+			b.Obj("Canvas/pageTop/LeftTime/txtTime", typeof(Text));
+			List(b, "Canvas/pageNational/ScrollView");
+			List(b, "Canvas/pageFriend/ScrollView");
 		},
 		["Game"] = b => GameScene(b, false),
 	};
+
+	/// <summary>A scroll list (MakeListData builds the rows' data, ListManager and EachListManager the rows).</summary>
+	static GameObject List(SceneBuild b, string path)
+	{
+		b.Obj(path + "/Content");
+		return b.Obj(path, typeof(MakeListData), typeof(ListManager), typeof(EachListManager));
+	}
+
+	/// <summary>An item icon (BaseIcon: IconBack and IconFore images).</summary>
+	static GameObject Icon(SceneBuild b, string path, Type icon)
+	{
+		b.Each(typeof(Image), path + "/IconBack", path + "/IconFore");
+		return b.Obj(path, typeof(Image), icon);
+	}
+
+	/// <summary>The item list, enhance and evolve panels ItemListScene.ObjectSetting looks up.</summary>
+	static void ItemListObjects(SceneBuild b)
+	{
+		b.Each(typeof(RectTransform), "Canvas/ItemList", "Canvas/UpItem", "Canvas/UpItemAnimation/ShineEffectContainer",
+			"Canvas/EvolutionAnimation/Wave");
+		SceneBuild.Set(b.Add<CreateUpItemList>("Canvas/SelectUpItemList"), "gmScrollView", List(b, "Canvas/SelectUpItemList/UpItemScrollView"));
+		b.Obj("Canvas/EvolutionItemList", typeof(CreateEvolutionItemList));
+		List(b, "Canvas/ItemList/ListScrollView");
+		List(b, "Canvas/EvolutionItemList/EvolutionScrollView");
+		b.Each(typeof(Image), "Canvas/UpItem/ItemStatus/LvBar", "Canvas/UpItem/ItemStatus/LvAfterBar",
+			"Canvas/UpItemAnimation/UpAnimationImage", "Canvas/UpItemResult/ResultItemStatus/UpResultImage",
+			"Canvas/UpItemResult/ResultItemStatus/LvBar", "Canvas/EvolutionAnimation/MaterialImages/EvolutionAnimationImage",
+			"Canvas/EvolutionResult/ResultItemStatus/EvolutionResultImage", "Canvas/EvolutionResult/ResultItemStatus/LvBar");
+		foreach (var icon in new[] { "ItemList/ItemStatus/BigIcon", "UpItem/ItemStatus/BigIcon", "EvolutionItem/BaseItem/BigIcon",
+			"EvolutionItem/BaseItem/SozaiBigIcon", "EvolutionItem/AfterItem/AfterIcon", "EvolutionItem/SozaiItem/Material1/Icon",
+			"EvolutionItem/SozaiItem/Material2/Icon" })
+			Icon(b, "Canvas/" + icon, typeof(SetBigIcon));
+		b.Each(typeof(Text), "Canvas/ItemList/ItemStatus/ItemNameText", "Canvas/ItemList/ItemStatus/NowLevel",
+			"Canvas/ItemList/ItemStatus/MaxLevel", "Canvas/ItemList/ItemStatus/StatusRareText", "Canvas/ItemList/ItemStatus/RushText",
+			"Canvas/ItemList/ItemStatus/Attribution", "Canvas/ItemList/ItemStatus/Kind", "Canvas/ItemList/ItemStatus/RushName",
+			"Canvas/ItemList/ListCPText", "Canvas/ItemList/ListEPText", "Canvas/ItemList/ListLevelText",
+			"Canvas/EvolutionItem/BaseItem/BaseLvText", "Canvas/EvolutionItem/BaseItem/SozaiLvText",
+			"Canvas/UpItem/ItemStatus/UpNowLv", "Canvas/UpItem/ItemStatus/UpRareText", "Canvas/UpItem/ItemStatus/UpMaxLv",
+			"Canvas/UpItem/ItemStatus/NextLvText", "Canvas/UpItem/Material/AfterStatus/CPText", "Canvas/UpItem/Material/AfterStatus/EPText",
+			"Canvas/EvolutionItem/SozaiItem/Material1/Material1Possess", "Canvas/EvolutionItem/SozaiItem/Material1/Material1Num",
+			"Canvas/EvolutionItem/SozaiItem/Material2/Material2Possess", "Canvas/EvolutionItem/SozaiItem/Material2/Material2Num",
+			"Canvas/EvolutionItem/SozaiItem/CPText");
+		foreach (var result in new[] { "EvolutionResult", "UpItemResult" })
+			b.Each(typeof(Text), "Canvas/" + result + "/ResultItemStatus/UpNowLv", "Canvas/" + result + "/ResultItemStatus/UpMaxLv",
+				"Canvas/" + result + "/ResultItemStatus/NextLvText", "Canvas/" + result + "/ResultItemStatus/UpRareText");
+		b.Each(typeof(Text), "Canvas/EvolutionResult/ResultItemStatus/ResultItemName", "Canvas/EvolutionResult/ResultItemStatus/EvolutionRareText");
+		b.Each(typeof(Button), "Canvas/ItemList/SellButton", "Canvas/ItemList/UpButton", "Canvas/ItemList/EvolutionButton",
+			"Canvas/EvolutionItem/StartButton", "Canvas/UpItem/UpOkButton");
+		b.Obj("Canvas/ItemList/ItemInformationButton", typeof(Button), typeof(ItemInformationButton));
+		for (int i = 1; i <= 10; i++)
+			b.Each(typeof(Image), "Canvas/UpItem/Material/EnforceMaterial" + i + "/IconFore", "Canvas/UpItem/Material/EnforceMaterial" + i + "/IconBack");
+	}
 
 	/// <summary>The status header of the menu scenes (SetUserInfo on "UserInfoBoard").</summary>
 	static void UserInfoBoard(SceneBuild b)
@@ -230,6 +295,15 @@ public static class Scenes
 		b.Obj("httpManager", typeof(httpManager), typeof(updateUserData));
 		b.Obj("AdBanner/adCanvas/adDebugText", typeof(Text));
 		b.Obj("AdBanner", typeof(AdxBanner));
+		// The how-to-play windows the stages open (howToManager: one page, arrows, backdrop button).
+		foreach (var name in new[] { "HowToPlay", "SpecialHowToPlay1", "SpecialHowToPlay2", "SpecialHowToPlay3", "SpecialHowToPlay4" })
+		{
+			var howTo = new SceneBuild();
+			var manager = howTo.Obj(name, typeof(Animator)).AddComponent<howToManager>();
+			howTo.Each(typeof(Button), name + "/back/left", name + "/back/right", name + "/black");
+			SceneBuild.Set(manager, "howToPanel", new[] { howTo.Obj(name + "/back/page", typeof(Animator)).transform });
+			howTo.Prefab("Prefabs/stageHowTo/" + name);
+		}
 	}
 
 	/// <summary>The per-scene ad objects (AdListener starts with the scene's managers).</summary>
@@ -337,14 +411,35 @@ public static class Scenes
 	static void GameScene(SceneBuild b, bool escape)
 	{
 		b.Camera();
+		// The escape build has no "Common" set: the engine's blackboard and audio live in its scene.
+		if (escape)
+		{
+			b.Obj("Common", typeof(InitCommon));
+			BlackBoardAndAudio(b, "Common/");
+		}
+		var maker = b.Obj("BallMakerContainer/BallMakerOrigin", typeof(BallMakerScript));
+		SceneBuild.Set(b.Add<BallMakerManager>("BallMakerContainer"), "trBallMakerOrigin", maker.transform);
 		var master = b.Obj("GameMaster", typeof(GameMaster), typeof(GameStreamMaster), typeof(GameRodRush), typeof(GameGutsShot), typeof(RodRushAnimation));
 		foreach (var c in master.GetComponents<MonoBehaviour>()) b.Wire(c, "Canvas/GameMaster");
-		b.Wire(b.Add<BallMakerManager>("BallMakerContainer"), "BallMakerContainer");
+		b.Obj("Canvas/GameMaster/gmSpecialButton/ButtonChara", typeof(Image));
+		b.Obj("Canvas/GameMaster/trCountDown/Icon", typeof(Text));
 		b.Wire(b.Add<AnimationStocker>("AnimationStocker"), "Canvas/AnimationStocker");
-		b.Add<GameBlackoutCurtain>("GameBlackoutCurtain");
-		b.Each(typeof(RectTransform), "BallContainer", "ParticleContainer", "floorB", "SkillBlackout");
+		b.Obj("GameBlackoutCurtain", typeof(Image), typeof(GameBlackoutCurtain));
+		b.Each(typeof(RectTransform), "BallContainer", "ParticleContainer", "floorB");
+		b.Obj("SkillBlackout", typeof(SpriteRenderer));
+		for (int i = 1; i <= 4; i++) b.Obj("background" + i + "_blackout", typeof(SpriteRenderer));
+		// The ball and its fish sprite, as BallMakerManager loads them.
+		var ball = new SceneBuild();
+		var g = ball.Obj("BallBase", typeof(SpriteRenderer), typeof(CircleCollider2D), typeof(Rigidbody2D));
+		g.tag = "Ball";
+		ball.Wire(ball.Add<BallScript>("BallBase"), "BallBase");
+		ball.Prefab("Scenes/Game/Ball/BallBase");
+		var child = new SceneBuild();
+		child.Obj("BallChildBase", typeof(SpriteRenderer));
+		child.Prefab("Scenes/Game/Ball/BallChildBase");
 		b.Each(typeof(Text), "Canvas/targetScoreText", "Canvas/Chain/ChainText", "Canvas/Chain/ChainHedder");
 		b.Off("Canvas/TimeUpPanel");
+		b.Obj("Canvas/TimeUpPanel/target/targetScoreText", typeof(Text));
 		var face = b.Add<hanakoFaceSystem>("Canvas/face");
 		face.face = new GameObject[5];
 		for (int i = 0; i < 5; i++) face.face[i] = b.Obj("Canvas/face/face" + i, typeof(Image));
