@@ -1178,6 +1178,10 @@ public class CommunicateIF : BaseScene {
                 case CommunicateDefine.ACTION_KIND.SET_PAYLOAD:
                     StartCoroutine(ParsePayLoadData(commData));
                     break;
+
+                case CommunicateDefine.ACTION_KIND.FIRST_REVIEW:
+                    StartCoroutine(ParseFirstReview(commData));
+                    break;
                 default:
                     // An unknown kind leaves commResult at its value from the previous request.
                     Debug.LogError("WWWのパースが作成されていません!");
@@ -2439,6 +2443,38 @@ public class CommunicateIF : BaseScene {
             commResult = true;
         } catch {
             Debug.LogError("MailSendGutsの通信後処理にてエラー発生!");
+            commResult = false;
+        }
+    }
+
+    /// <summary>
+    /// 初回レビュー報酬の結果(報酬後のCP)を受け取る
+    /// </summary>
+    /// <param name="commData">サーバからの通信結果</param>
+    /// <returns></returns>
+    private IEnumerator ParseFirstReview(WWW commData) {
+        try {
+            if (GetErrorFromServer(commData) == false || timeOutFlg == true) {
+                commResult = false;
+                yield break;
+            }
+            string jsonText = JudgeConnectResult(commData.text);
+            if (jsonText.Equals(string.Empty)) {
+                commResult = false;
+                yield break;
+            }
+
+            JsonData parsedJsonData = JsonMapper.ToObject(jsonText);
+
+            SFirstReviewData firstReviewData = new SFirstReviewData();
+            firstReviewData.result = (bool)parsedJsonData["result"];
+            firstReviewData.err_code = (string)parsedJsonData["errCode"];
+            firstReviewData.retData.user_possess_cp = convertToInteger(parsedJsonData["retData"], "user_possess_cp");
+
+            setSFirstReviewData(firstReviewData);
+            commResult = true;
+        } catch {
+            Debug.LogError("FirstReviewの通信後処理にてエラー発生!");
             commResult = false;
         }
     }

@@ -1783,8 +1783,8 @@ public class CommunityScene : BaseScene
 				Debug.LogError("エラーが発生したようです!");
 				return;
 			}
-			// The player's gold display value is taken from user_possess_cp in the response.
-			scServerDataShareData.playerData.user_present_gold = sFirstReviewData.retData.user_possess_cp;
+			// The player's CP is taken from user_possess_cp in the response.
+			scServerDataShareData.playerData.user_possess_cp = sFirstReviewData.retData.user_possess_cp;
 
 			// The reward is marked as claimed only after a successful response. Later taps skip
 			// the server and just open the page.

@@ -57,6 +57,7 @@ public class PurchaseBase : IOSNotificationHandler
     /// </summary>
     protected virtual void Start()
     {
+        InitAndroid();
     }
 
     /// <summary>

@@ -1,5 +1,6 @@
 // Stand-in for the Kender uGUI combo box asset (Kender.uGUI): items with a caption and a select
-// action; setting SelectedIndex selects that item and runs its OnSelect. Draws nothing.
+// action; setting SelectedIndex selects that item, shows its caption on the box's button
+// ("Button/ComboButton/Text", where the scene has it) and runs its OnSelect. Draws nothing.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -36,6 +37,10 @@ namespace Kender.uGUI
 					throw new ArgumentOutOfRangeException(nameof(value));
 				}
 				selectedIndex = value;
+				var caption = transform.Find("Button/ComboButton/Text");
+				if (caption != null && caption.GetComponent<UnityEngine.UI.Text>() != null) {
+					caption.GetComponent<UnityEngine.UI.Text>().text = items[value].Caption;
+				}
 				items[value].OnSelect?.Invoke();
 			}
 		}

@@ -1,0 +1,262 @@
+using System;
+using System.IO;
+using System.Linq;
+using Kender.uGUI;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.StandIn;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>
+/// The fishing game's way in, as the player drives it through the start's scenes with the server
+/// stand-in answering: log in, register, first gacha, download, the status header, purchase recovery.
+/// </summary>
+public class EntryJobsTests : GameTest
+{
+    static string Active => SceneManager.GetActiveScene().name;
+    static GameObject Camera => GameObject.Find("Main Camera");
+    static ServerDataShareData Shared => GameObject.Find("Common/BlackBoard").GetComponent<ServerDataShareData>();
+    static string Text(string path) => GameObject.Find(path).GetComponent<Text>().text;
+
+    public EntryJobsTests()
+    {
+        ServerFixture.Start();
+    }
+
+    sealed class Caller : MonoBehaviour
+    {
+        public bool? result;
+        void CommCallBack(bool commResult) => result = commResult;
+    }
+
+    /// <summary>The start's kept "Common" set and scene loader, then the named scene.</summary>
+    static void Open(string scene)
+    {
+        Scenes.Install("fishing");
+        SceneManager.LoadScene(scene);
+        Host.Frames(2);
+    }
+
+    /// <summary>A user on the server (ADD_USER_DATA as Entry sends it), saved as the player's id with this entry stage.</summary>
+    static string Registered(int entryStage)
+    {
+        var comm = GameObject.Find("Common/Network").GetComponent<CommunicateIF>();
+        var caller = new GameObject("Caller").AddComponent<Caller>();
+        comm.setSAddUserDataArgs(new SAddUserDataArgs { user_name = "釣り人", user_area = 12, user_invitation_id = "0", user_chara_gender = 1 });
+        comm.StartCommunicateServer(CommunicateDefine.ACTION_KIND.ADD_USER_DATA, caller.gameObject);
+        Assert.True(Host.RunUntil(() => caller.result == true, 600));
+        UnityEngine.Object.Destroy(caller.gameObject);
+        string id = comm.getSAddUserData().retData.user_id;
+        PlayerPrefs.SetString("Setting_UserId", id);
+        PlayerPrefs.SetInt("Entry_Stage", entryStage);
+        return id;
+    }
+
+    /// <summary>The content as an earlier download left it: files and version records in persistentDataPath.</summary>
+    void Downloaded()
+    {
+        string from = Path.Combine(ServerFixture.ContentDir, "DownloadFile");
+        foreach (string file in Directory.GetFiles(from, "*", SearchOption.AllDirectories))
+        {
+            string to = Path.Combine(DataDir, Path.GetRelativePath(from, file));
+            Directory.CreateDirectory(Path.GetDirectoryName(to));
+            File.Copy(file, to);
+        }
+        Directory.CreateDirectory(Path.Combine(DataDir, "UserData"));
+        foreach (string list in Directory.GetFiles(Path.Combine(ServerFixture.ContentDir, "DownloadList")))
+            File.Copy(list, Path.Combine(DataDir, "UserData", Path.GetFileName(list)));
+    }
+
+    /// <summary>Title: the player taps, and the game goes on until the next scene is loaded.</summary>
+    static void TapTitle()
+    {
+        SceneManager.LoadScene("Title");
+        Host.Frames(2);
+        Host.Tap(Vector3.zero);
+        Assert.True(Host.RunUntil(() => Active != "Title", 60 * 60));
+        Host.Frames(2);
+    }
+
+    /// <summary>Only this panel of the Entry scene is on screen.</summary>
+    static void AssertPanel(string shown)
+    {
+        foreach (string panel in new[] { "Agreement", "UserEntry", "SelectGender", "Confirmation", "FirstGacha", "GachaResult" })
+            Assert.True((GameObject.Find(panel).transform.localPosition == SceneDefine.SCREEN_POSITION_IN) == (panel == shown), panel);
+    }
+
+    [Fact]
+    public void AReturningUserLogsInToHomeWithTheHeaderFilled()
+    {
+        Downloaded();
+        Open("Title");
+        string id = Registered(2);
+
+        TapTitle();
+        Host.Frames(60);
+
+        Assert.Equal("Home", Active);
+        Assert.Equal(id, Shared.playerData.user_id);
+        Assert.NotNull(Shared.charaPossessionList);
+        Assert.Equal(("釣り人", "30,000", "50"), (Text("UserInfoBoard/UserName/UserName_Value"),
+            Text("UserInfoBoard/CP/CP_Value"), Text("UserInfoBoard/Gold/Gold_Value")));
+        Assert.Null(GameObject.Find("UserInfoBoard/News/News_Exclamation")); // no mail: the badge is hidden
+    }
+
+    [Fact]
+    public void ANewUserAgreesEntersNameAreaAndGenderAndIsRegistered()
+    {
+        Downloaded();
+        Open("Title");
+        TapTitle();
+        Host.Frames(60);
+        AssertPanel("Agreement");
+        var entry = Camera.GetComponent<EntryScript>();
+
+        entry.TapOkAgreement();
+        Host.Frames(30);
+        GameObject.Find("Popup").GetComponentsInChildren<PopupButton>().Single(b => b.popupButton == PopupDefine.POPUP_BUTTON.YES).TapButton();
+        Host.Frames(150);
+        AssertPanel("UserEntry");
+        GameObject.Find("InputName/Text").GetComponent<Text>().text = "太郎";
+        GameObject.Find("AreaBox").GetComponent<AComboBox>().SelectedIndex = 12;   // 東京都
+        Camera.SendMessage("TapGenderButton");
+        Host.Frames(150);
+        AssertPanel("SelectGender");
+        Camera.SendMessage("TapGirlButton");
+        Host.Frames(150);
+        AssertPanel("Confirmation");
+        Assert.Equal(("太郎", "女の子"), (Text("NameText"), Text("GenderText")));
+
+        entry.TapOkButton();
+        Assert.True(Host.RunUntil(() => PlayerPrefs.GetInt("Entry_Stage") == 1, 600));
+        Assert.True(Host.RunUntil(() => Camera != null && Camera.GetComponent<EntryScript>() != entry, 60 * 60));
+        Host.Frames(120);
+
+        Assert.Equal("Entry", Active);
+        AssertPanel("FirstGacha");
+        MstUser user = Shared.playerData;
+        Assert.Equal(PlayerPrefs.GetString("Setting_UserId"), user.user_id);
+        Assert.Matches("^[0-9]{9}$", user.user_id);
+        Assert.Equal(("太郎", 12, 1), (user.user_name, user.user_area, user.user_chara_gender));
+    }
+
+    [Fact]
+    public void TheFirstGachaGivesFiveItemsAndLeadsHome()
+    {
+        Downloaded();
+        Open("Title");
+        Registered(1);
+        TapTitle();
+        Host.Frames(60);
+        Assert.Equal("Entry", Active);
+        AssertPanel("FirstGacha");
+        for (int i = 0; i < 5; i++)   // the result icons, as the scene holds them
+        {
+            var result = GameObject.Find("GachaResult/Result" + i);
+            foreach (string part in new[] { "IconBack", "IconFore" }) new GameObject(part, typeof(Image)).transform.SetParent(result.transform, false);
+            result.AddComponent<SetBigIcon>();
+            result.AddComponent<ItemInformationButton>().targetMessege = "SpecialItemInformationPopup";
+        }
+
+        Camera.GetComponent<EntryScript>().TapGachaButton();
+        Assert.True(Host.RunUntil(() => GameObject.Find("GachaResult").transform.localPosition == SceneDefine.SCREEN_POSITION_IN, 60 * 30));
+        AssertPanel("GachaResult");
+        Assert.Equal(2, PlayerPrefs.GetInt("Entry_Stage"));
+        Assert.Equal(new[] { 0, 1, 2, 3, 4 }, Shared.itemPossessionList.Select(i => i.item_kind_id));
+        MstItemPossession first = Shared.itemPossessionList[0];
+        Assert.Equal(first.item_possession_id, GameObject.Find("GachaResult/Result0").GetComponent<ItemInformationButton>().argsInt);
+        Assert.Same(GameObject.Find("Common/BlackBoard").GetComponent<SpriteBlackBoard>().item_sprites[0].recs.Find(r => r.data_id == first.item_id).sprite_data,
+            GameObject.Find("GachaResult/Result0/IconFore").GetComponent<Image>().sprite);
+
+        Camera.SendMessage("ChangeHomeScene");
+        Assert.True(Host.RunUntil(() => Active == "Home", 600));
+    }
+
+    [Fact]
+    public void NewContentIsDownloadedOnTheWayHome()
+    {
+        Open("Title");
+        Registered(2);
+
+        TapTitle();
+        Assert.Equal("MENU_HOME", Active);
+        Camera.SendMessage("TapSkipButton");   // the art turns to its second page while the files come
+        Host.Frames(15);
+        Assert.Equal((false, true), (GameObject.Find("Canvas/Text1") != null, GameObject.Find("Canvas/Text2") != null));
+        string shown = null;
+        Assert.True(Host.RunUntil(() => Active != "MENU_HOME" || (shown = Text("PercentageText")) == "ダウンロード中・・100%", 60 * 60), shown);
+        Assert.True(Host.RunUntil(() => Active == "Home", 60 * 60));
+
+        foreach (string file in new[] { "Master/MstFish.txt", "Characters/Standing/1/1.png", "Items/Icons/0/1.png", "Fishes/7/0.png", "UserData/DownloadFishList.txt" })
+            Assert.True(File.Exists(Path.Combine(DataDir, file)), file);
+        Assert.Equal(7, GameObject.Find("Common/Master").GetComponent<MasterTable>().getMstFishTable().recs.Count);
+    }
+
+    [Fact]
+    public void TheHeaderGivesBackAGutsEveryTenMinutes()
+    {
+        Downloaded();
+        Open("Title");
+        Registered(2);
+        TapTitle();
+        Host.Frames(60);
+        var leave = new GameObject("LeaveProcess").AddComponent<LeaveProcess>();
+        Host.Frame();
+        int Icons() => Enumerable.Range(1, 5).Count(i => GameObject.Find("UserInfoBoard/Guts/Guts_Icons/Guts_Icon_" + i) != null);
+
+        // Two left after a round 30 minutes less a second ago: two came back, the third is a second away.
+        Shared.playerData.user_guts = 2;
+        Shared.playerData.user_last_use_guts = DateTime.Now.AddMinutes(-30).AddSeconds(1);
+        leave.SendMessage("OnApplicationPause", false);   // back from the background
+        Host.Frame();
+        Assert.Equal(4, Icons());
+        Assert.Equal("00:00", Text("UserInfoBoard/Guts/GutsTime_Value"));
+
+        System.Threading.Thread.Sleep(1100);   // the game reckons guts by the clock, the timer by frames
+        Host.Frames(70);
+        Assert.Equal(5, Icons());
+        Assert.Equal(5, GameObject.Find("Common/BlackBoard").GetComponent<GameBlackBoard>().userLocalGuts);
+    }
+
+    [Fact]
+    public void TheHeaderCapsLargeBalancesAndShowsGutsAboveFiveAsAPlus()
+    {
+        Downloaded();
+        Open("Title");
+        Registered(2);
+        TapTitle();
+        Host.Frames(60);
+
+        MstUser user = Shared.playerData;
+        (user.user_possess_cp, user.user_purchase_gold, user.user_present_gold, user.user_guts) = (12345678, 9000, 1000, 7);
+        GameObject.Find("UserInfoBoard").SendMessage("ReloadPlayerData");
+        Assert.Equal(("9,999,999", "9,999", "+2"), (Text("UserInfoBoard/CP/CP_Value"), Text("UserInfoBoard/Gold/Gold_Value"),
+            Text("UserInfoBoard/Guts/GutsTime_Value")));
+    }
+
+    [Fact]
+    public void AReceiptLeftUnconsumedIsSentAtHomeAndTheServerPaysNothing()
+    {
+        Downloaded();
+        Open("Title");
+        Registered(2);
+        PlayerPrefs.SetString("TEMP_RECEIPT_SAVE", "token-1");
+        PlayerPrefs.SetString("TEMP_PRODUCTID_SAVE", "gold_100");
+        PlayerPrefs.SetString("TEMP_PAYLOAD_SAVE", "payload-1");
+
+        TapTitle();
+        var comm = GameObject.Find("Common/Network").GetComponent<CommunicateIF>();
+        Assert.True(Host.RunUntil(() => comm.getSBuyGoldData() != null, 600));
+        Host.Frames(60);
+
+        Assert.Equal("Home", Active);
+        Assert.Contains("sPurchaseGoldArgs.receipt : token-1", Output.ToString());
+        Assert.Contains("sPurchaseGoldArgs.product_name :gold_100", Output.ToString());
+        SBuyGoldData reply = comm.getSBuyGoldData();
+        Assert.False(reply.result);
+        Assert.Equal((0, 0, 50), (reply.retData.buy_gold, reply.retData.user_purchase_gold, reply.retData.user_present_gold));
+        Assert.Equal("50", Text("UserInfoBoard/Gold/Gold_Value"));
+        Assert.False(PlayerPrefs.HasKey("TEMP_RECEIPT_SAVE"));   // the game drops the receipt whatever the answer
+    }
+}
