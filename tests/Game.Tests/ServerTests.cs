@@ -290,6 +290,7 @@ public class ServerTests : GameTest
     [Fact]
     public void RankingsOrderUsersByTheirHighScore()
     {
+        ServerFixture.Restart();   // only this test's users in the rankings
         string low = NewUser("low");
         GameEnd(low, 100);
         string high = NewUser("high");
