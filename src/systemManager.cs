@@ -56,7 +56,7 @@ public class systemManager : MonoBehaviour
     /// 0=何もしない1=ステージクリアやチュートリアルをクリアした時に表示Spriteを
     /// 2=ゲームオーバー時に表示するSprite
     /// </summary>
-    static public int shareKind = 0;   
+    static public int shareKind { get { return senceManager.shareKind; } set { senceManager.shareKind = value; } } // Share reads senceManager's
 
     /// <summary>
     /// メニューが開かれているか
@@ -318,7 +318,7 @@ public class systemManager : MonoBehaviour
         GameObject clWindow = ClearWindow.transform.Find("clear").gameObject;
         clWindow.GetComponent<Animator>().speed = 1.0f;
         //ラスト特殊ステージでネクストボタン押せないように
-        if (fade.stageNumber == 49)
+        if (fade.stageNumber == 48)
         {
             clWindow.transform.Find("NEXT").gameObject.GetComponent<Button>().interactable = false;
         }

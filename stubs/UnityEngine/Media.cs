@@ -31,6 +31,9 @@ namespace UnityEngine
             return startNormalized + (t > 1e-4f ? t : 0f); // float rounding of Time.time is not a step
         }
 
+        // Switched on, it starts again from its default state; switched off, it reports no progress.
+        void OnEnable() => Enter("", 0f);
+
         void Enter(string name, float normalizedTime)
         {
             state = name;
@@ -53,7 +56,8 @@ namespace UnityEngine
         public void ResetTrigger(string name) { }
         public void Play(string stateName, int layer, float normalizedTime) => Enter(stateName, normalizedTime);
 
-        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) => new AnimatorStateInfo(state, Normalized());
+        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) =>
+            new AnimatorStateInfo(state, gameObject.activeInHierarchy && enabled ? Normalized() : 0f);
     }
 
     public struct AnimatorStateInfo
