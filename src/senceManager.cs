@@ -512,7 +512,7 @@ public class senceManager : MonoBehaviour
     //ヒント広告ウィンドウから
     public void openHint()
     {
-        GameObject.Find("AdListener").GetComponent<AdListener>().KindOder = 1;        if (adLoaded)
+        GameObject.Find("AdListener").GetComponent<AdListener>().KindOder = 2;        if (adLoaded)
         {
             adManager.GetComponent<AdApplovin>().showReward();
         }

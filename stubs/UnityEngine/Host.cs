@@ -337,7 +337,7 @@ namespace UnityEngine.StandIn
                     else if (v is Array a)
                     {
                         var na = (Array)a.Clone();
-                        if (!a.GetType().GetElementType().IsValueType) for (int i = 0; i < na.Length; i++) na.SetValue(Map(na.GetValue(i)), i);
+                        if (a.Rank == 1 && !a.GetType().GetElementType().IsValueType) for (int i = 0; i < na.Length; i++) na.SetValue(Map(na.GetValue(i)), i);
                         f.SetValue(c, na);
                     }
                     else if (v is IList list && v.GetType().IsGenericType && v.GetType().GetGenericTypeDefinition() == typeof(List<>))

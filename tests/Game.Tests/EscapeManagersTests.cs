@@ -191,7 +191,7 @@ public class EscapeManagersTests : GameTest
         fade.FadeStart("stage1", 2);
         Assert.True(Host.RunUntil(() => !fade.fadeNow(), 240));
 
-        listener.KindOder = 2; // the hint order (senceManager.openHint sets 1, see the report)
+        listener.KindOder = 2; // the hint order (senceManager.openHint)
         listener.gameObject.SendMessage("onAppLovinEventReceived", "HIDDENREWARDED");
 
         Assert.NotNull(hintWindow.transform.Find("stage7_1(Clone)"));
