@@ -44,7 +44,7 @@ public static partial class Scenes
 	static void Ads(SceneBuild b)
 	{
 		b.Obj("ADManager", typeof(AdApplovin), typeof(MaioInitializer));
-		b.Obj("AdListener", typeof(AdListener), typeof(AdApplovin));
+		b.Obj("AdListener", typeof(AdListener), typeof(AdApplovin), typeof(MaioInitializer));
 		b.Obj("AdFullScreen", typeof(AdFullScreen));
 	}
 
@@ -55,12 +55,33 @@ public static partial class Scenes
 			b.Off(at + "/" + p);
 	}
 
+	/// <summary>
+	/// What stage1 and Game share: ads, the popups with the hint window, the clear and game-over
+	/// windows (Animators, share buttons, "canShare"), the effects that block touches.
+	/// </summary>
+	static void PlayScene(SceneBuild b)
+	{
+		Ads(b);
+		PopUp(b, "Canvas/popUp");
+		b.Off("Canvas/popUp/HintWindow", typeof(hintSystem));
+		b.Obj("Canvas/MenuWindow/miniHint");
+		b.Obj("Canvas/stageClear/clear", typeof(Animator));
+		b.Obj("Canvas/gameOver/over", typeof(Animator));
+		b.Obj("Canvas/canShare", typeof(canShare));
+		foreach (var w in new[] { "Canvas/stageClear/share", "Canvas/gameOver/share" })
+			b.Add<Share>(w).shareImage = new[] { "hanako", "clear", "over", "allClear" };
+		b.Obj("Canvas/Effects");
+		foreach (var e in new[] { "black", "allBlack", "noTouch", "backGraundMoveNoTouch" }) b.Off("Canvas/Effects/" + e);
+		b.Off("Canvas/Effects/clearNoTouch", typeof(Animator));
+	}
+
 	static Dictionary<string, Action<SceneBuild>> Escape() => new Dictionary<string, Action<SceneBuild>>
 	{
 		["logo"] = b => b.Camera(typeof(LogoScript)),
 		["title"] = b =>
 		{
 			b.Camera(typeof(igaworks));
+			b.Add<ReviewManager>("EventSystem");
 			b.Obj("Canvas", typeof(Canvas), typeof(touchScript));
 			var start = b.Obj("Canvas/Start", typeof(Button)).AddComponent<touchLoadScene>();
 			start.sceneName = "stageSelect";
@@ -72,6 +93,23 @@ public static partial class Scenes
 			new GameObject("board").transform.SetParent(opening.transform, false);
 			new GameObject("exitButton").transform.SetParent(opening.transform.Find("board"), false);
 			Host.RegisterPrefab("Prefabs/title/opening", opening);
+			// The settings panel: the platform's background (configManage), the on/off buttons and
+			// cancel (configScript), the hands (configHand), the ad-removal button (ADbuy).
+			b.Off("Canvas/Config", typeof(configManage));
+			foreach (var platform in new[] { "/BackGroundAndroid", "/BackGroundIOS" })
+			{
+				var back = "Canvas/Config" + platform;
+				b.Off(back, typeof(Animator), typeof(configHand));
+				foreach (var button in new[] { "bgmOn", "bgmOff", "bgmOnWhite", "bgmOffWhite", "seOn", "seOff", "seOnWhite", "seOffWhite", "cancel" })
+					b.Obj(back + "/" + button, typeof(Image), typeof(Button), typeof(configScript));
+				b.Each(typeof(Image), back + "/BGM/handRight", back + "/BGM/handLeft", back + "/SE/handRight", back + "/SE/handLeft");
+				b.Obj(back + "/adDelete/purchase", typeof(Button), typeof(ADbuy));
+				b.Off(back + "/adDelete/adDeleteText", typeof(Text));
+			}
+			b.Off("Canvas/Ask", typeof(wantReview));
+			b.Off("Canvas/Ask/review");
+			b.Off("Canvas/Ask/thanks");
+			b.Off("Canvas/Credit", typeof(Animator), typeof(windowSystem));
 		},
 		["stageSelect"] = b =>
 		{
@@ -85,7 +123,7 @@ public static partial class Scenes
 			{
 				b.Obj("Canvas/BackGround/selectField/stageicon" + i, typeof(Image), typeof(Animator));
 				var load = b.Obj("Canvas/BackGround/selectField/stageicon" + i + "/+SceneLoad", typeof(Button)).AddComponent<touchLoadScene>();
-				load.sceneName = "stage1";
+				load.sceneName = i >= 46 ? "Game" : "stage1"; // the ball-play stages
 				load.sceneType = 2;
 			}
 			var back = b.Obj("Canvas/BackGround/return", typeof(Button)).AddComponent<touchLoadScene>();
@@ -97,34 +135,36 @@ public static partial class Scenes
 				var monitor = b.Add<selectMonitor>("Canvas/BackGround/" + m);
 				monitor.noise = b.Obj("Canvas/BackGround/" + m + "/noise", typeof(Image));
 				monitor.changeNoise = b.Obj("Canvas/BackGround/" + m + "/changeNoise", typeof(Animator));
-				monitor.monitor = new[] { b.Off("Canvas/BackGround/" + m + "/monitor", typeof(Image)) };
+				// A preview per stage (none: no art) but slot 0, shown for an uncleared stage.
+				monitor.monitor = new GameObject[49];
+				monitor.monitor[0] = b.Off("Canvas/BackGround/" + m + "/monitor", typeof(Image));
 				monitor.text = b.Add<Text>("Canvas/BackGround/" + m + "/text");
 			}
 		},
 		["stage1"] = b =>
 		{
 			b.Camera();
-			Ads(b);
+			PlayScene(b);
 			var scene = b.Add<senceManager>("EventSystem");
 			b.Add<ReviewManager>("EventSystem");
 			scene.backGraund = b.Obj("Canvas/backGraund");
 			scene.MenuWindow = b.Obj("Canvas/MenuWindow");
 			b.Obj("Canvas/MenuWindow/stageTitle", typeof(Text));
-			b.Obj("Canvas/MenuWindow/miniHint");
 			b.Off("Canvas/MenuWindow/dog");
 			scene.ClearWindow = b.Off("Canvas/stageClear", typeof(Animator));
 			scene.GameOverWindow = b.Off("Canvas/gameOver", typeof(Animator));
-			scene.GetItemWindow = b.Off("Canvas/GetItemWindow", typeof(Animator));
+			// Active, hidden by its scale: itemImage and itemName are found by name.
+			scene.GetItemWindow = b.Obj("Canvas/GetItemWindow", typeof(Animator));
+			scene.GetItemWindow.transform.localScale = Vector3.zero;
 			b.Each(typeof(Image), "Canvas/GetItemWindow/itemImage");
 			b.Each(typeof(Text), "Canvas/GetItemWindow/itemName");
 			scene.Effects = b.Obj("Canvas/Effects");
-			foreach (var e in new[] { "black", "allBlack", "clearNoTouch", "noTouch", "backGraundMoveNoTouch" }) b.Off("Canvas/Effects/" + e);
 			b.Each(typeof(Image), "Canvas/LeftButton", "Canvas/RightButton", "Canvas/MenuButton", "Canvas/hintPopButton");
-			for (int i = 1; i <= 5; i++) b.Obj("Canvas/ItemBox/Item" + i, typeof(Image), typeof(itemIcon));
-			b.Obj("Canvas/action");
-			b.Obj("Canvas/stageHint");
-			PopUp(b, "Canvas/popUp");
-			b.Off("Canvas/popUp/HintWindow");
+			// The copy an item icon drags (Inspector prefab itemIcon.dragImage).
+			var drag = new GameObject("dragImage", typeof(Image));
+			Host.RegisterPrefab("Canvas/ItemBox/dragImage", drag);
+			for (int i = 1; i <= 5; i++) b.Obj("Canvas/ItemBox/Item" + i, typeof(Image), typeof(itemIcon)).GetComponent<itemIcon>().dragImage = drag;
+			b.Each(typeof(RectTransform), "Canvas/action", "Canvas/stageHint", "Canvas/itemPoints");
 			// Inspector data: the room prefab for each stage ("Stage/stage" + stageNumberData[n]).
 			scene.stageNumberData = new int[49];
 			for (int i = 0; i < 49; i++)

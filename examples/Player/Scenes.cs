@@ -50,7 +50,8 @@ public static partial class Scenes
 	/// </summary>
 	static void GameScene(SceneBuild b, bool escape)
 	{
-		b.Camera();
+		// The fishing build's SceneChangeManager sends StartScene/EndScene to "Main Camera".
+		if (escape) b.Camera(); else b.Camera(typeof(BaseScene));
 		// The escape build has no "Common" set: the engine's blackboard and audio live in its scene.
 		if (escape)
 		{
@@ -84,16 +85,16 @@ public static partial class Scenes
 		face.face = new GameObject[5];
 		for (int i = 0; i < 5; i++) face.face[i] = b.Obj("Canvas/face/face" + i, typeof(Image));
 		if (!escape) return;
-		Ads(b);
+		PlayScene(b);
 		b.Obj("SystemManager", typeof(systemManager));
 		b.Obj("Canvas/MenuWindow/moveHint", typeof(Button));
-		b.Obj("Canvas/MenuWindow/miniHint");
-		b.Obj("Canvas/gameOver/over", typeof(Animator));
-		b.Obj("Canvas/stageClear/clear", typeof(Animator));
-		b.Obj("Canvas/Effects");
-		foreach (var e in new[] { "black", "allBlack", "clearNoTouch", "noTouch" }) b.Off("Canvas/Effects/" + e);
-		PopUp(b, "Canvas/popUp");
+		b.Obj("Canvas/stageClear/clear/NEXT", typeof(Button));
+		b.Obj("Canvas/TimeUpPanel/cat");
+		b.Off("Canvas/TimeUpPanel/catOver");
+		b.Off("Canvas/TimeUpPanel/catClear");
 		b.Obj("Canvas/popUp/StartWait", typeof(startWait));
 		b.Obj("Canvas/popUp/StartWait/back/SecondText", typeof(Text));
+		b.Off("Canvas/popUp/StartWait/back/StartText");
+		b.Obj("Canvas/popUp/StartWait/back/start", typeof(Button)).GetComponent<Button>().interactable = false;
 	}
 }

@@ -2,85 +2,19 @@ using System;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.EventSystems;
-using UnityEngine.SceneManagement;
 using UnityEngine.StandIn;
 using UnityEngine.UI;
 using Xunit;
+using static EscapeHarness;
 
 /// <summary>
-/// The escape game in a stage (notes/survey.md 3.2 E10-E15, E17): a room solved with an item, a quiz
+/// The escape game in a stage (notes/survey.md 3.2 E10-E15): a room solved with an item, a quiz
 /// special, the ball-play special in the "Game" scene, a hint after a rewarded ad, the in-stage menu,
-/// interstitials and the debug progress panel. The start builds the scenes; the test adds only the
-/// room prefabs and the few objects the start does not make (see the report).
+/// interstitials. The start builds the scenes; a test adds only its room prefabs.
 /// </summary>
 public class EscapeStageJobsTests : GameTest
 {
-    public EscapeStageJobsTests() { ServerFixture.Start(); }
-
-    static string Active => SceneManager.GetActiveScene().name;
-    static T Find<T>(string path) where T : Component => GameObject.Find(path).GetComponent<T>();
-
-    static GameObject Make(string name, Transform parent, params Type[] components)
-    {
-        var g = new GameObject(name, components);
-        if (parent != null) g.transform.SetParent(parent, false);
-        return g;
-    }
-
-    /// <summary>The start, stage n chosen on the stage select, then the fade into scene.</summary>
-    static fadeScript Enter(string scene, int stage)
-    {
-        Scenes.Install("escape");
-        Host.Frame();
-        var build = Host.SceneLoader;
-        Host.SceneLoader = name => { build(name); Missing(name); };
-        var fade = Find<fadeScript>("FadeManager");
-        fade.stageNumber = stage;
-        fade.FadeStart(scene, 2);
-        Assert.True(Host.RunUntil(() => Active == scene && !fade.fadeNow(), 300));
-        return fade;
-    }
-
-    /// <summary>Objects the scripts look up that the start does not make yet.</summary>
-    static void Missing(string scene)
-    {
-        if (scene == "stage1")
-        {
-            var stage = Find<senceManager>("EventSystem");
-            stage.GetItemWindow.SetActive(true); // shown by its scale (itemImage and itemName are found by name)
-            stage.Effects.transform.Find("clearNoTouch").gameObject.AddComponent<Animator>();
-            Make("clear", stage.ClearWindow.transform, typeof(Animator));
-            Make("over", stage.GameOverWindow.transform, typeof(Animator));
-            GameObject.Find("Canvas/popUp").transform.Find("HintWindow").gameObject.AddComponent<hintSystem>();
-            Make("itemPoints", GameObject.Find("Canvas").transform);
-            var drag = Make("dragImage", null, typeof(Image));
-            Host.RegisterPrefab("test/dragImage", drag);
-            foreach (var icon in UnityEngine.Object.FindObjectsOfType<itemIcon>()) icon.dragImage = drag;
-        }
-        else if (scene == "Game")
-        {
-            var back = GameObject.Find("Canvas/popUp").transform.Find("StartWait/back");
-            Make("StartText", back).SetActive(false);
-            Make("start", back, typeof(Button)).GetComponent<Button>().interactable = false;
-            var timeUp = GameObject.Find("Canvas").transform.Find("TimeUpPanel");
-            Make("cat", timeUp);
-            Make("catOver", timeUp).SetActive(false);
-            Make("catClear", timeUp).SetActive(false);
-            Make("NEXT", GameObject.Find("Canvas/stageClear/clear").transform, typeof(Button));
-        }
-    }
-
     static Sprite Item(string name) => new Sprite { name = name };
-
-    /// <summary>A room object the player taps (toutchObjecter with its Inspector event).</summary>
-    static toutchObjecter Toucher(string name, Transform parent, toutchObjecter.TouchEvent kind, string ifAction = "")
-    {
-        var t = Make(name, parent).AddComponent<toutchObjecter>();
-        SceneBuild.Set(t, "toutchEvent", kind);
-        t.ifActionItemName = ifAction;
-        t.plusObject = new GameObject[0];
-        return t;
-    }
 
     [Fact]
     public void RoomSolvedWithTheKeyDraggedOntoTheDoorSavesTheClear()
@@ -96,7 +30,7 @@ public class EscapeStageJobsTests : GameTest
         slot.GetComponent<SEcontroller>().enabled = false;
         Toucher("exit", room.transform, toutchObjecter.TouchEvent.stageClear, "open");
         Host.RegisterPrefab("Stage/stage7", room);
-        Enter("stage1", 7);
+        Open("stage1", 7);
 
         GameObject.Find("key/+TouchEvent").GetComponent<toutchObjecter>().objectDisplay();
         var item1 = Find<itemIcon>("Item1");
@@ -119,7 +53,7 @@ public class EscapeStageJobsTests : GameTest
     public void HintBoughtWithARewardedAdShowsInTheHintWindow()
     {
         Host.RegisterPrefab("StageHint/stage7_1", Make("stage7_1", null));
-        var fade = Enter("stage1", 7);
+        Open("stage1", 7);
         var stage = Find<senceManager>("EventSystem");
         Assert.True(stage.adLoaded); // AdApplovin loaded a rewarded ad at the scene's start
 
@@ -132,13 +66,13 @@ public class EscapeStageJobsTests : GameTest
         Assert.NotNull(window.transform.Find("stage7_1(Clone)"));
         Assert.False(PlayerPrefs.HasKey("Special-27")); // no special stage unlocked instead
         Assert.Equal(1, PlayerPrefs.GetInt("adRewardShowCount"));
-        Assert.False(fade.IAPnow);
+        Assert.False(Fade.IAPnow);
     }
 
     [Fact]
     public void MenuGiveUpEndsTheStageAndReplayOffersTheHint()
     {
-        var fade = Enter("stage1", 7);
+        Open("stage1", 7);
         var stage = Find<senceManager>("EventSystem");
         Assert.Null(GameObject.Find("Canvas/hintPopButton"));
 
@@ -151,12 +85,12 @@ public class EscapeStageJobsTests : GameTest
         var over = stage.GameOverWindow.transform.Find("over").GetComponent<Animator>();
         Assert.True(Host.RunUntil(() => over.speed == 5 && !stage.MenuWindow.activeSelf, 120), Output.ToString());
         Assert.NotNull(GameObject.Find("Canvas/Effects/noTouch"));
-        Assert.True(fade.gameoverPopHint);
+        Assert.True(Fade.gameoverPopHint);
 
         stage.replay();
-        Assert.True(Host.RunUntil(() => stage == null && !fade.fadeNow(), 300));
+        Assert.True(Host.RunUntil(() => stage == null && !Fade.fadeNow(), 300));
         Assert.Equal("stage1", Active);
-        Assert.Equal(7, fade.stageNumber);
+        Assert.Equal(7, Fade.stageNumber);
         Assert.NotNull(GameObject.Find("Canvas/hintPopButton"));
     }
 
@@ -164,29 +98,14 @@ public class EscapeStageJobsTests : GameTest
     public void LeavingAStageAfterEnoughPlaysShowsAnInterstitial()
     {
         PlayerPrefs.SetInt("playCount", 7); // entering makes 8; stage 12 shows one every 5 to 7 plays
-        var fade = Enter("stage1", 12);
+        Open("stage1", 12);
 
         Find<senceManager>("EventSystem").select();
-        Assert.True(Host.RunUntil(() => Active == "stageSelect" && !fade.fadeNow(), 300));
+        Assert.True(Host.RunUntil(() => Active == "stageSelect" && !Fade.fadeNow(), 300));
 
         Assert.Equal(1, PlayerPrefs.GetInt("adInterShowCount"));
         Assert.Equal(0, PlayerPrefs.GetInt("playCount"));
-        Assert.False(fade.IAPnow); // shown and closed
-    }
-
-    [Fact]
-    public void DebugAdRemovalHidesTheBannerAndOpensTheSpecials()
-    {
-        Scenes.Install("escape");
-        Host.Frames(2);
-        PlayerPrefs.SetInt("Special1", 1);
-
-        Make("debug", null, typeof(playerPrefsController)).SendMessage("adDelete_ON");
-
-        Assert.Equal(1, PlayerPrefs.GetInt("adDelete"));
-        Assert.Contains("BannerView.Hide", Output.ToString());
-        Assert.Equal(1, PlayerPrefs.GetInt("Special1")); // a cleared special stays cleared
-        Assert.All(Enumerable.Range(2, 12), n => Assert.Equal(2, PlayerPrefs.GetInt("Special" + n)));
+        Assert.False(Fade.IAPnow); // shown and closed
     }
 
     /// <summary>A quiz question prefab (makeAnswer: four buttons, the right answer and three wrong ones).</summary>
@@ -217,7 +136,7 @@ public class EscapeStageJobsTests : GameTest
         Make("text", quiz.questionBoard.transform, typeof(Text));
         Toucher("food", room.transform, toutchObjecter.TouchEvent.stageClear, "clear");
         Host.RegisterPrefab("Stage/stage36", room);
-        Enter("stage1", 36);
+        Open("stage1", 36);
         Assert.NotNull(GameObject.Find("SpecialHowToPlay1(Clone)")); // the first quiz explains itself
 
         Find<quizSystem>("quizSystem").startQuiz();
@@ -239,7 +158,7 @@ public class EscapeStageJobsTests : GameTest
     [Fact]
     public void LastBallPlayStageAboveTheTargetClearsTheSpecial()
     {
-        Enter("Game", 48);
+        Open("Game", 48);
         Assert.Contains("BannerView.Hide", Output.ToString()); // no banner over the board
         UnityEngine.Object.FindObjectOfType<howToManager>().cancel();
         var start = GameObject.Find("Canvas/popUp/StartWait/back/start").GetComponent<Button>();

@@ -1,8 +1,10 @@
+using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.StandIn;
 using UnityEngine.UI;
 using Xunit;
+using static EscapeHarness;
 
 /// <summary>
 /// The escape game's title and stage select, as the player drives them through the start's scenes:
@@ -11,71 +13,24 @@ using Xunit;
 /// </summary>
 public class EscapeTitleJobsTests : GameTest
 {
-    static string Active => SceneManager.GetActiveScene().name;
-    static fadeScript Fade => GameObject.Find("FadeManager").GetComponent<fadeScript>();
     static Transform Find(string path) => GameObject.Find(path).transform;
 
-    public EscapeTitleJobsTests()
-    {
-        ServerFixture.Start();
-    }
-
-    /// <summary>
-    /// The start's kept objects and scene loader, then the named scene (with the stage chosen). The player has a stats id
-    /// already: a first launch would insert the id Random(0) gives, which an earlier test took, and
-    /// the retry would reset the stats counters when its reply comes.
-    /// </summary>
-    static void Open(string scene, int stage = 0)
-    {
-        PlayerPrefs.SetString("userId", "player0001");
-        Scenes.Install("escape");
-        Fade.stageNumber = stage;
-        SceneManager.LoadScene(scene);
-        Host.Frames(2);
-    }
-
-    static GameObject Child(Transform parent, string name, bool active, params System.Type[] components)
-    {
-        GameObject g = new GameObject(name, components);
-        g.SetActive(active);
-        g.transform.SetParent(parent, false);
-        return g;
-    }
-
     static AudioSource Sound(string name) => Find("SoundManager").Find(name).GetComponent<AudioSource>();
-
-    /// <summary>
-    /// The title's settings panel (not made by the start): "Config" with the Android and iOS backgrounds
-    /// (configManage shows the platform's), the on/off buttons and cancel (configScript), the hands
-    /// (configHand) and the ad-removal purchase button (ADbuy).
-    /// </summary>
-    static GameObject Config()
-    {
-        GameObject config = Child(Find("Canvas"), "Config", false, typeof(configManage));
-        foreach (string platform in new[] { "BackGroundAndroid", "BackGroundIOS" })
-        {
-            Transform back = Child(config.transform, platform, false, typeof(Animator), typeof(configHand)).transform;
-            foreach (string row in new[] { "bgm", "se" })
-                foreach (string button in new[] { "On", "Off", "OnWhite", "OffWhite" })
-                    Child(back, row + button, true, typeof(Image), typeof(Button), typeof(configScript));
-            Child(back, "cancel", true, typeof(Image), typeof(Button), typeof(configScript));
-            foreach (string row in new[] { "BGM", "SE" })
-            {
-                Transform hands = Child(back, row, true).transform;
-                Child(hands, "handRight", true, typeof(Image));
-                Child(hands, "handLeft", true, typeof(Image));
-            }
-            Transform adDelete = Child(back, "adDelete", true).transform;
-            Child(adDelete, "purchase", true, typeof(Button), typeof(ADbuy));
-            Child(adDelete, "adDeleteText", false, typeof(Text));
-        }
-        return config;
-    }
 
     /// <summary>The button of stage icon n (its "+SceneLoad" child).</summary>
     static touchLoadScene Icon(int n) => Find("stageicon" + n).Find("+SceneLoad").GetComponent<touchLoadScene>();
 
     static Transform Mark(int n) => Find("stageicon" + n).Find("+SceneLoad/stateImage");
+
+    /// <summary>The title (the opening seen) with its settings panel opened.</summary>
+    static GameObject OpenSettings()
+    {
+        PlayerPrefs.SetInt("opening", 1);
+        Open("title");
+        Find("Canvas").GetComponent<touchScript>().touchConfig();
+        Host.Frames(2);
+        return Find("Canvas").Find("Config").gameObject;
+    }
 
     static int Bits(params int[] stages)
     {
@@ -109,8 +64,17 @@ public class EscapeTitleJobsTests : GameTest
         Assert.False(Find("Monitor").Find("noise").gameObject.activeSelf);
         Assert.Equal("stageSelect", Active);
 
+        int loads = 0;
+        var load = Host.SceneLoader;
+        Host.SceneLoader = name => { loads++; load(name); };
+        Image curtain = Find("FadeManager/Curtain").GetComponent<Image>();
         Icon(7).loadScene();
+        Icon(7).loadScene(); // a double tap starts one change only
         Assert.True(Host.RunUntil(() => Active == "stage1", 120), Output.ToString());
+        Assert.Equal(1f, curtain.color.a); // the new scene starts behind the curtain
+        Assert.True(Host.RunUntil(() => !Fade.fadeNow(), 240));
+        Assert.Equal(0f, curtain.color.a);
+        Assert.Equal(1, loads);
         Assert.Equal(7, Fade.stageNumber);
     }
 
@@ -202,13 +166,9 @@ public class EscapeTitleJobsTests : GameTest
     [Fact]
     public void SoundSettingsSwitchBgmAndSeAndAreKeptForTheNextLaunch()
     {
-        PlayerPrefs.SetInt("opening", 1);
         PlayerPrefs.SetInt("BGM", 1);
         PlayerPrefs.SetInt("SE", 1);
-        Open("title");
-        GameObject config = Config();
-        Find("Canvas").GetComponent<touchScript>().touchConfig();
-        Host.Frames(2);
+        GameObject config = OpenSettings();
         Transform back = config.transform.Find("BackGround"); // Android's, renamed by configManage
         Assert.True(back.gameObject.activeSelf);
         Assert.NotNull(config.transform.Find("BackGroundIOS"));
@@ -243,7 +203,7 @@ public class EscapeTitleJobsTests : GameTest
     {
         PlayerPrefs.SetInt("opening", 1);
         Open("title");
-        GameObject credit = Child(Find("Canvas"), "Credit", false, typeof(Animator), typeof(windowSystem));
+        GameObject credit = Find("Canvas").Find("Credit").gameObject;
 
         Find("Canvas").GetComponent<touchScript>().touchCredit();
         Assert.True(credit.activeSelf);
@@ -258,10 +218,9 @@ public class EscapeTitleJobsTests : GameTest
     {
         PlayerPrefs.SetInt("opening", 1);
         Open("title");
-        new GameObject("EventSystem", typeof(ReviewManager)); // the title's EventSystem (not made by the start)
-        GameObject ask = Child(Find("Canvas"), "Ask", false, typeof(wantReview));
-        GameObject review = Child(ask.transform, "review", false);
-        GameObject thanks = Child(ask.transform, "thanks", false);
+        GameObject ask = Find("Canvas").Find("Ask").gameObject;
+        GameObject review = ask.transform.Find("review").gameObject;
+        GameObject thanks = ask.transform.Find("thanks").gameObject;
 
         Find("Canvas").GetComponent<touchScript>().touchReview();
         Assert.True(ask.activeSelf);
@@ -290,12 +249,10 @@ public class EscapeTitleJobsTests : GameTest
         Fade.stageNumber = 7; // chosen on the stage select
         SceneManager.LoadScene("stage1");
         Host.Frames(2);
-        new GameObject("canShare", typeof(canShare)); // the clear window's share panel (not made by the start)
-        Share share = new GameObject("share").AddComponent<Share>();
-        share.shareImage = new[] { "hanako", "clear", "over", "allClear" };
         senceManager.shareKind = 2; // the last room ended in a game over
         senceManager.addActions("stageClear"); // this room's last touch
         Host.Frame();
+        Share share = Find("EventSystem").GetComponent<senceManager>().ClearWindow.transform.Find("share").GetComponent<Share>();
 
         string clear = "ステージ2 クリア！【はらぺこ猫のえさ探し】";
         string image = Application.streamingAssetsPath + "/clear.png";
@@ -312,9 +269,7 @@ public class EscapeTitleJobsTests : GameTest
     public void ShareAfterGivingUpBallPlayPostsTheGameOverText()
     {
         Open("Game", 46);
-        new GameObject("canShare", typeof(canShare));
-        Share share = new GameObject("share").AddComponent<Share>();
-        share.shareImage = new[] { "hanako", "clear", "over", "allClear" };
+        Share share = Find("Canvas/gameOver/share").GetComponent<Share>();
         senceManager.shareKind = 1; // the last room was cleared
 
         Find("SystemManager").GetComponent<systemManager>().endStage(); // the menu's give-up
@@ -327,11 +282,8 @@ public class EscapeTitleJobsTests : GameTest
     [Fact]
     public void RemoveAdsHasNoPurchaseOnlyTheDebugSwitchTurnsAdsOff()
     {
-        PlayerPrefs.SetInt("opening", 1);
-        Open("title");
-        GameObject config = Config();
-        Find("Canvas").GetComponent<touchScript>().touchConfig();
-        Host.Frames(2);
+        PlayerPrefs.SetInt("Special1", 1);
+        GameObject config = OpenSettings();
         Assert.False(config.transform.Find("BackGround/adDelete/purchase").gameObject.activeSelf); // ADbuy hides the buy button
         Assert.Contains("BannerView.Show", Output.ToString());
 
@@ -344,6 +296,8 @@ public class EscapeTitleJobsTests : GameTest
         new GameObject("debug").AddComponent<playerPrefsController>().adDelete_ON(); // the debug panel's switch
         Assert.Equal(1, PlayerPrefs.GetInt("adDelete"));
         Assert.Contains("BannerView.Hide", Output.ToString().Substring(before));
+        Assert.Equal(1, PlayerPrefs.GetInt("Special1")); // a cleared special stays cleared
+        Assert.All(Enumerable.Range(2, 12), n => Assert.Equal(2, PlayerPrefs.GetInt("Special" + n)));
         Icon(37).loadSpecialStage(); // the specials are open without an ad
         Assert.Equal(37, Fade.stageNumber);
         Assert.False(Find("popUp").Find("specialAdPopup").gameObject.activeSelf);
@@ -383,8 +337,6 @@ public class EscapeTitleJobsTests : GameTest
         try
         {
             Open("stageSelect");
-            Find("AdListener").gameObject.AddComponent<MaioInitializer>(); // the maio build's AdListener
-            Host.Frame();
             Icon(40).loadSpecialStage(); // Special5
             Find("StageSelectManager").GetComponent<stageSelectManager>().touchShowAd();
             Assert.Equal(2, PlayerPrefs.GetInt("Special5"));
