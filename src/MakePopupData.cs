@@ -51,7 +51,7 @@ public class MakePopupData : MonoBehaviour
                 case PopupDefine.POPUP_KIND.RETRY:
                     return Make(PopupDefine.POPUP_SIZE.MIDDIUM, "データの取得に失敗しました。\nもう一度試しますか?", text, YesNo());
                 case PopupDefine.POPUP_KIND.REVIEW:
-                    return Make(PopupDefine.POPUP_SIZE.MIDDIUM, "ストアでレビューを書きますか?\n初回はガッツをプレゼント!", text, YesNo());
+                    return Make(PopupDefine.POPUP_SIZE.MIDDIUM, "ストアでレビューを書きますか?\n初回はCPをプレゼント!", text, YesNo());
                 case PopupDefine.POPUP_KIND.SELECT_GENDER:
                     return Make(PopupDefine.POPUP_SIZE.MIDDIUM, "10,000CPを消費して\n性別を変更しますか?", text, YesNo());
                 case PopupDefine.POPUP_KIND.SHOP_SHORTAGE_GOLD:

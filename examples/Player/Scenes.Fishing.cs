@@ -14,7 +14,8 @@ public static partial class Scenes
 	/// <summary>The "Common" manager set (BaseScene.GetObjects), kept across scenes.</summary>
 	public static void FishingCommon(SceneBuild b)
 	{
-		b.Obj("Common", typeof(InitCommon));
+		// LeaveProcess: back from the background, the header is refreshed.
+		b.Obj("Common", typeof(InitCommon), typeof(LeaveProcess));
 		BlackBoardAndAudio(b, "Common/");
 		b.Obj("Common/Master", typeof(MasterTable), typeof(InitMaster));
 		b.Obj("Common/UserData", typeof(UserDataTable), typeof(LoadUserData), typeof(SaveUserData));
@@ -25,22 +26,7 @@ public static partial class Scenes
 		b.Obj("Common/Shop", typeof(ShopManager));
 		b.Obj("Common/Init", typeof(InitGame), typeof(CheckDownloadList));
 		b.Obj("Common/SelectFish", typeof(SelectFish));
-		// The popup frames and buttons PopupManager and Popup instantiate (Resources "Common/Popup/...").
-		foreach (var size in new[] { "Small", "Middle", "Big" })
-		{
-			var frame = new SceneBuild();
-			frame.Obj("Popup_" + size, typeof(Popup));
-			frame.Obj("Popup_" + size + "/Board/PopupText", typeof(Text));
-			for (int i = 1; i <= 5; i++) frame.Obj("Popup_" + size + "/Board/ButtonPosition/Position" + i);
-			frame.Prefab("Common/Popup/Frame/Popup_" + size);
-		}
-		foreach (var name in new[] { "Button", "BlueButton" })
-		{
-			var button = new SceneBuild();
-			button.Obj(name, typeof(Button), typeof(PopupButton));
-			button.Obj(name + "/Text", typeof(Text));
-			button.Prefab("Common/Popup/Button/" + name);
-		}
+		FishingPrefabs();
 	}
 
 	/// <summary>The first groups BaseScene looks up: the blackboards, the scene-change state, SE and BGM.</summary>
@@ -50,9 +36,12 @@ public static partial class Scenes
 			typeof(ServerDataShareData), typeof(SelectItemBlackBoard), typeof(RankingShareData), typeof(SpriteBlackBoard),
 			typeof(ShopShareData), typeof(DownloadShareData));
 		b.Obj(at + "State", typeof(SceneChangeState));
-		b.Obj(at + "SEFish", typeof(AudioSource), typeof(SEManager));
-		b.Obj(at + "BGMFish", typeof(AudioSource), typeof(BGMManager));
+		// The clips of each kind, in the kinds' order (blank placeholders).
+		b.Obj(at + "SEFish", typeof(AudioSource), typeof(SEManager)).GetComponent<SEManager>().seClips = Clips<AudioDefine.SE_KIND>("SE/");
+		b.Obj(at + "BGMFish", typeof(AudioSource), typeof(BGMManager)).GetComponent<BGMManager>().bgmClips = Clips<AudioDefine.BGM_KIND>("BGM/");
 	}
+
+	static AudioClip[] Clips<T>(string folder) where T : Enum => Array.ConvertAll(Enum.GetNames(typeof(T)), n => Resources.Load<AudioClip>(folder + n));
 
 	static Dictionary<string, Action<SceneBuild>> Fishing() => new Dictionary<string, Action<SceneBuild>>
 	{
@@ -83,7 +72,7 @@ public static partial class Scenes
 			b.Obj("Canvas/UserEntry/AreaBox/Button/ComboButton/Text", typeof(Text));
 			b.Each(typeof(Text), "Canvas/UserEntry/AttentionNameText", "Canvas/UserEntry/I_Text",
 				"Canvas/Confirmation/NameText", "Canvas/Confirmation/AreaText", "Canvas/Confirmation/GenderText");
-			for (int i = 0; i < 10; i++) b.Obj("Canvas/GachaResult/Result" + i, typeof(Image));
+			for (int i = 0; i < 5; i++) ResultSlot(b, "Canvas/GachaResult/Result" + i);
 			GachaAnimation(b);
 			b.Obj("Canvas/BlackPanel", typeof(Image));
 		},
@@ -110,7 +99,8 @@ public static partial class Scenes
 			SceneBuild.Set(gacha, "gmBlackOut", b.Off("Canvas/BlackOut", typeof(Image)));
 			UserInfoBoard(b);
 			List(b, "Canvas/SelectGachaScene/List/ScrollView");
-			b.Each(typeof(RectTransform), "Canvas/GachaResult1", "Canvas/GachaResult10");
+			ResultSlot(b, "Canvas/GachaResult1/Result1_0");
+			for (int i = 0; i < 10; i++) ResultSlot(b, "Canvas/GachaResult10/Result10_" + i);
 			GachaAnimation(b);
 		},
 		["PictureBook"] = b =>
@@ -146,6 +136,16 @@ public static partial class Scenes
 			foreach (var a in new[] { "Hot", "Cute", "Charisma", "Genius", "Cool" })
 				for (int i = 1; i <= 2; i++)
 					b.Each(typeof(Image), "Canvas/Evolution/Evolution" + a + i + "Boy", "Canvas/Evolution/Evolution" + a + i + "Girl");
+			// A button a character of the content's MstCharacter (ids 1 and 2), as boy and as girl.
+			foreach (var view in new[] { "Boy", "Girl" })
+				for (int id = 1; id <= 2; id++)
+					b.Obj("Canvas/" + view + "ScrollView/Chara" + id, typeof(Button), typeof(EvolutionCharacterButton))
+						.GetComponent<EvolutionCharacterButton>().button_charaId = id;
+			b.Obj("Canvas/MaterialList/ItemStatus/MaterialFore", typeof(Image));
+			Parts(b, "Canvas/MaterialList/ItemStatus/", typeof(Text), "ItemNameText", "InfoText", "PossesionText");
+			foreach (var m in new[] { "Scale", "Fin" })
+				for (int i = 0; i < 5; i++) b.Obj("Canvas/MaterialList/Material/Material_" + m + i + "/P_Count", typeof(Text));
+			b.Add<MyStatusMaterialList>("Canvas/MaterialList");
 		},
 		["ItemList"] = b =>
 		{
@@ -184,22 +184,34 @@ public static partial class Scenes
 		return b.Obj(path, typeof(Image), icon);
 	}
 
+	/// <summary>A gacha result slot: the item's big icon; a tap opens the item's details.</summary>
+	static void ResultSlot(SceneBuild b, string path)
+	{
+		Icon(b, path, typeof(SetBigIcon));
+		b.Add<ItemInformationButton>(path).targetMessege = "SpecialItemInformationPopup";
+	}
+
 	/// <summary>The item list, enhance and evolve panels ItemListScene.ObjectSetting looks up.</summary>
 	static void ItemListObjects(SceneBuild b)
 	{
+		b.Obj("Canvas", typeof(Canvas));
 		b.Each(typeof(RectTransform), "Canvas/ItemList", "Canvas/UpItem", "Canvas/UpItemAnimation/ShineEffectContainer",
-			"Canvas/EvolutionAnimation/Wave");
+			"Canvas/EvolutionAnimation/Wave", "Canvas/UpItemAnimation/PitchSource");
 		SceneBuild.Set(b.Add<CreateUpItemList>("Canvas/SelectUpItemList"), "gmScrollView", List(b, "Canvas/SelectUpItemList/UpItemScrollView"));
 		b.Obj("Canvas/EvolutionItemList", typeof(CreateEvolutionItemList));
-		List(b, "Canvas/ItemList/ListScrollView");
-		List(b, "Canvas/EvolutionItemList/EvolutionScrollView");
+		// The rows find their list through these scripts on the scroll views.
+		b.Add<UpItemScrollView>("Canvas/SelectUpItemList/UpItemScrollView");
+		List(b, "Canvas/ItemList/ListScrollView").AddComponent<ItemListScrollScript>();
+		List(b, "Canvas/EvolutionItemList/EvolutionScrollView").AddComponent<EvolutionScrollView>();
+		for (int i = 0; i < 10; i++) Icon(b, "Canvas/UpItemAnimation/MaterialImages/EAMaterial" + i, typeof(SetBigIcon));
+		for (int i = 1; i <= 2; i++) Icon(b, "Canvas/EvolutionItem/SozaiItem/Material" + i + "/Icon", typeof(SetMaterialIcon));
 		b.Each(typeof(Image), "Canvas/UpItem/ItemStatus/LvBar", "Canvas/UpItem/ItemStatus/LvAfterBar",
 			"Canvas/UpItemAnimation/UpAnimationImage", "Canvas/UpItemResult/ResultItemStatus/UpResultImage",
 			"Canvas/UpItemResult/ResultItemStatus/LvBar", "Canvas/EvolutionAnimation/MaterialImages/EvolutionAnimationImage",
-			"Canvas/EvolutionResult/ResultItemStatus/EvolutionResultImage", "Canvas/EvolutionResult/ResultItemStatus/LvBar");
+			"Canvas/EvolutionResult/ResultItemStatus/EvolutionResultImage", "Canvas/EvolutionResult/ResultItemStatus/LvBar",
+			"Canvas/EvolutionAnimation/MaterialImages/SameItemImage");
 		foreach (var icon in new[] { "ItemList/ItemStatus/BigIcon", "UpItem/ItemStatus/BigIcon", "EvolutionItem/BaseItem/BigIcon",
-			"EvolutionItem/BaseItem/SozaiBigIcon", "EvolutionItem/AfterItem/AfterIcon", "EvolutionItem/SozaiItem/Material1/Icon",
-			"EvolutionItem/SozaiItem/Material2/Icon" })
+			"EvolutionItem/BaseItem/SozaiBigIcon", "EvolutionItem/AfterItem/AfterIcon" })
 			Icon(b, "Canvas/" + icon, typeof(SetBigIcon));
 		b.Each(typeof(Text), "Canvas/ItemList/ItemStatus/ItemNameText", "Canvas/ItemList/ItemStatus/NowLevel",
 			"Canvas/ItemList/ItemStatus/MaxLevel", "Canvas/ItemList/ItemStatus/StatusRareText", "Canvas/ItemList/ItemStatus/RushText",
@@ -240,5 +252,191 @@ public static partial class Scenes
 		b.Obj("GachaAnimation", typeof(Canvas));
 		b.Each(typeof(Image), "GachaAnimation/AnimationObject/Dolphin", "GachaAnimation/AnimationObject/Gift");
 		b.Add<GachaAnimation>("GachaAnimation");
+	}
+
+	// ---------------------------------------------------------------- fishing prefabs
+
+	/// <summary>The prefabs the fishing scripts load: popup frames, loading screens, list rows, special popups.</summary>
+	static void FishingPrefabs()
+	{
+		// The popup frames and buttons PopupManager and Popup instantiate.
+		foreach (var size in new[] { "Small", "Middle", "Big" })
+			Prefab("Common/Popup/Frame/Popup_" + size, new[] { typeof(Popup) }, (p, at) =>
+			{
+				p.Obj(at + "Board/PopupText", typeof(Text));
+				for (int i = 1; i <= 5; i++) p.Obj(at + "Board/ButtonPosition/Position" + i);
+			});
+		foreach (var name in new[] { "Button", "BlueButton" })
+			Prefab("Common/Popup/Button/" + name, new[] { typeof(Button), typeof(PopupButton) }, (p, at) => p.Obj(at + "Text", typeof(Text)));
+		Prefab("Common/Loading/LoadingTransparent", new[] { typeof(Image) });
+		Prefab("Common/Loading/LoadingBlackout", new[] { typeof(Image) });
+		Prefab("Common/Other/BlackoutCurtainCanvas", new[] { typeof(Canvas), typeof(BlackoutCurtain) }, (p, at) =>
+		{
+			p.Obj(at + "Image", typeof(Image));
+			p.Obj(at + "Panel/Message", typeof(Text));
+		});
+
+		// List rows: the labels MakeListData names, the icons and buttons the row scripts look up.
+		foreach (var row in new[] { "FriendListBase", "FriendRequestListBase", "FriendApprovalListBase" })
+			Prefab("Scenes/Community/Friend/" + row, new[] { typeof(FriendListSet) }, (p, at) =>
+			{
+				p.Obj(at + "txtName", typeof(Text));
+				p.Obj(at + "CharaIcon", typeof(Image), typeof(Button));
+				p.Obj(at + "GutsButton", typeof(Button));
+			});
+		Prefab("Scenes/Community/Mail/MailBase", new[] { typeof(MailListSet) },
+			(p, at) => Parts(p, at, typeof(Text), "Title", "Mail", "ReceivedDate", "PlusBonusText"));
+		Prefab("Scenes/Ranking/NationalRankingBase", new[] { typeof(SetRankingList) }, (p, at) =>
+		{
+			Parts(p, at, typeof(Text), "txtName", "RankBase/txtRank", "AreaBack/txtArea", "txtScore");
+			p.Obj(at + "CharaIcon", typeof(Image), typeof(Button));
+		});
+		Prefab("Scenes/Gacha/GachaListBase", new[] { typeof(GachaListSet) }, (p, at) =>
+		{
+			Parts(p, at, typeof(Text), "GachaName", "label1", "label2", "label3", "label4");
+			Parts(p, at, typeof(Image), "CPImage1", "CPImage2");
+		});
+		// The shops, in the order of ShopPopUp.SHOP_POPUP_KIND, and ShopConfirmPopup.SHOP_POPUP_KIND.
+		var shops = new[] { ("Gold", "BuyGold", typeof(SetShopGoldList), "txtPrice"), ("CP", "TradeCP", typeof(SetShopCPList), "txtCP"),
+			("Guts", "TradeGuts", typeof(SetShopGutsList), "txtGuts"), ("Item", "TradeItem", typeof(SetShopItemList), "txtItem") };
+		for (int i = 0; i < shops.Length; i++)
+		{
+			var (kind, popup, script, label) = shops[i];
+			Prefab("Scenes/Shop/ListBase/Trade" + kind + "ListBase", new[] { script }, (p, at) =>
+			{
+				Parts(p, at, typeof(Text), label, "txtGold");
+				Parts(p, at, typeof(Image), "S_icon", "imgGuts");
+			});
+			Popup("Scenes/Shop/Popup/" + popup, typeof(ShopPopUp), (p, at) => List(p, at + "Board/ScrollView"))
+				.GetComponent<ShopPopUp>().shopKind = (ShopPopUp.SHOP_POPUP_KIND)i;
+		}
+		var confirms = new[] { "ConfirmGold", "ConfirmCP", "ConfirmGuts", "ConfirmItem", "ExtendItemBox", "ExtendFriendBox", "GoldShortage" };
+		for (int i = 0; i < confirms.Length; i++)
+			Popup("Scenes/Shop/Popup/" + confirms[i], typeof(ShopConfirmPopup), (p, at) =>
+			{
+				Parts(p, at, typeof(Text), "Board/LeftText", "Board/RightText");
+				p.Obj(at + "Board/MaterialIcon", typeof(Image));
+			}).GetComponent<ShopConfirmPopup>().shopKind = (ShopConfirmPopup.SHOP_POPUP_KIND)i;
+
+		// Special popups (MakeSpecialPopupData's paths) with the parts their scripts look up.
+		Popup("Common/Other/FriendDetail", typeof(FriendDetailPopup), (p, at) =>
+		{
+			Parts(p, at + "Board/StatusText/", typeof(Text), "NameText", "ScoreText", "LvText", "AreaText", "EquipText", "ShogoText", "IntroduceText");
+			p.Obj(at + "Board/CharaIcon", typeof(Image));
+			p.Obj(at + "Board/DeleteFriendButton", typeof(Button));
+		});
+		Popup("Scenes/Community/Friend/SpecialPopup_SearchFriend", typeof(SearchFriendPopup), (p, at) => Parts(p, at + "Board/", typeof(Text),
+			"Text_YourID2", "Input_Search/Text_Hide", "Input_Search/Text_Disp", "Text_Coution"));
+		Popup("Scenes/Gacha/NormalGachaPopup", typeof(SpecialGachaPopup));
+		Popup("Scenes/Gacha/LoginGachaPopup", typeof(SpecialGachaPopup), (p, at) =>
+		{
+			p.Obj(at + "Board/NextTime", typeof(Text));
+			p.Obj(at + "Board/Special1", typeof(Button));
+		});
+		Popup("Scenes/Gacha/SpecialGachaPopup", typeof(SpecialGachaPopup), (p, at) => Parts(p, at + "Board/", typeof(Text), "Special1CP", "Special10CP"));
+		foreach (var scene in new[] { "Community", "PictureBook", "Gacha", "MyStatus", "ItemList", "Ranking", "Play" })
+			Popup("Common/Popup/SpecialFrame/First" + scene, typeof(FirstScenePopup));
+		Popup("Common/Popup/SpecialFrame/SpecialPopup_Setting", typeof(SettingPopup), (p, at) => Parts(p, at + "Board/", typeof(Slider), "BGMSlider", "SESlider"));
+		Popup("Common/Popup/SpecialFrame/SpecialPopup_PurchaseInfo", typeof(PurchaseInfoPopup), (p, at) => Parts(p, at + "Board/", typeof(Text), "Text_Purchase", "Text_Present"));
+		Popup("Common/Popup/SpecialFrame/ItemInformation", typeof(ItemInformationPopup), (p, at) =>
+		{
+			Parts(p, at + "Board/EditText/", typeof(Text), "ItemName", "LevelNow", "LevelMax", "AttackNum", "SkillName", "SkillDiscription", "SkillLevelNow", "SkillLevelMax");
+			Parts(p, at, typeof(Image), "Board", "Board/EditImage/Rarity", "Board/EditImage/Fish", "Board/EditImage/ItemDetail");
+		});
+		Popup("Scenes/Home/HomeSelectEventPopup", typeof(HomeSelectEvent));
+		Popup("Scenes/Home/HomeSelectItemPopup", typeof(HomeSelectItem), (p, at) =>
+		{
+			Parts(p, at + "Board/", typeof(Text), "Element", "TextCantSelectStart", "TextCPOver");
+			p.Obj(at + "Board/AttributionColor", typeof(Image));
+			p.Obj(at + "Board/Buttons/Start", typeof(Button));
+			for (int i = 0; i < 5; i++)
+			{
+				p.Obj(at + "Board/Item " + i, typeof(Button));
+				Icon(p, at + "Board/Buttons/change" + i, typeof(HomeSelectItemIcon)).GetComponent<HomeSelectItemIcon>().kindId = (ConstDBValue.ITEM_KIND_ID)i;
+			}
+		});
+		// Item list rows and the enhance and evolve messages.
+		Prefab("Scenes/ItemList/ItemListBase", new[] { typeof(ItemListBaseSet) }, (p, at) => Row(p, at, "Status"));
+		Prefab("Scenes/ItemList/UpBase", new[] { typeof(Button), typeof(UpBase) }, (p, at) => Row(p, at, "Status", "Level"));
+		Prefab("Scenes/ItemList/EvolutionBase", new[] { typeof(Button), typeof(EvolutionBase) }, (p, at) => Row(p, at, "Status", "Level"));
+		Prefab("Scenes/ItemList/ItemEnforce", new[] { typeof(Image) });
+		Prefab("Scenes/ItemList/ItemEvolutiom", new[] { typeof(Image) });
+		Popup("Scenes/Mystatus/SelfPopup", typeof(MyStatusPopup), (p, at) =>
+		{
+			p.Obj(at + "Board/InputField", typeof(InputField));
+			p.Obj(at + "Board/InputField/SetIntroduce", typeof(Text));
+		}).GetComponent<MyStatusPopup>().actionKind = CommunicateDefine.ACTION_KIND.UPDATE_USER_INTRODUCE;
+		Popup("Scenes/Mystatus/StatusPopup", typeof(StatusPopup), (p, at) =>
+		{
+			Parts(p, at + "Board/", typeof(Text), "CharaStageText", "AttributionText", "SpecialFormText", "KindText", "NameText",
+				"DescriptionText", "SupplementationText", "NoText");
+			p.Obj(at + "Board/CharaImage", typeof(Image));
+			p.Obj(at + "Board/SelectButton", typeof(Button));
+		});
+		Popup("Scenes/Mystatus/StatusNoPopup", typeof(StatusNoPopup), (p, at) =>
+		{
+			Parts(p, at + "Board/", typeof(Text), "CharaStageData", "AttributionData", "Image/Material1Count", "Image/Material1Need",
+				"Image/Material2Count", "Image/Material2Need", "Image/NeedCP", "Image/Exception");
+			Parts(p, at + "Board/", typeof(Image), "CharaImageData", "Image/MaterialIcon1", "Image/MaterialIcon2");
+			p.Obj(at + "Board/Image/OkButton", typeof(Button));
+		});
+		Prefab("Scenes/ListBook/PictureBookListBase", new[] { typeof(PictureSet), typeof(PopupPictureBookButton) }, (p, at) =>
+		{
+			Parts(p, at, typeof(Image), "FishIcon", "FishFrame");
+			p.Obj(at + "Label1", typeof(Text));
+		});
+		Popup("Scenes/ListBook/SpecialPopup_Picture", typeof(PictureBookPopup), (p, at) =>
+		{
+			p.Obj(at + "Board/Image", typeof(Image));
+			Parts(p, at + "Board/", typeof(Text), "nameText", "attributeText", "getpointText");
+		});
+		Popup("Scenes/Game/StopPopup", typeof(StopPopup), (p, at) => Parts(p, at + "Board/", typeof(Slider), "BGMSlider", "SESlider"));
+		Popup("Scenes/Game/Extend", typeof(GameExtend), (p, at) =>
+		{
+			Parts(p, at + "Board/", typeof(Text), "N_ScoreText", "W_ScoreText", "GoldPossession", "PlayerName");
+			p.Obj(at + "Board/CharaImage", typeof(Image));
+		});
+		Popup("Scenes/Game/GameResult1", typeof(GameResultPopup1), (p, at) =>
+		{
+			Parts(p, at + "Board/", typeof(Text), "PointNum", "ScoreNum", "PlusNum", "UserName", "GetItemName", "GetItemNum");
+			p.Obj(at + "Board/GetItemImage", typeof(Image));
+		});
+		Popup("Scenes/Game/GameResult2", typeof(GameResultPopup2), (p, at) =>
+		{
+			Parts(p, at + "Board/", typeof(Text), "CharacterLevel/Now", "CharacterLevel/Max", "CharacterLevelUp", "RodSkillLevel/Now", "RodSkillLevel/Max", "SkillLevelUp");
+			Parts(p, at + "Board/", typeof(Image), "CharaExpGuage", "RodExpGuage", "CharacterIcon");
+			Icon(p, at + "Board/Rod/RodIcon", typeof(SetBigIcon));
+		});
+	}
+
+	/// <summary>
+	/// A prefab Resources.Load(path) returns: a root named after the path's last part with these
+	/// components; parts(build, "Root/") makes its children.
+	/// </summary>
+	static GameObject Prefab(string path, Type[] root, Action<SceneBuild, string> parts = null)
+	{
+		var p = new SceneBuild();
+		string name = path.Substring(path.LastIndexOf('/') + 1);
+		var g = p.Obj(name, root);
+		parts?.Invoke(p, name + "/");
+		p.Prefab(path);
+		return g;
+	}
+
+	/// <summary>A special popup: SpecialPopup and its script on the root, a Board, and the parts.</summary>
+	static GameObject Popup(string path, Type script, Action<SceneBuild, string> parts = null) =>
+		Prefab(path, new[] { typeof(SpecialPopup), script }, (p, at) => { p.Obj(at + "Board"); parts?.Invoke(p, at); });
+
+	/// <summary>An item list row: the item's icon and these labels.</summary>
+	static void Row(SceneBuild p, string at, params string[] labels)
+	{
+		Parts(p, at, typeof(Image), "IconBack", "IconFore");
+		Parts(p, at, typeof(Text), labels);
+	}
+
+	/// <summary>Objects under at with one component each.</summary>
+	static void Parts(SceneBuild b, string at, Type component, params string[] names)
+	{
+		foreach (var n in names) b.Obj(at + n, component);
 	}
 }

@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using System.Text.RegularExpressions;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using UnityEngine.StandIn;
 using UnityEngine.UI;
 using Xunit;
@@ -13,145 +12,24 @@ using K = CommunicateDefine.ACTION_KIND;
 /// The fishing game's community jobs (friends, guts, mail, review, invite), rankings and Home's debug
 /// buttons, driven through the scenes' own handlers as the player taps them, the server stand-in answering.
 /// </summary>
-public class CommunityJobsTests : GameTest
+public class CommunityJobsTests : FishingHarness
 {
-    sealed class Caller : MonoBehaviour
-    {
-        public bool? result;
-        void CommCallBack(bool commResult) => result = commResult;
-    }
-
-    readonly CommunicateIF comm;
-    readonly ServerDataShareData share;
-    readonly Caller caller;
-
     public CommunityJobsTests()
     {
-        ServerFixture.Start();
-        Scenes.Install("fishing");
-        Host.Frame();
-        Prefabs();
-        comm = GameObject.Find("Common/Network").GetComponent<CommunicateIF>();
-        share = GameObject.Find("Common/BlackBoard").GetComponent<ServerDataShareData>();
-        caller = new GameObject("Caller").AddComponent<Caller>();
-        UnityEngine.Object.DontDestroyOnLoad(caller.gameObject);
-    }
-
-    // ------------------------------------------------------------ the host's part
-
-    /// <summary>The object at path under parent (made where missing), with these components (where missing).</summary>
-    static GameObject Under(GameObject parent, string path, params Type[] components)
-    {
-        var t = parent.transform;
-        foreach (var name in path.Split('/'))
-        {
-            var c = t.Find(name);
-            if (c == null) { c = new GameObject(name).transform; c.SetParent(t, false); }
-            t = c;
-        }
-        foreach (var c in components) if (t.GetComponent(c) == null) t.gameObject.AddComponent(c);
-        return t.gameObject;
-    }
-
-    static void Prefab(string path, Type[] root, params (string path, Type type)[] parts)
-    {
-        var g = new GameObject(path.Split('/').Last(), root);
-        foreach (var p in parts) Under(g, p.path, p.type);
-        Host.RegisterPrefab(path, g);
-    }
-
-    /// <summary>The popup frames and buttons, list rows and special popups these jobs open.</summary>
-    static void Prefabs()
-    {
-        foreach (var size in new[] { "Small", "Middle", "Big" })
-            Prefab("Common/Popup/Frame/Popup_" + size, new[] { typeof(Popup) }, ("Board/PopupText", typeof(Text)),
-                ("Board/ButtonPosition/Position1", typeof(RectTransform)), ("Board/ButtonPosition/Position2", typeof(RectTransform)),
-                ("Board/ButtonPosition/Position3", typeof(RectTransform)), ("Board/ButtonPosition/Position4", typeof(RectTransform)),
-                ("Board/ButtonPosition/Position5", typeof(RectTransform)));
-        foreach (var name in new[] { "Button", "BlueButton" })
-            Prefab("Common/Popup/Button/" + name, new[] { typeof(PopupButton) }, ("Text", typeof(Text)));
-        foreach (var row in new[] { "FriendListBase", "FriendRequestListBase", "FriendApprovalListBase" })
-            Prefab("Scenes/Community/Friend/" + row, new[] { typeof(FriendListSet) }, ("txtName", typeof(Text)),
-                ("CharaIcon", typeof(Image)), ("CharaIcon", typeof(Button)), ("GutsButton", typeof(Button)));
-        Prefab("Scenes/Community/Mail/MailBase", new[] { typeof(MailListSet) }, ("Title", typeof(Text)), ("Mail", typeof(Text)),
-            ("ReceivedDate", typeof(Text)), ("PlusBonusText", typeof(Text)));
-        Prefab("Scenes/Ranking/NationalRankingBase", new[] { typeof(SetRankingList) }, ("txtName", typeof(Text)),
-            ("RankBase/txtRank", typeof(Text)), ("AreaBack/txtArea", typeof(Text)), ("txtScore", typeof(Text)),
-            ("CharaIcon", typeof(Image)), ("CharaIcon", typeof(Button)));
-        Prefab("Common/Other/FriendDetail", new[] { typeof(SpecialPopup), typeof(FriendDetailPopup) },
-            new[] { "NameText", "ScoreText", "LvText", "AreaText", "EquipText", "ShogoText", "IntroduceText" }
-                .Select(t => ("Board/StatusText/" + t, typeof(Text)))
-                .Append(("Board/CharaIcon", typeof(Image))).Append(("Board/DeleteFriendButton", typeof(Button))).ToArray());
-        Prefab("Scenes/Community/Friend/SpecialPopup_SearchFriend", new[] { typeof(SpecialPopup), typeof(SearchFriendPopup) },
-            ("Board/Text_YourID2", typeof(Text)), ("Board/Input_Search/Text_Hide", typeof(Text)),
-            ("Board/Input_Search/Text_Disp", typeof(Text)), ("Board/Text_Coution", typeof(Text)));
-    }
-
-    /// <summary>What CommunityScene and RankingScene look up that the start's scenes do not make yet.</summary>
-    static void Missing(string scene, GameObject canvas)
-    {
-        if (scene == "Community")
-            foreach (var screen in new[] { "List", "Request", "Approval", "Mail" })
-                Under(Under(canvas, screen + "/ScrollView", typeof(MakeListData), typeof(ListManager), typeof(EachListManager)), "Content");
-        if (scene != "Ranking") return;
-        foreach (var button in new[] { "Target/btnFriend", "Target/btnNational", "Target/btnUser", "Term/btnMonthly", "Term/btnWeekly" })
-            Under(canvas, "pageTop/" + button, typeof(Button));
-        Under(canvas, "pageTop/LeftTime/txtTime", typeof(Text));
-        Under(Under(canvas, "pageNational/ScrollView", typeof(EachListManager)), "Content");
-    }
-
-    /// <summary>Loads the scene as the start builds it and runs its Start.</summary>
-    void Open(string scene)
-    {
-        var build = Host.SceneLoader;
-        Host.SceneLoader = name => { build(name); Missing(name, GameObject.Find("Canvas")); };
-        SceneManager.LoadScene(scene);
-        Host.Frames(2);
-    }
-
-    bool Send(K kind)
-    {
-        caller.result = null;
-        comm.StartCommunicateServer(kind, caller.gameObject);
-        Assert.True(Host.RunUntil(() => caller.result != null, 600), kind + ": no CommCallBack");
-        return caller.result.Value;
-    }
-
-    string NewUser(string name)
-    {
-        comm.setSAddUserDataArgs(new SAddUserDataArgs { user_name = name, user_area = 12, user_invitation_id = "0", user_chara_gender = 1 });
-        Assert.True(Send(K.ADD_USER_DATA));
-        return comm.getSAddUserData().retData.user_id;
+        Start();
+        foreach (var scene in new[] { "Community", "Ranking" }) PlayerPrefs.SetInt("FirstAccess_" + scene, 1);
     }
 
     void Request(string from, string to, bool permit = false)
     {
-        comm.setSFriendDataArgs(new SFriendDataArgs { user_1_id = from, user_2_id = to });
+        Comm.setSFriendDataArgs(new SFriendDataArgs { user_1_id = from, user_2_id = to });
         Assert.True(Send(K.REQUEST_FRIEND));
         if (!permit) return;
-        comm.setSApprovalFriendDataArgs(new SFriendDataArgs { user_1_id = from, user_2_id = to });
+        Comm.setSApprovalFriendDataArgs(new SFriendDataArgs { user_1_id = from, user_2_id = to });
         Assert.True(Send(K.PERMIT_FRIEND));
     }
 
-    /// <summary>The logged-in state Title leaves behind (TitleScene.CommCallBack).</summary>
-    SGetUserDataTable LogIn(string id)
-    {
-        PlayerPrefs.SetString("Setting_UserId", id);
-        comm.setSGetUserDataArgs(new SGetUserDataArgs { user_id = id });
-        Assert.True(Send(K.GET_USER_DATA));
-        var data = comm.getSGetUserData().retData;
-        share.playerData = data.user_info;
-        share.friendList = data.friendList;
-        share.requestList = data.requestFriendList;
-        share.approvalList = data.approvalFriendList;
-        share.mailList = data.mailList;
-        share.itemPossessionList = data.itemPossessionList;
-        return data;
-    }
-
     // ------------------------------------------------------------ the player's part
-
-    static GameObject Camera => GameObject.Find("Main Camera");
 
     /// <summary>What a Button's onClick does: the handler on "Main Camera" by name.</summary>
     void Tap(string method)
@@ -160,25 +38,7 @@ public class CommunityJobsTests : GameTest
         Host.Frames(2);
     }
 
-    /// <summary>Waits for the popup, then taps its button of that kind.</summary>
-    void Answer(B button)
-    {
-        Assert.True(Host.RunUntil(() => UnityEngine.Object.FindObjectsOfType<Popup>().Length > 0, 120), Output.ToString());
-        Host.Frames(20);
-        UnityEngine.Object.FindObjectsOfType<PopupButton>().Single(b => b.popupButton == button).TapButton();
-    }
-
-    /// <summary>Waits for the special popup with T, through its opening.</summary>
-    T SpecialPopup<T>() where T : Component
-    {
-        Assert.True(Host.RunUntil(() => UnityEngine.Object.FindObjectsOfType<T>().Length > 0, 120), Output.ToString());
-        Host.Frames(20);
-        return UnityEngine.Object.FindObjectsOfType<T>().Single();
-    }
-
     static T[] Rows<T>(string content) where T : Component => GameObject.Find(content).GetComponentsInChildren<T>();
-
-    static string TextOf(Component c, string path) => c.transform.Find(path).GetComponent<Text>().text;
 
     bool Sent(K kind) => Output.ToString().Contains("actionkind = " + kind + Environment.NewLine);
 
@@ -193,7 +53,7 @@ public class CommunityJobsTests : GameTest
         Request(a, b);
         Request(d, b);
         Request(b, c);
-        LogIn(b);
+        SignIn(b);
         Open("Community");
 
         Tap("TapChangeApproval");
@@ -201,42 +61,42 @@ public class CommunityJobsTests : GameTest
         Assert.Equal(new[] { "A", "D" }, Rows<FriendListSet>(approval).Select(r => TextOf(r, "txtName")));
         Rows<FriendListSet>(approval)[0].TapApprovalButton();
         Answer(B.YES);
-        Assert.True(Until(() => share.friendList.Count == 1), Output.ToString());
-        Assert.Equal(a, share.friendList[0].user_id);
+        Assert.True(Until(() => Shared.friendList.Count == 1), Output.ToString());
+        Assert.Equal(a, Shared.friendList[0].user_id);
         Assert.Equal(new[] { "D" }, Rows<FriendListSet>(approval).Select(r => TextOf(r, "txtName")));
 
         Rows<FriendListSet>(approval)[0].TapDeniedButton();
         Answer(B.YES);
-        Assert.True(Until(() => share.approvalList.Count == 0));
+        Assert.True(Until(() => Shared.approvalList.Count == 0));
         Assert.Empty(Rows<FriendListSet>(approval));
 
         Tap("TapChangeRequest");
         Rows<FriendListSet>("Canvas/Request/ScrollView/Content").Single().TapCancelButton();
         Answer(B.YES);
-        Assert.True(Until(() => share.requestList.Count == 0));
+        Assert.True(Until(() => Shared.requestList.Count == 0));
 
         Tap("TapList");
         Rows<FriendListSet>("Canvas/List/ScrollView/Content").Single().TapCharaIcon();
-        var detail = SpecialPopup<FriendDetailPopup>();
+        var detail = Shown<FriendDetailPopup>();
         Assert.Equal(("A", "1"), (TextOf(detail, "Board/StatusText/NameText"), TextOf(detail, "Board/StatusText/LvText")));
         detail.TapCloseButton();
         Assert.True(Until(() => detail == null));
 
         // Everyone's side as the server keeps it.
-        Assert.Equal(b, LogIn(a).friendList.Single().user_id);
-        Assert.Empty(LogIn(d).requestFriendList);
-        Assert.Empty(LogIn(c).approvalFriendList);
+        Assert.Equal(b, SignIn(a).friendList.Single().user_id);
+        Assert.Empty(SignIn(d).requestFriendList);
+        Assert.Empty(SignIn(c).approvalFriendList);
     }
 
     [Fact]
     public void F18_SearchRejectsTheOwnIdAndSendsANineDigitOneButNoRequestFollows()
     {
         string a = NewUser("A"), b = NewUser("B");
-        LogIn(b);
+        SignIn(b);
         Open("Community");
 
         Tap("TapChangeSearch");
-        var search = SpecialPopup<SearchFriendPopup>();
+        var search = Shown<SearchFriendPopup>();
         Assert.Equal(b, TextOf(search, "Board/Text_YourID2"));
         var input = search.transform.Find("Board/Input_Search/Text_Hide").GetComponent<Text>();
         input.text = b;
@@ -250,14 +110,14 @@ public class CommunityJobsTests : GameTest
         search.EndEditText();
         Assert.Equal(long.Parse(a).ToString("N0", System.Globalization.CultureInfo.InvariantCulture), TextOf(search, "Board/Input_Search/Text_Disp"));
         search.TapSearchBtn();
-        Assert.True(Until(() => Sent(K.SEARCH_FRIEND) && comm.getSFriendData() != null), Output.ToString());
+        Assert.True(Until(() => Sent(K.SEARCH_FRIEND) && Comm.getSFriendData() != null), Output.ToString());
         Host.Frames(60);
-        Assert.Equal(a, comm.getSFriendData().retData.friend_list.Single().user_id);
+        Assert.Equal(a, Comm.getSFriendData().retData.friend_list.Single().user_id);
 
         // The result goes nowhere: no result popup, and REQUEST_FRIEND is never sent (unfinished).
-        Assert.Empty(share.requestList);
+        Assert.Empty(Shared.requestList);
         Assert.False(Sent(K.REQUEST_FRIEND));
-        Assert.Empty(LogIn(a).approvalFriendList);
+        Assert.Empty(SignIn(a).approvalFriendList);
     }
 
     [Fact]
@@ -265,7 +125,7 @@ public class CommunityJobsTests : GameTest
     {
         string a = NewUser("A"), b = NewUser("B");
         Request(a, b, permit: true);
-        LogIn(b);
+        SignIn(b);
         Open("Community");
 
         Tap("TapList");
@@ -281,7 +141,7 @@ public class CommunityJobsTests : GameTest
         Tap("TapList");
         Assert.False(Rows<FriendListSet>(list).Single().transform.Find("GutsButton").GetComponent<Button>().interactable);
         Host.Frames(60);
-        Assert.Equal(b, LogIn(a).mailList.Single().sender_user_id);
+        Assert.Equal(b, SignIn(a).mailList.Single().sender_user_id);
     }
 
     [Fact]
@@ -290,10 +150,10 @@ public class CommunityJobsTests : GameTest
         string a = NewUser("A"), b = NewUser("B");
         for (int i = 0; i < 3; i++)
         {
-            comm.setSSendGutsDataArgs(new SSendGutsDataArgs { user_id = a, sender_user_id = b });
+            Comm.setSSendGutsDataArgs(new SSendGutsDataArgs { user_id = a, sender_user_id = b });
             Assert.True(Send(K.SEND_MAIL_GUTS));
         }
-        LogIn(a);
+        SignIn(a);
         Open("Community");
 
         Tap("TapChangeMail");
@@ -303,17 +163,17 @@ public class CommunityJobsTests : GameTest
         Assert.True(button.interactable);
         Rows<MailListSet>(mail)[0].TapCheckButton();
         Answer(B.YES);
-        Assert.True(Until(() => share.playerData.user_guts == 6), Output.ToString());
-        Assert.Equal(2, share.mailList.Count);
+        Assert.True(Until(() => Shared.playerData.user_guts == 6), Output.ToString());
+        Assert.Equal(2, Shared.mailList.Count);
         Host.Frames(2);
         Assert.Equal(2, Rows<MailListSet>(mail).Length);
 
         Host.Frames(60);
         Tap("TapMailAllCheckButton");
         Answer(B.YES);
-        Assert.True(Until(() => share.playerData.user_guts == 8), Output.ToString());
+        Assert.True(Until(() => Shared.playerData.user_guts == 8), Output.ToString());
         Host.Frames(2);
-        Assert.Empty(share.mailList);
+        Assert.Empty(Shared.mailList);
         Assert.Empty(Rows<MailListSet>(mail));
         Assert.False(button.interactable);
     }
@@ -321,14 +181,14 @@ public class CommunityJobsTests : GameTest
     [Fact]
     public void F21_TheReviewRewardIsClaimedOnceThenTheStoreOnlyOpens()
     {
-        LogIn(NewUser("A"));
-        share.playerData.user_possess_cp = 0;
+        SignIn(NewUser("A"));
+        Shared.playerData.user_possess_cp = 0;
         Open("Community");
 
         Tap("TapReview");
         Answer(B.YES);
         Assert.True(Until(() => PlayerPrefs.GetInt("Community_Review") == 1), Output.ToString());
-        Assert.Equal((30000, 50), (share.playerData.user_possess_cp, share.playerData.user_present_gold));
+        Assert.Equal((30000, 50), (Shared.playerData.user_possess_cp, Shared.playerData.user_present_gold));
         Assert.Contains("OpenURL: https://www.google.co.jp", Output.ToString());
 
         Host.Frames(60);
@@ -363,7 +223,7 @@ public class CommunityJobsTests : GameTest
         string low = NewUser("low"), high = NewUser("high");
         foreach (var (id, score) in new[] { (low, 100), (high, 900000000) })
         {
-            comm.setSGetEndGameDataArgs(new SGetEndGameDataArgs
+            Comm.setSGetEndGameDataArgs(new SGetEndGameDataArgs
             {
                 user_id = id, chara_id = 1, chara_level = 2, chara_exp = 40, get_score = score, get_cp = 300,
                 user_chain = 7, user_combo = 3, fish_del_info = "1-3", rare_delete_flag = -1
@@ -371,7 +231,7 @@ public class CommunityJobsTests : GameTest
             Assert.True(Send(K.GAME_END));
         }
         Request(low, high, permit: true);
-        LogIn(low);
+        SignIn(low);
         Open("Ranking");
 
         const string list = "Canvas/pageNational/ScrollView/Content";
@@ -393,14 +253,14 @@ public class CommunityJobsTests : GameTest
         Assert.False(GameObject.Find("Canvas/pageTop/Target/btnFriend").GetComponent<Button>().interactable);
 
         Rows<SetRankingList>(list)[1].TapCharaIcon();
-        Assert.Equal("low", TextOf(SpecialPopup<FriendDetailPopup>(), "Board/StatusText/NameText"));
+        Assert.Equal("low", TextOf(Shown<FriendDetailPopup>(), "Board/StatusText/NameText"));
     }
 
     [Fact]
     public void F29_DebugButtonsGetEveryItemOnceSwitchTheSpecialFlagAndDeleteTheId()
     {
         string a = NewUser("A");
-        int items = LogIn(a).itemPossessionList.Count;
+        int items = SignIn(a).itemPossessionList.Count;
         Open("Home");
         var button = GameObject.Find("Debug_GetAllDataButton").GetComponent<Button>();
         Assert.True(button.interactable);
@@ -409,10 +269,10 @@ public class CommunityJobsTests : GameTest
         Assert.Equal(1, PlayerPrefs.GetInt("Debug_GetAllItem"));
         Assert.True(Until(() => button == null && GameObject.Find("Debug_GetAllDataButton") != null), Output.ToString());
         Host.Frames(2);
-        Assert.Equal("Home", SceneManager.GetActiveScene().name);
+        Assert.Equal("Home", Active);
         Assert.False(GameObject.Find("Debug_GetAllDataButton").GetComponent<Button>().interactable);
-        Assert.Equal(items + 7, share.itemPossessionList.Count);
-        Assert.Equal(2, share.charaPossessionList.Count);
+        Assert.Equal(items + 7, Shared.itemPossessionList.Count);
+        Assert.Equal(2, Shared.charaPossessionList.Count);
 
         var board = GameObject.Find("Common/BlackBoard").GetComponent<GameBlackBoard>();
         Tap("TapSpecialOn");
@@ -425,7 +285,7 @@ public class CommunityJobsTests : GameTest
         Assert.True(Until(() => PlayerPrefs.GetString("Setting_UserId") == ""));
         Host.Frames(30);
         Answer(B.OK);
-        Assert.True(Until(() => SceneManager.GetActiveScene().name == "Title"), Output.ToString());
+        Assert.True(Until(() => Active == "Title"), Output.ToString());
         Assert.True(Host.QuitRequested);
     }
 }

@@ -11,30 +11,8 @@ using Xunit;
 /// the area and attribution name tables, and the character popup's answer read back as a number.
 /// (The scene names reaching LoadScene: StartTests, opening TITLE to Title.)
 /// </summary>
-public class DefinesTests : GameTest
+public class DefinesTests : FishingHarness
 {
-    /// <summary>The shared managers, as the fishing scenes find them by name (InitCommon keeps them across scenes).</summary>
-    static GameObject CreateCommon()
-    {
-        var common = new GameObject("Common", typeof(InitCommon));
-        Child(common, "BlackBoard", typeof(GameBlackBoard), typeof(NetworkBlackBoard), typeof(SceneChangeBlackBoard),
-            typeof(ServerDataShareData), typeof(SelectItemBlackBoard), typeof(RankingShareData), typeof(SpriteBlackBoard),
-            typeof(ShopShareData), typeof(DownloadShareData));
-        Child(common, "State", typeof(SceneChangeState));
-        Child(common, "SEFish", typeof(SEManager));
-        Child(common, "BGMFish", typeof(BGMManager));
-        Child(common, "Master", typeof(MasterTable), typeof(InitMaster));
-        Child(common, "UserData", typeof(UserDataTable), typeof(LoadUserData), typeof(SaveUserData));
-        Child(common, "Network", typeof(CommunicateIF));
-        Child(common, "SceneChange", typeof(SceneChangeManager), typeof(SceneChangeEffect));
-        Child(common, "Popup", typeof(PopupManager), typeof(MakePopupData), typeof(SpecialPopupManager), typeof(MakeSpecialPopupData));
-        Child(common, "Load", typeof(LoadAssets));
-        Child(common, "Shop", typeof(ShopManager));
-        Child(common, "Init", typeof(InitGame), typeof(CheckDownloadList));
-        Child(common, "SelectFish", typeof(SelectFish));
-        return common;
-    }
-
     static GameObject Child(GameObject parent, string name, params Type[] components)
     {
         var child = new GameObject(name, components);
@@ -47,7 +25,7 @@ public class DefinesTests : GameTest
     [Fact]
     public void ChainSoundsRiseToGameC20AndStayThere()
     {
-        CreateCommon();
+        CommonSet();
         new GameObject("GameMaster");
         new GameObject("BallMakerContainer");
         new GameObject("ParticleContainer");
@@ -73,6 +51,7 @@ public class DefinesTests : GameTest
         var game = Find<GameBlackBoard>("BlackBoard");
         game.charaAttribution = -1;
         game.chainSoundNum = 17;
+        Find<SEManager>("SEFish").seClips = null;   // no clips: SEManager names each sound it is asked for
 
         // A normal chain, as GameMaster starts it on release.
         var animation = new GameObject("ChainAnimation", typeof(ChainAnimationScript)).GetComponent<ChainAnimationScript>();
@@ -80,7 +59,6 @@ public class DefinesTests : GameTest
         animation.StartCoroutine(animation.DestroyAnimation());
         Assert.True(Host.RunUntil(() => game.chainSoundNum == 19 && game.comboCount == 3, 120), Output.ToString());
 
-        // SEManager has no clips here, so it names each sound it is asked for.
         string log = Output.ToString();
         Assert.Contains(": GAME_C19", log);
         Assert.Equal(2, log.Split(": GAME_C20").Length - 1);
@@ -91,7 +69,7 @@ public class DefinesTests : GameTest
     [Fact]
     public void AreaPickedInTheEntryComboBoxShowsUnderTheSameNameInTheRanking()
     {
-        CreateCommon();
+        CommonSet();
         var entry = new GameObject("Main Camera", typeof(EntryScript)).GetComponent<EntryScript>();
         var area = new GameObject("Area", typeof(AComboBox), typeof(AreaComboBox)).GetComponent<AreaComboBox>();
         area.comboBox = area.GetComponent<AComboBox>();
@@ -116,7 +94,7 @@ public class DefinesTests : GameTest
     [Fact]
     public void MaterialDetailNamesTheAttributionAndThePart()
     {
-        CreateCommon();
+        CommonSet();
         var list = new GameObject("MaterialList");
         var status = Child(list, "ItemStatus");
         Child(status, "MaterialFore", typeof(Image));
@@ -138,7 +116,7 @@ public class DefinesTests : GameTest
     [Fact]
     public void CharacterPopupAnswerBoxedAsTheEnumIsReadAsChangeOrRelease()
     {
-        CreateCommon();
+        CommonSet();
         // The character detail popup and the release popup, as MakeSpecialPopupData names them.
         var status = new GameObject("StatusPopup", typeof(SpecialPopup), typeof(StatusPopup));
         foreach (var name in new[] { "CharaStageText", "AttributionText", "SpecialFormText", "KindText", "NameText",

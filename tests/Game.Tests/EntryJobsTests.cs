@@ -3,7 +3,6 @@ using System.IO;
 using System.Linq;
 using Kender.uGUI;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using UnityEngine.StandIn;
 using UnityEngine.UI;
 using Xunit;
@@ -12,67 +11,25 @@ using Xunit;
 /// The fishing game's way in, as the player drives it through the start's scenes with the server
 /// stand-in answering: log in, register, first gacha, download, the status header, purchase recovery.
 /// </summary>
-public class EntryJobsTests : GameTest
+public class EntryJobsTests : FishingHarness
 {
-    static string Active => SceneManager.GetActiveScene().name;
-    static GameObject Camera => GameObject.Find("Main Camera");
-    static ServerDataShareData Shared => GameObject.Find("Common/BlackBoard").GetComponent<ServerDataShareData>();
-    static string Text(string path) => GameObject.Find(path).GetComponent<Text>().text;
-
     public EntryJobsTests()
     {
-        ServerFixture.Start();
+        Start();
     }
 
-    sealed class Caller : MonoBehaviour
-    {
-        public bool? result;
-        void CommCallBack(bool commResult) => result = commResult;
-    }
-
-    /// <summary>The start's kept "Common" set and scene loader, then the named scene.</summary>
-    static void Open(string scene)
-    {
-        Scenes.Install("fishing");
-        SceneManager.LoadScene(scene);
-        Host.Frames(2);
-    }
-
-    /// <summary>A user on the server (ADD_USER_DATA as Entry sends it), saved as the player's id with this entry stage.</summary>
+    /// <summary>A user on the server, saved as the player's id with this entry stage.</summary>
     static string Registered(int entryStage)
     {
-        var comm = GameObject.Find("Common/Network").GetComponent<CommunicateIF>();
-        var caller = new GameObject("Caller").AddComponent<Caller>();
-        comm.setSAddUserDataArgs(new SAddUserDataArgs { user_name = "釣り人", user_area = 12, user_invitation_id = "0", user_chara_gender = 1 });
-        comm.StartCommunicateServer(CommunicateDefine.ACTION_KIND.ADD_USER_DATA, caller.gameObject);
-        Assert.True(Host.RunUntil(() => caller.result == true, 600));
-        UnityEngine.Object.Destroy(caller.gameObject);
-        string id = comm.getSAddUserData().retData.user_id;
-        PlayerPrefs.SetString("Setting_UserId", id);
+        string id = NewUser();
         PlayerPrefs.SetInt("Entry_Stage", entryStage);
         return id;
-    }
-
-    /// <summary>The content as an earlier download left it: files and version records in persistentDataPath.</summary>
-    void Downloaded()
-    {
-        string from = Path.Combine(ServerFixture.ContentDir, "DownloadFile");
-        foreach (string file in Directory.GetFiles(from, "*", SearchOption.AllDirectories))
-        {
-            string to = Path.Combine(DataDir, Path.GetRelativePath(from, file));
-            Directory.CreateDirectory(Path.GetDirectoryName(to));
-            File.Copy(file, to);
-        }
-        Directory.CreateDirectory(Path.Combine(DataDir, "UserData"));
-        foreach (string list in Directory.GetFiles(Path.Combine(ServerFixture.ContentDir, "DownloadList")))
-            File.Copy(list, Path.Combine(DataDir, "UserData", Path.GetFileName(list)));
     }
 
     /// <summary>Title: the player taps, and the game goes on until the next scene is loaded.</summary>
     static void TapTitle()
     {
-        SceneManager.LoadScene("Title");
-        Host.Frames(2);
+        Open("Title");
         Host.Tap(Vector3.zero);
         Assert.True(Host.RunUntil(() => Active != "Title", 60 * 60));
         Host.Frames(2);
@@ -89,7 +46,6 @@ public class EntryJobsTests : GameTest
     public void AReturningUserLogsInToHomeWithTheHeaderFilled()
     {
         Downloaded();
-        Open("Title");
         string id = Registered(2);
 
         TapTitle();
@@ -107,7 +63,6 @@ public class EntryJobsTests : GameTest
     public void ANewUserAgreesEntersNameAreaAndGenderAndIsRegistered()
     {
         Downloaded();
-        Open("Title");
         TapTitle();
         Host.Frames(60);
         AssertPanel("Agreement");
@@ -115,8 +70,8 @@ public class EntryJobsTests : GameTest
 
         entry.TapOkAgreement();
         Host.Frames(30);
-        GameObject.Find("Popup").GetComponentsInChildren<PopupButton>().Single(b => b.popupButton == PopupDefine.POPUP_BUTTON.YES).TapButton();
-        Host.Frames(150);
+        Answer(PopupDefine.POPUP_BUTTON.YES);
+        Host.Frames(130);
         AssertPanel("UserEntry");
         GameObject.Find("InputName/Text").GetComponent<Text>().text = "太郎";
         GameObject.Find("AreaBox").GetComponent<AComboBox>().SelectedIndex = 12;   // 東京都
@@ -145,19 +100,11 @@ public class EntryJobsTests : GameTest
     public void TheFirstGachaGivesFiveItemsAndLeadsHome()
     {
         Downloaded();
-        Open("Title");
         Registered(1);
         TapTitle();
         Host.Frames(60);
         Assert.Equal("Entry", Active);
         AssertPanel("FirstGacha");
-        for (int i = 0; i < 5; i++)   // the result icons, as the scene holds them
-        {
-            var result = GameObject.Find("GachaResult/Result" + i);
-            foreach (string part in new[] { "IconBack", "IconFore" }) new GameObject(part, typeof(Image)).transform.SetParent(result.transform, false);
-            result.AddComponent<SetBigIcon>();
-            result.AddComponent<ItemInformationButton>().targetMessege = "SpecialItemInformationPopup";
-        }
 
         Camera.GetComponent<EntryScript>().TapGachaButton();
         Assert.True(Host.RunUntil(() => GameObject.Find("GachaResult").transform.localPosition == SceneDefine.SCREEN_POSITION_IN, 60 * 30));
@@ -176,7 +123,6 @@ public class EntryJobsTests : GameTest
     [Fact]
     public void NewContentIsDownloadedOnTheWayHome()
     {
-        Open("Title");
         Registered(2);
 
         TapTitle();
@@ -197,18 +143,15 @@ public class EntryJobsTests : GameTest
     public void TheHeaderGivesBackAGutsEveryTenMinutes()
     {
         Downloaded();
-        Open("Title");
         Registered(2);
         TapTitle();
         Host.Frames(60);
-        var leave = new GameObject("LeaveProcess").AddComponent<LeaveProcess>();
-        Host.Frame();
         int Icons() => Enumerable.Range(1, 5).Count(i => GameObject.Find("UserInfoBoard/Guts/Guts_Icons/Guts_Icon_" + i) != null);
 
         // Two left after a round 30 minutes less a second ago: two came back, the third is a second away.
         Shared.playerData.user_guts = 2;
         Shared.playerData.user_last_use_guts = DateTime.Now.AddMinutes(-30).AddSeconds(1);
-        leave.SendMessage("OnApplicationPause", false);   // back from the background
+        GameObject.Find("Common").SendMessage("OnApplicationPause", false);   // back from the background
         Host.Frame();
         Assert.Equal(4, Icons());
         Assert.Equal("00:00", Text("UserInfoBoard/Guts/GutsTime_Value"));
@@ -223,7 +166,6 @@ public class EntryJobsTests : GameTest
     public void TheHeaderCapsLargeBalancesAndShowsGutsAboveFiveAsAPlus()
     {
         Downloaded();
-        Open("Title");
         Registered(2);
         TapTitle();
         Host.Frames(60);
@@ -239,7 +181,6 @@ public class EntryJobsTests : GameTest
     public void AReceiptLeftUnconsumedIsSentAtHomeAndTheServerPaysNothing()
     {
         Downloaded();
-        Open("Title");
         Registered(2);
         PlayerPrefs.SetString("TEMP_RECEIPT_SAVE", "token-1");
         PlayerPrefs.SetString("TEMP_PRODUCTID_SAVE", "gold_100");

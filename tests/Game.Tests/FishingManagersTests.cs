@@ -12,34 +12,18 @@ using Xunit;
 /// <summary>
 /// The fishing game's managers (MakePopupData, SEManager, BGMManager, LoadAssets) as their callers use them.
 /// </summary>
-public class FishingManagersTests : GameTest
+public class FishingManagersTests : FishingHarness
 {
     // A 1x1 PNG, as DownloadManager leaves in persistentDataPath.
     static readonly byte[] Png = Convert.FromBase64String(
         "iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAADUlEQVR42mNkYPhfDwAChwGA60e6kgAAAABJRU5ErkJggg==");
-
-    static GameObject Child(GameObject parent, string name, params Type[] components)
-    {
-        var g = new GameObject(name, components);
-        g.transform.SetParent(parent.transform, false);
-        return g;
-    }
-
-    /// <summary>The "Common" set as the start makes it (kept across scenes).</summary>
-    static GameObject BuildCommon()
-    {
-        var b = new SceneBuild();
-        Scenes.FishingCommon(b);
-        b.Done(true);
-        return GameObject.Find("Common");
-    }
 
     [Fact]
     public void RetryPopupOfInitGameShowsYesNoAndNoGoesToTitleKeepingCommon()
     {
         var loaded = new System.Collections.Generic.List<string>();
         Host.SceneLoader = name => loaded.Add(name);
-        BuildCommon();
+        CommonSet();
         var sceneObject = new GameObject("Canvas");
         Host.Frame();
 
@@ -83,14 +67,10 @@ public class FishingManagersTests : GameTest
     [Fact]
     public void VolumeSetInSettingPopupReachesManagersAndIsKeptForNextStart()
     {
-        BuildCommon();
-        var setting = new GameObject("SpecialPopup_Setting", typeof(SpecialPopup), typeof(SettingPopup));
-        var board = Child(setting, "Board");
-        Child(board, "BGMSlider", typeof(Slider));
-        Child(board, "SESlider", typeof(Slider));
+        CommonSet();
+        var popup = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Common/Popup/SpecialFrame/SpecialPopup_Setting")).GetComponent<SettingPopup>();
         Host.Frame();
 
-        var popup = setting.GetComponent<SettingPopup>();
         popup.ChangeBGMVolume(0.25f);
         popup.ChangeSEVolume(0.5f);
         Assert.Equal(0.25f, GameObject.Find("BGMFish").GetComponent<AudioSource>().volume);
@@ -99,7 +79,7 @@ public class FishingManagersTests : GameTest
         Assert.Equal(0.75f, PlayerPrefs.GetFloat("Setting_BGMVolume"));
 
         Host.Reset();
-        BuildCommon();
+        CommonSet();
         Assert.Equal(0.25f, GameObject.Find("BGMFish").GetComponent<AudioSource>().volume);
         Assert.Equal(0.5f, GameObject.Find("SEFish").GetComponent<AudioSource>().volume);
     }
@@ -107,9 +87,7 @@ public class FishingManagersTests : GameTest
     [Fact]
     public void StopBGMFadesOutAndCountsAsStoppedAtOnce()
     {
-        var bgm = new GameObject("BGMFish", typeof(AudioSource), typeof(BGMManager)).GetComponent<BGMManager>();
-        bgm.bgmClips = new[] { "TITLE", "MENU", "GAME_0", "GAME_1" }
-            .Select(n => (AudioClip)Resources.Load("BGM/" + n, typeof(AudioClip))).ToArray();
+        var bgm = CommonSet().transform.Find("BGMFish").GetComponent<BGMManager>();
         var source = bgm.GetComponent<AudioSource>();
         bgm.PlayBGM(AudioDefine.BGM_KIND.GAME_0);
         Assert.True(bgm.isPlayingBGM());
@@ -128,7 +106,7 @@ public class FishingManagersTests : GameTest
     [Fact]
     public void LoadSpritesFailsWhileAFishImageIsMissingAndFillsTheTablesOnceFound()
     {
-        var common = BuildCommon();
+        var common = CommonSet();
         Host.Frame();
         var master = common.transform.Find("Master").GetComponent<MasterTable>();
         master.setMstItemTable(new MstItemTable { recs = new() { new MstItem { item_kind_id = 2, item_id = 15 } } });
@@ -140,9 +118,7 @@ public class FishingManagersTests : GameTest
         bool LoadSprites()
         {
             var routine = (IEnumerator)typeof(InitGame).GetMethod("LoadSprites", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(init, null);
-            bool done = false;
-            init.StartCoroutine(Then(init, routine, () => done = true));
-            Assert.True(Host.RunUntil(() => done, 300));
+            Assert.True(RunToEnd(init, routine, 300));
             return (bool)typeof(InitGame).GetField("succeededLoadSpriteFlg", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(init);
         }
 
@@ -155,11 +131,5 @@ public class FishingManagersTests : GameTest
         Assert.True(LoadSprites());
         Assert.NotNull(sprites.fish_sprites[0].recs.Find(r => r.data_id == 7).sprite_data);
         Assert.Single(sprites.item_sprites[2].recs);
-    }
-
-    static IEnumerator Then(MonoBehaviour owner, IEnumerator routine, Action done)
-    {
-        yield return owner.StartCoroutine(routine);
-        done();
     }
 }
