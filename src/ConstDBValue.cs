@@ -17,11 +17,12 @@ public class ConstDBValue {
 	};
 
 	/// <summary>
-	/// 属性名, indexed by attribution 0..4: the order of MyStatusScene's attribution buttons
-	/// (TapHotButton 0 to TapCoolButton 4).
+	/// 属性名, indexed by attribution 0..6: the order of MyStatusScene's attribution buttons
+	/// (TapHotButton 0 to TapCoolButton 4), then the fish-only attributions 5 and 6 that
+	/// SelectFish always adds (GameDefine.ELEMENT Boss 大物, Special 特殊).
 	/// </summary>
 	public static readonly string[] ATTRIBUTION_NAME = {
-		"ホット", "キュート", "カリスマ", "ジーニアス", "クール",
+		"ホット", "キュート", "カリスマ", "ジーニアス", "クール", "大物", "特殊",
 	};
 
 	/// <summary>

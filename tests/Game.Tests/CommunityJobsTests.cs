@@ -226,7 +226,7 @@ public class CommunityJobsTests : FishingHarness
             Comm.setSGetEndGameDataArgs(new SGetEndGameDataArgs
             {
                 user_id = id, chara_id = 1, chara_level = 2, chara_exp = 40, get_score = score, get_cp = 300,
-                user_chain = 7, user_combo = 3, fish_del_info = "1-3", rare_delete_flag = -1
+                user_chain = 7, user_combo = 3, fish_del_info = "0-3", rare_delete_flag = -1
             });
             Assert.True(Send(K.GAME_END));
         }

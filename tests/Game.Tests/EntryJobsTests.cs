@@ -134,7 +134,7 @@ public class EntryJobsTests : FishingHarness
         Assert.True(Host.RunUntil(() => Active != "MENU_HOME" || (shown = Text("PercentageText")) == "ダウンロード中・・100%", 60 * 60), shown);
         Assert.True(Host.RunUntil(() => Active == "Home", 60 * 60));
 
-        foreach (string file in new[] { "Master/MstFish.txt", "Characters/Standing/1/1.png", "Items/Icons/0/1.png", "Fishes/7/0.png", "UserData/DownloadFishList.txt" })
+        foreach (string file in new[] { "Master/MstFish.txt", "Characters/Standing/1/1.png", "Items/Icons/0/1.png", "Fishes/6/0.png", "UserData/DownloadFishList.txt" })
             Assert.True(File.Exists(Path.Combine(DataDir, file)), file);
         Assert.Equal(7, GameObject.Find("Common/Master").GetComponent<MasterTable>().getMstFishTable().recs.Count);
     }

@@ -190,7 +190,7 @@ public class ItemJobsTests : FishingHarness
     [Fact]
     public void PictureBookDetailShowsACaughtFishAndHidesAnUncaughtOne()
     {
-        var share = Player(caught: "3-2");
+        var share = Player(caught: "2-2");
         Open("PictureBook");
         var rows = GameObject.Find("Canvas/ScrollView/Content").transform;
         Assert.True(Host.RunUntil(() => rows.childCount == 7, 60)); // one row a fish of the master
@@ -198,10 +198,10 @@ public class ItemJobsTests : FishingHarness
 
         PictureBookPopup Detail(int fishId)
         {
-            rows.GetChild(fishId - 1).GetComponent<PopupPictureBookButton>().OnClickButton();
+            rows.GetChild(fishId).GetComponent<PopupPictureBookButton>().OnClickButton();
             return Shown<PictureBookPopup>();
         }
-        var popup = Detail(3);
+        var popup = Detail(2);
         Assert.Equal(("イワシ", "カリスマ", "300"), (Text("Board/nameText"), Text("Board/attributeText"), Text("Board/getpointText")));
         var image = popup.transform.Find("Board/Image").GetComponent<Image>();
         Assert.NotNull(image.sprite);
@@ -209,9 +209,15 @@ public class ItemJobsTests : FishingHarness
         popup.TapBackButton();
         Assert.True(Host.RunUntil(() => popup == null, 120));
 
-        popup = Detail(2);
+        popup = Detail(1);
         Assert.Equal(("???", "キュート", "???"), (Text("Board/nameText"), Text("Board/attributeText"), Text("Board/getpointText")));
         Assert.Equal(new Color(0.1f, 0.1f, 0.1f, 1f), popup.transform.Find("Board/Image").GetComponent<Image>().color);
+        popup.TapBackButton();
+        Assert.True(Host.RunUntil(() => popup == null, 120));
+
+        // The last fish too: ids run 0 to the master count - 1; attribution 6 is the special one.
+        Assert.NotNull(Detail(6).transform.Find("Board/Image").GetComponent<Image>().sprite);
+        Assert.Equal("特殊", Text("Board/attributeText"));
     }
 
     /// <summary>The item list as MyStatus's rod button opens it, its fade ended; its "Main Camera".</summary>

@@ -189,7 +189,7 @@ public class ServerTests : FishingHarness
         Comm.setSGetEndGameDataArgs(new SGetEndGameDataArgs
         {
             user_id = id, chara_id = 1, chara_level = 2, chara_exp = 40, get_score = 1234, get_cp = 300,
-            user_chain = 7, user_combo = 3, fish_del_info = "1-3,2-0", rare_delete_flag = 2
+            user_chain = 7, user_combo = 3, fish_del_info = "0-3,1-0", rare_delete_flag = 2
         });
         Assert.True(Send(K.GAME_END));
         var end = Comm.getSGetEndGameData().retData;
