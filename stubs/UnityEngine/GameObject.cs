@@ -14,7 +14,6 @@ namespace UnityEngine
         public Transform transform { get; internal set; }
         public GameObject gameObject => this;
         public string tag { get; set; } = "Untagged";
-        public int layer { get; set; }
 
         public GameObject() : this("New Game Object") { }
         public GameObject(string name) : this(name, Type.EmptyTypes) { }
@@ -27,7 +26,7 @@ namespace UnityEngine
         }
         internal GameObject(GameObject copyOf)
         {
-            name = copyOf.name; tag = copyOf.tag; layer = copyOf.layer; active = copyOf.active;
+            name = copyOf.name; tag = copyOf.tag; active = copyOf.active;
         }
 
         internal void Attach(Component c)
@@ -87,7 +86,6 @@ namespace UnityEngine
             }
             return null;
         }
-        public static GameObject FindWithTag(string tag) => FindGameObjectsWithTag(tag).FirstOrDefault();
         public static GameObject[] FindGameObjectsWithTag(string tag) => Engine.Live().Where(g => g.tag == tag && g.activeInHierarchy).ToArray();
 
         public void SendMessage(string methodName) => SendMessage(methodName, null, SendMessageOptions.RequireReceiver);

@@ -59,8 +59,6 @@ namespace UnityEngine.StandIn
         public static void Tap(Vector3 position) { Input.mousePosition = position; Input.held = true; Input.releaseNext = true; }
         /// <summary>Input.touches from now until the next call.</summary>
         public static void SetTouches(params Touch[] touches) => Input.touchList = touches ?? new Touch[0];
-        /// <summary>Sends OnApplicationPause(paused) to every active component (an addition to COMMON.md).</summary>
-        public static void ApplicationPause(bool paused) => Engine.Send(Engine.objects.ToArray(), "OnApplicationPause", paused, SendMessageOptions.DontRequireReceiver);
 
         /// <summary>For WWW/UnityWebRequest: the next Frame() waits for the task first.</summary>
         internal static void TrackRequest(Task t) { lock (Engine.requests) Engine.requests.Add(t); }

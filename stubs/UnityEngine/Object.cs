@@ -37,7 +37,6 @@ namespace UnityEngine
         /// <summary>Takes effect at the end of the frame (after t seconds of scaled time).</summary>
         public static void Destroy(Object obj) => Destroy(obj, 0f);
         public static void Destroy(Object obj, float t) { if (!IsNull(obj)) Engine.pendingDestroy.Add((obj, Time.now + t)); }
-        public static void DestroyImmediate(Object obj) => Engine.DestroyNow(obj);
 
         public static void DontDestroyOnLoad(Object target)
         {

@@ -16,8 +16,6 @@ namespace UnityEngine
         static int frames;
         public static float time => (float)now;
         public static float deltaTime => (float)(Step * timeScale);
-        public static float unscaledDeltaTime => (float)Step;
-        public static float unscaledTime => (float)real;
         public static float realtimeSinceStartup => (float)real;
         public static float timeScale { get; set; } = 1f;
         public static float fixedDeltaTime { get; set; } = 0.02f;
@@ -33,7 +31,6 @@ namespace UnityEngine
     {
         public int fingerId { get; set; }
         public Vector2 position { get; set; }
-        public Vector2 deltaPosition { get; set; }
         public TouchPhase phase { get; set; }
         public int tapCount { get; set; }
     }
@@ -48,17 +45,13 @@ namespace UnityEngine
         public static bool GetMouseButton(int button) => button == 0 && held;
         public static bool GetMouseButtonDown(int button) => button == 0 && held && !prevHeld;
         public static bool GetMouseButtonUp(int button) => button == 0 && !held && prevHeld;
-        public static bool GetKey(KeyCode key) => key == KeyCode.Mouse0 && GetMouseButton(0);
         public static bool GetKeyDown(KeyCode key) => key == KeyCode.Mouse0 && GetMouseButtonDown(0);
         public static bool GetKeyUp(KeyCode key) => key == KeyCode.Mouse0 && GetMouseButtonUp(0);
         public static Touch[] touches => (Touch[])touchList.Clone();
         public static int touchCount => touchList.Length;
-        public static Touch GetTouch(int index) => touchList[index];
         internal static void EndFrame() { prevHeld = held; if (releaseNext) { held = false; releaseNext = false; } }
         internal static void Clear() { held = prevHeld = releaseNext = false; touchList = new Touch[0]; mousePosition = default; multiTouchEnabled = true; }
     }
-
-    public enum LogType { Error, Assert, Warning, Log, Exception }
 
     /// <summary>Writes to StandIn.Host.Log: "msg", "Warning: msg", "Error: msg", "Exception: ...".</summary>
     public static class Debug
@@ -71,8 +64,6 @@ namespace UnityEngine
         public static void LogError(object message) => Write("Error: ", message);
         public static void LogError(object message, Object context) => Write("Error: ", message);
         public static void LogFormat(string format, params object[] args) => Write("", string.Format(format, args));
-        public static void LogWarningFormat(string format, params object[] args) => Write("Warning: ", string.Format(format, args));
-        public static void LogErrorFormat(string format, params object[] args) => Write("Error: ", string.Format(format, args));
         public static void LogException(Exception e)
         {
             var at = e.StackTrace?.Split('\n').FirstOrDefault()?.Trim();
@@ -86,7 +77,6 @@ namespace UnityEngine
     {
         public static RuntimePlatform platform => RuntimePlatform.Android;
         public static bool isEditor => false;
-        public static bool isMobilePlatform => true;
         public static bool isShowingSplashScreen => false;
         public static int targetFrameRate { get; set; } = -1;
         public static NetworkReachability internetReachability => NetworkReachability.ReachableViaLocalAreaNetwork;
@@ -178,9 +168,7 @@ namespace UnityEngine
     public class Camera : Behaviour
     {
         public static Camera main => Object.FindObjectsOfType<Camera>().FirstOrDefault(c => c.enabled && c.CompareTag("MainCamera"));
-        public float orthographicSize { get; set; } = 5f;
         public Vector3 ScreenToWorldPoint(Vector3 position) => position;
-        public Vector3 WorldToScreenPoint(Vector3 position) => position;
     }
 }
 

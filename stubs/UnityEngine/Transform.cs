@@ -32,7 +32,6 @@ namespace UnityEngine
             });
             if (worldPositionStays) { position = world; eulerAngles = worldEuler; }
         }
-        public bool IsChildOf(Transform p) { for (var t = this; t != null; t = t.parentT) if (t == p) return true; return false; }
 
         /// <summary>Child path "a/b/c", inactive children included.</summary>
         public Transform Find(string n)
@@ -47,9 +46,7 @@ namespace UnityEngine
             }
             return t;
         }
-        public Transform FindChild(string n) => Find(n);
 
-        public int GetSiblingIndex() => parentT?.children.IndexOf(this) ?? 0;
         public void SetSiblingIndex(int index)
         {
             if (parentT == null) return;
@@ -66,7 +63,6 @@ namespace UnityEngine
             set => localPos = parentT == null ? value : value - parentT.position;
         }
         public Vector3 localScale { get => scale; set => scale = value; }
-        public Vector3 lossyScale => scale;
         public Vector3 localEulerAngles { get => localEuler; set => localEuler = value; }
         public Vector3 eulerAngles
         {
@@ -76,8 +72,6 @@ namespace UnityEngine
         public Quaternion localRotation { get => Quaternion.Euler(localEuler.x, localEuler.y, localEuler.z); set => localEuler = ToEuler(value); }
         public Quaternion rotation { get { var e = eulerAngles; return Quaternion.Euler(e.x, e.y, e.z); } set => eulerAngles = ToEuler(value); }
         public void Rotate(Vector3 eulers) => localEuler = localEuler + eulers;
-        public void Rotate(float x, float y, float z) => Rotate(new Vector3(x, y, z));
-        public void Translate(Vector3 v) => localPos = localPos + v;
 
         // Unity's Z-X-Y Euler order, degrees in [0, 360).
         static Vector3 ToEuler(Quaternion q)
@@ -95,7 +89,6 @@ namespace UnityEngine
     {
         public Vector2 sizeDelta { get; set; } = new Vector2(100f, 100f);
         public Vector2 pivot { get; set; } = new Vector2(0.5f, 0.5f);
-        public Vector2 anchoredPosition { get => localPosition; set => localPosition = new Vector3(value.x, value.y, localPosition.z); }
         public Rect rect => new Rect(-pivot.x * sizeDelta.x, -pivot.y * sizeDelta.y, sizeDelta.x, sizeDelta.y);
     }
 }
