@@ -46,12 +46,10 @@ namespace UnityEngine
 
     public class LineRenderer : Renderer
     {
-        List<Vector3> positions;
-        LineRenderer owner; // a copy made by Instantiate gets a list of its own
+        List<Vector3> positions = new List<Vector3>(); // Instantiate gives a copy a list of its own
 
         public void SetPosition(int index, Vector3 position)
         {
-            if (owner != this) { positions = positions == null ? new List<Vector3>() : new List<Vector3>(positions); owner = this; }
             while (positions.Count <= index) positions.Add(Vector3.zero);
             positions[index] = position;
         }

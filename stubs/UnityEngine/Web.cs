@@ -11,8 +11,8 @@ namespace UnityEngine
 {
     // One request in flight. STANDIN_HOSTS ("host=addr:port,...", read per request) sends a listed
     // host to addr over plain http, same path and query; a host neither listed nor loopback fails
-    // without a request. Done once the task has ended and a later
-    // frame has begun (Host.Frame waits for it), so results never arrive mid-frame.
+    // without a request. Done once the task has ended and a later frame has begun (Host.Frame
+    // waits for it), so results never arrive mid-frame.
     internal sealed class WebTransfer
     {
         static readonly HttpClient client = new HttpClient(new HttpClientHandler { UseProxy = false }) { Timeout = TimeSpan.FromSeconds(30) };

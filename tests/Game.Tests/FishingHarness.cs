@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.StandIn;
@@ -129,6 +130,15 @@ public abstract class FishingHarness : GameTest
     {
         var init = GameObject.Find("Common/Master").GetComponent<InitMaster>();
         Assert.True(RunToEnd(init, init.LoadMaster()) && init.succeededFlg);
+    }
+
+    /// <summary>InitGame's sprite loading (LoadSprites, the step StartInitGame runs after the masters), run to its end; whether it succeeded.</summary>
+    protected static bool LoadSprites(int frames = 600)
+    {
+        const BindingFlags inside = BindingFlags.NonPublic | BindingFlags.Instance;
+        var init = GameObject.Find("Common/Init").GetComponent<InitGame>();
+        Assert.True(RunToEnd(init, (IEnumerator)typeof(InitGame).GetMethod("LoadSprites", inside).Invoke(init, null), frames));
+        return (bool)typeof(InitGame).GetField("succeededLoadSpriteFlg", inside).GetValue(init);
     }
 
     /// <summary>Runs the coroutine on owner to its end; whether it ended within the frames.</summary>

@@ -1,8 +1,6 @@
 using System;
-using System.Collections;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.StandIn;
@@ -114,21 +112,13 @@ public class FishingManagersTests : FishingHarness
         Directory.CreateDirectory(Path.Combine(DataDir, "Items/Icons/2"));
         File.WriteAllBytes(Path.Combine(DataDir, "Items/Icons/2/15.png"), Png);
 
-        var init = common.transform.Find("Init").GetComponent<InitGame>();
-        bool LoadSprites()
-        {
-            var routine = (IEnumerator)typeof(InitGame).GetMethod("LoadSprites", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(init, null);
-            Assert.True(RunToEnd(init, routine, 300));
-            return (bool)typeof(InitGame).GetField("succeededLoadSpriteFlg", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(init);
-        }
-
-        Assert.False(LoadSprites());
+        Assert.False(LoadSprites(300));
         var sprites = common.transform.Find("BlackBoard").GetComponent<SpriteBlackBoard>();
         Assert.NotNull(sprites.item_sprites[2].recs.Find(r => r.data_id == 15).sprite_data);
 
         Directory.CreateDirectory(Path.Combine(DataDir, "Fishes/7"));
         File.WriteAllBytes(Path.Combine(DataDir, "Fishes/7/0.png"), Png);
-        Assert.True(LoadSprites());
+        Assert.True(LoadSprites(300));
         Assert.NotNull(sprites.fish_sprites[0].recs.Find(r => r.data_id == 7).sprite_data);
         Assert.Single(sprites.item_sprites[2].recs);
     }

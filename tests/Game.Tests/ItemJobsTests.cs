@@ -1,7 +1,5 @@
-using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.StandIn;
 using UnityEngine.UI;
@@ -46,8 +44,7 @@ public class ItemJobsTests : FishingHarness
         }
         SignIn(id);
         GameObject.Find("Common/BlackBoard").GetComponent<NetworkBlackBoard>().cantTapButton = false; // as the scene change after login leaves it
-        var initGame = GameObject.Find("Common/Init").GetComponent<InitGame>();
-        Assert.True(RunToEnd(initGame, (IEnumerator)typeof(InitGame).GetMethod("LoadSprites", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(initGame, null)));
+        LoadSprites();
         return Shared;
     }
 
