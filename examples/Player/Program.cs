@@ -1,16 +1,20 @@
 using System;
 using System.Collections.Concurrent;
+using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Threading;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.StandIn;
+using UnityEngine.UI;
 
 /// <summary>
-/// `Player fishing|escape`: starts the game at its first scene and runs frames, reading commands
-/// from stdin: tap | send &lt;object&gt; &lt;method&gt; [arg] | frames &lt;n&gt; | quit.
+/// `Player fishing|escape [scene]`: starts the game at its first scene (or the one named) and runs
+/// frames, reading commands from stdin: tap | send &lt;object&gt;[#n] &lt;method&gt; [arg] | show &lt;object&gt; |
+/// frames &lt;n&gt; | quit. Random is seeded from the clock.
 /// Unless STANDIN_HOSTS is set, it starts the server stand-in in-process on 127.0.0.1:5080 and
 /// points the game's hosts (STANDIN_HOSTS, http_proxy) at it. STANDIN_DATA defaults to ./data.
 /// </summary>
@@ -23,20 +27,21 @@ public static class Program
 		string game = args.Length > 0 ? args[0] : "";
 		if (game != "fishing" && game != "escape")
 		{
-			Console.Error.WriteLine("usage: Player fishing|escape");
+			Console.Error.WriteLine("usage: Player fishing|escape [scene]");
 			return 2;
 		}
 		if (Environment.GetEnvironmentVariable("STANDIN_HOSTS") == null)
 		{
 			GameServer.GameServerApp.Start("http://" + Address);
 			Environment.SetEnvironmentVariable("STANDIN_HOSTS", "app.example=" + Address + ",content.example=" + Address + ",api.example=" + Address);
-			if (Environment.GetEnvironmentVariable("http_proxy") == null) Environment.SetEnvironmentVariable("http_proxy", "http://" + Address);
+			Environment.SetEnvironmentVariable("http_proxy", "http://" + Address);
 		}
 		if (Environment.GetEnvironmentVariable("STANDIN_DATA") == null) Environment.SetEnvironmentVariable("STANDIN_DATA", Path.GetFullPath("data"));
 		Directory.CreateDirectory(Environment.GetEnvironmentVariable("STANDIN_DATA"));
 
 		Host.Reset();
-		Scenes.Install(game);
+		UnityEngine.Random.InitState(Environment.TickCount);
+		Scenes.Install(game, args.Length > 1 ? args[1] : null);
 		Host.Frame();
 		Console.WriteLine("scene: " + SceneManager.GetActiveScene().name);
 
@@ -83,22 +88,49 @@ public static class Program
 			// an active object.
 			for (int k = 2; k < words.Length; k++)
 			{
-				var target = GameObject.Find(string.Join(" ", words, 1, k - 1));
+				var target = Find(string.Join(" ", words, 1, k - 1));
 				if (target == null) continue;
 				// What a Button's onClick does: call the method by name, with its one argument if any.
-				if (k + 1 < words.Length) target.SendMessage(words[k], Arg(target, words[k], string.Join(" ", words, k + 1, words.Length - k - 1)));
+				if (k + 1 < words.Length) target.SendMessage(words[k], Arg(target, words[k], string.Join(" ", words, k + 1, words.Length - k - 1).Replace("\\n", "\n")));
 				else target.SendMessage(words[k]);
 				Frames(1);
 				return;
 			}
-			throw new ArgumentException("send <object> <method> [arg]: no such active object");
+			throw new ArgumentException("send <object>[#n] <method> [arg]: no such active object");
+		case "show":
+			// The screen as text: what the texts, fields and sliders hold and whether each button can be pressed.
+			var shown = Find(string.Join(" ", words, 1, words.Length - 1)) ?? throw new ArgumentException("show <object>: no such active object");
+			foreach (var t in Tree(shown.transform).Where(t => t.gameObject.activeInHierarchy))
+				foreach (var c in t.GetComponents<Component>())
+				{
+					string value = c is Text text ? text.text : c is InputField field ? field.text : c is Slider slider ? slider.value.ToString(CultureInfo.InvariantCulture)
+						: c is Button button ? "interactable " + button.interactable : null;
+					if (value != null) Console.WriteLine(PathOf(t) + " " + c.GetType().Name + ": " + value.Replace("\n", "\\n"));
+				}
+			break;
 		case "frames":
 			Frames(words.Length > 1 ? int.Parse(words[1], CultureInfo.InvariantCulture) : 1);
 			break;
 		default:
-			throw new ArgumentException("commands: tap | send <object> <method> [arg] | frames <n> | quit");
+			throw new ArgumentException("commands: tap | send <object>[#n] <method> [arg] | show <object> | frames <n> | quit");
 		}
 	}
+
+	/// <summary>The active object of that name or path; with "#n", the n-th of them (from 1) in scene order.</summary>
+	static GameObject Find(string name)
+	{
+		int hash = name.LastIndexOf('#');
+		if (hash < 0) return GameObject.Find(name);
+		string path = name.Substring(0, hash);
+		return UnityEngine.Object.FindObjectsOfType<Transform>().Where(t => t.parent == null).SelectMany(Tree)
+			.Where(t => t.gameObject.activeInHierarchy && ("/" + PathOf(t)).EndsWith("/" + path))
+			.ElementAtOrDefault(int.Parse(name.Substring(hash + 1), CultureInfo.InvariantCulture) - 1)?.gameObject;
+	}
+
+	/// <summary>The object and everything under it, in scene order.</summary>
+	static IEnumerable<Transform> Tree(Transform t) => new[] { t }.Concat(t.Cast<Transform>().SelectMany(Tree));
+
+	static string PathOf(Transform t) => t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name;
 
 	/// <summary>The argument converted to the parameter type of the method the object's scripts have (an enum by name or number).</summary>
 	static object Arg(GameObject target, string method, string s)

@@ -168,7 +168,29 @@ public static partial class Scenes
 			List(b, "Canvas/pageFriend/ScrollView");
 		},
 		["Game"] = b => GameScene(b, false),
+		// The framework's samples: the scene's script and its buttons.
+		["AScene"] = b => SampleScene(b, typeof(ASceneChangeSample), "B", "C"),
+		["BScene"] = b => SampleScene(b, typeof(BSceneChangeSample), "A", "C"),
+		["CScene"] = b => SampleScene(b, typeof(CSceneChangeSample), "A", "B"),
+		["PopupSampleScene"] = b =>
+		{
+			b.Camera(typeof(PopupSampleScene));
+			b.Obj("Canvas/Button", typeof(Button), typeof(PopupSampleButton));
+		},
+		["NetworkSampleScene"] = b =>
+		{
+			b.Camera(typeof(NetworkSampleScene)).GetComponent<NetworkSampleScene>().actionKind = CommunicateDefine.ACTION_KIND.ADD_USER_DATA;
+			b.Obj("Canvas/Button", typeof(Button), typeof(NetworkSampleButton));
+		},
+		["phpTestScene"] = b => b.Camera(typeof(phpTestScene)).GetComponent<phpTestScene>().actionKind = CommunicateDefine.ACTION_KIND.ADD_USER_DATA,
 	};
+
+	/// <summary>A scene-change sample: its script, and a SampleButton to each other scene ("ToB" sends TapSceneChangeButtonToB).</summary>
+	static void SampleScene(SceneBuild b, Type script, params string[] to)
+	{
+		b.Camera(script);
+		foreach (var s in to) b.Obj("Canvas/To" + s, typeof(Button)).AddComponent<SampleButton>().targetMessage = "TapSceneChangeButtonTo" + s;
+	}
 
 	/// <summary>A scroll list (MakeListData builds the rows' data, ListManager and EachListManager the rows).</summary>
 	static GameObject List(SceneBuild b, string path)

@@ -19,9 +19,9 @@ public static partial class Scenes
 
 	/// <summary>
 	/// Registers the scene loader of "fishing" or "escape", makes the objects that live across
-	/// scenes and asks for the first scene (built at the end of the next frame).
+	/// scenes and asks for the first scene, or the one named (built at the end of the next frame).
 	/// </summary>
-	public static void Install(string game)
+	public static void Install(string game, string first = null)
 	{
 		Dictionary<string, Action<SceneBuild>> scenes;
 		var keep = new SceneBuild();
@@ -39,7 +39,7 @@ public static partial class Scenes
 			else Debug.LogError("Scene '" + name + "' couldn't be loaded");
 			b.Done();
 		};
-		SceneManager.LoadScene(FirstScene(game));
+		SceneManager.LoadScene(first ?? FirstScene(game));
 	}
 
 	// ---------------------------------------------------------------- shared

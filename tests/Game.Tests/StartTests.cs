@@ -33,6 +33,19 @@ public class StartTests : GameTest
     }
 
     [Fact]
+    public void SceneChangeSamplesStartedByNameGoRoundByTheirButtons()
+    {
+        Scenes.Install("fishing", "AScene");
+        Host.Frames(2);
+        Assert.Equal("AScene", Active);
+        foreach (var (button, next) in new[] { ("ToB", "BScene"), ("ToC", "CScene"), ("ToA", "AScene") })
+        {
+            GameObject.Find("Canvas/" + button).GetComponent<SampleButton>().TapButton();
+            Assert.True(Host.RunUntil(() => Active == next && !GameObject.Find("Common/BlackBoard").GetComponent<SceneChangeBlackBoard>().isChanging, 600), Output.ToString());
+        }
+    }
+
+    [Fact]
     public void EscapeLogoLeadsToTitle()
     {
         Scenes.Install("escape");
