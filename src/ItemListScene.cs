@@ -2198,7 +2198,7 @@ public class ItemListScene : BaseScene {
 					resultExp												= itemEXP + getExp													;
 					enforce_ItemLevelupFlag									= false														;
 				}
-				while( resultExp > GetItemExp( RarityId, itemlevel ) )
+				while( resultExp >= GetItemExp( RarityId, itemlevel ) )
 				{
 					resultExp												-= GetItemExp( RarityId, itemlevel )								;
 					itemlevel++																				;

@@ -29,8 +29,6 @@ public class fadeScript : MonoBehaviour
     //広告表示中
     public bool IAPnow = false;
 
-    const int STAGE_NUM = 35;
-
     Image fadeImage;
     bool fading = false;
 
@@ -110,31 +108,9 @@ public class fadeScript : MonoBehaviour
         fadeImage.color = color;
     }
 
-    /// <summary>
-    /// Counts the cleared bits of stageClear for stages 5 to 34, as senceManager does: the tutorial
-    /// group (stages 1 to 5 share bit 1) counts once, so 30 means every stage before 35 is cleared,
-    /// which is what stage 35 needs.
-    /// </summary>
+    /// <summary>The cleared stages before 35 (updateUserData's count; 30 opens stage 35).</summary>
     public int stageClearLock()
     {
-        int stageClear = PlayerPrefs.GetInt("stageClear");
-        int clearNumber = 0;
-        for (int i = 5; i < STAGE_NUM; i++)
-        {
-            if ((stageClear & stageBit(i)) != 0)
-            {
-                clearNumber++;
-            }
-        }
-        return clearNumber;
-    }
-
-    int stageBit(int stage)
-    {
-        if (stage <= 5)
-        {
-            return 1;
-        }
-        return 1 << (stage - 5);
+        return updateUserData.instance.stageClearLock();
     }
 }

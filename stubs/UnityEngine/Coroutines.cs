@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: coroutines (Coroutine, YieldInstruction, WaitForSeconds, WaitForEndOfFrame, CustomYieldInstruction, AsyncOperation) and their scheduler.
+// Stand-in for the Unity engine: coroutines (Coroutine, YieldInstruction, WaitForSeconds, CustomYieldInstruction, AsyncOperation) and their scheduler.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -16,7 +16,7 @@ namespace UnityEngine
         internal string methodName;
         internal object waitFor;
         internal double resumeAt;
-        internal bool done, endOfFrame;
+        internal bool done;
         internal int steppedFrame = -1;
     }
 
@@ -26,8 +26,6 @@ namespace UnityEngine
         internal readonly float seconds;
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
     }
-
-    public sealed class WaitForEndOfFrame : YieldInstruction { }
 
     public abstract class CustomYieldInstruction : IEnumerator
     {
@@ -42,13 +40,12 @@ namespace UnityEngine
         readonly Func<bool> check;
         internal AsyncOperation(Func<bool> isDone) { check = isDone; }
         public bool isDone => check == null || check();
-        public float progress => isDone ? 1f : 0f;
     }
 }
 
 namespace UnityEngine.StandIn
 {
-    /// <summary>Runs coroutines: first step at StartCoroutine, then once a frame after Update (end-of-frame ones after LateUpdate).</summary>
+    /// <summary>Runs coroutines: first step at StartCoroutine, then once a frame after Update.</summary>
     internal static class Coroutines
     {
         internal static readonly List<Coroutine> running = new List<Coroutine>();
@@ -75,7 +72,7 @@ namespace UnityEngine.StandIn
         static void Step(Coroutine co)
         {
             co.steppedFrame = Engine.frame;
-            co.waitFor = null; co.endOfFrame = false;
+            co.waitFor = null;
             bool more;
             try { more = co.routine.MoveNext(); }
             catch (Exception e) { Debug.LogException(e); more = false; }
@@ -89,7 +86,6 @@ namespace UnityEngine.StandIn
             switch (co.routine.Current)
             {
                 case WaitForSeconds w: co.resumeAt = Time.now + w.seconds; co.waitFor = w; break;
-                case WaitForEndOfFrame _: co.endOfFrame = true; break;
                 case Coroutine c: co.waitFor = c; break;
                 case CustomYieldInstruction c: co.waitFor = c; break;
                 case AsyncOperation a: co.waitFor = a; break;
@@ -113,14 +109,14 @@ namespace UnityEngine.StandIn
             catch (Exception e) { Debug.LogException(e); return true; }
         }
 
-        /// <summary>The per-frame pass; endOfFrame picks the WaitForEndOfFrame ones.</summary>
-        internal static void Run(bool endOfFrame)
+        /// <summary>The per-frame pass.</summary>
+        internal static void Run()
         {
             foreach (var co in running.ToArray())
             {
-                if (co.done || co.endOfFrame != endOfFrame) continue;
+                if (co.done) continue;
                 if (Object.IsNull(co.owner)) { co.done = true; running.Remove(co); continue; }
-                if (!endOfFrame && (co.steppedFrame == Engine.frame || !Ready(co))) continue;
+                if (co.steppedFrame == Engine.frame || !Ready(co)) continue;
                 Step(co);
             }
         }

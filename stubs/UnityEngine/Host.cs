@@ -94,9 +94,8 @@ namespace UnityEngine.StandIn
                 foreach (var c in Running(false)) { c.started = true; any = true; Call(c, "Start"); }
             }
             Each("FixedUpdate"); Each("Update");
-            Coroutines.Run(false);
+            Coroutines.Run();
             Each("LateUpdate");
-            Coroutines.Run(true);
             for (int guard = 0; guard < 100; guard++)
             {
                 var due = pendingDestroy.Where(d => d.at <= Time.now + 1e-9).ToList();
@@ -224,7 +223,7 @@ namespace UnityEngine.StandIn
             catch (Exception e) { Debug.LogException(e is TargetInvocationException t && t.InnerException != null ? t.InnerException : e); }
         }
 
-        /// <summary>SendMessage/BroadcastMessage: every component of each active object, any access level.</summary>
+        /// <summary>SendMessage: every component of each active object, any access level.</summary>
         internal static void Send(GameObject[] targets, string name, object value, SendMessageOptions options)
         {
             bool received = false;
@@ -249,7 +248,7 @@ namespace UnityEngine.StandIn
         }
 
         // ---- Instantiate ----
-        internal static Object Clone(Object original, Transform parent, bool worldPositionStays, (Vector3 position, Quaternion rotation)? pose)
+        internal static Object Clone(Object original, Transform parent, (Vector3 position, Quaternion rotation)? pose)
         {
             if (Object.IsNull(original)) throw new ArgumentException("The Object you want to instantiate is null.");
             var root = original as GameObject ?? (original as Component)?.gameObject;
@@ -264,12 +263,7 @@ namespace UnityEngine.StandIn
             foreach (var c in map.Values.OfType<Component>()) Remap(c, map);
             copy.name = root.name + "(Clone)";
             var t = copy.transform;
-            if (!Object.IsNull(parent))
-            {
-                var world = t.position;
-                t.parentT = parent; parent.children.Add(t);
-                if (worldPositionStays) t.position = world;
-            }
+            if (!Object.IsNull(parent)) { t.parentT = parent; parent.children.Add(t); }
             if (pose.HasValue) { t.position = pose.Value.position; t.rotation = pose.Value.rotation; }
             var tree = Subtree(copy).ToList();
             bool prefab = !Object.IsNull(parent) && parent.gameObject.isPrefab;

@@ -25,14 +25,11 @@ namespace UnityEngine
         public override string ToString() => name + " (" + GetType().FullName + ")";
         internal Object ShallowCopy() => (Object)MemberwiseClone();
 
-        public static T Instantiate<T>(T original) where T : Object => (T)Engine.Clone(original, null, false, null);
-        public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Engine.Clone(original, parent, false, null);
-        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object => (T)Engine.Clone(original, parent, worldPositionStays, null);
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)Engine.Clone(original, null, false, (position, rotation));
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object => (T)Engine.Clone(original, parent, false, (position, rotation));
-        public static Object Instantiate(Object original) => Engine.Clone(original, null, false, null);
-        public static Object Instantiate(Object original, Transform parent) => Engine.Clone(original, parent, false, null);
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Engine.Clone(original, null, false, (position, rotation));
+        public static T Instantiate<T>(T original) where T : Object => (T)Engine.Clone(original, null, null);
+        public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Engine.Clone(original, parent, null);
+        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object => (T)Engine.Clone(original, parent, (position, rotation));
+        public static Object Instantiate(Object original) => Engine.Clone(original, null, null);
+        public static Object Instantiate(Object original, Transform parent) => Engine.Clone(original, parent, null);
 
         /// <summary>Takes effect at the end of the frame (after t seconds of scaled time).</summary>
         public static void Destroy(Object obj) => Destroy(obj, 0f);

@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.StandIn;
@@ -13,15 +12,6 @@ using Xunit;
 /// </summary>
 public class DefinesTests : FishingHarness
 {
-    static GameObject Child(GameObject parent, string name, params Type[] components)
-    {
-        var child = new GameObject(name, components);
-        child.transform.SetParent(parent.transform, false);
-        return child;
-    }
-
-    static T Find<T>(string name) where T : Component => GameObject.Find(name).GetComponent<T>();
-
     [Fact]
     public void ChainSoundsRiseToGameC20AndStayThere()
     {
@@ -31,17 +21,17 @@ public class DefinesTests : FishingHarness
         new GameObject("ParticleContainer");
         var container = new GameObject("BallContainer");
         var canvas = new GameObject("Canvas");
-        var chain = Child(canvas, "Chain");
-        Child(chain, "ChainText", typeof(Text));
-        Child(chain, "ChainHedder", typeof(Text));
+        var chain = Make("Chain", canvas.transform);
+        Make("ChainText", chain.transform, typeof(Text));
+        Make("ChainHedder", chain.transform, typeof(Text));
         var balls = new List<Transform>();
         for (int i = 0; i < 3; i++)
         {
-            var ball = Child(container, "fish" + i, typeof(BallScript), typeof(CircleCollider2D));
+            var ball = Make("fish" + i, container.transform, typeof(BallScript), typeof(CircleCollider2D));
             var script = ball.GetComponent<BallScript>();
             for (int j = 0; j < 4; j++)
             {
-                script.childSprite[j] = Child(ball, "sprite" + j, typeof(SpriteRenderer)).transform;
+                script.childSprite[j] = Make("sprite" + j, ball.transform, typeof(SpriteRenderer)).transform;
             }
             balls.Add(ball.transform);
         }
@@ -96,11 +86,11 @@ public class DefinesTests : FishingHarness
     {
         CommonSet();
         var list = new GameObject("MaterialList");
-        var status = Child(list, "ItemStatus");
-        Child(status, "MaterialFore", typeof(Image));
-        Child(status, "ItemNameText", typeof(Text));
-        var info = Child(status, "InfoText", typeof(Text)).GetComponent<Text>();
-        Child(status, "PossesionText", typeof(Text));
+        var status = Make("ItemStatus", list.transform);
+        Make("MaterialFore", status.transform, typeof(Image));
+        Make("ItemNameText", status.transform, typeof(Text));
+        var info = Make("InfoText", status.transform, typeof(Text)).GetComponent<Text>();
+        Make("PossesionText", status.transform, typeof(Text));
         var screen = new GameObject("MyStatusMaterialList", typeof(MyStatusMaterialList)).GetComponent<MyStatusMaterialList>();
         Host.Frame();
         // Material 7 is the third fin (Material_Fin2): attribution 2, the one TapCharismaButton picks.
@@ -122,10 +112,10 @@ public class DefinesTests : FishingHarness
         foreach (var name in new[] { "CharaStageText", "AttributionText", "SpecialFormText", "KindText", "NameText",
             "DescriptionText", "SupplementationText", "NoText" })
         {
-            Child(status, name, typeof(Text));
+            Make(name, status.transform, typeof(Text));
         }
-        Child(status, "CharaImage", typeof(Image));
-        Child(status, "SelectButton", typeof(Button));
+        Make("CharaImage", status.transform, typeof(Image));
+        Make("SelectButton", status.transform, typeof(Button));
         Host.RegisterPrefab("Scenes/Mystatus/StatusPopup", status);
         Host.RegisterPrefab("Scenes/Mystatus/StatusNoPopup", new GameObject("StatusNoPopup", typeof(SpecialPopup)));
         var owned = new GameObject("Chara3", typeof(Button), typeof(EvolutionCharacterButton)).GetComponent<EvolutionCharacterButton>();

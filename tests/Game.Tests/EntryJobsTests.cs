@@ -198,6 +198,6 @@ public class EntryJobsTests : FishingHarness
         Assert.False(reply.result);
         Assert.Equal((0, 0, 50), (reply.retData.buy_gold, reply.retData.user_purchase_gold, reply.retData.user_present_gold));
         Assert.Equal("50", Text("UserInfoBoard/Gold/Gold_Value"));
-        Assert.False(PlayerPrefs.HasKey("TEMP_RECEIPT_SAVE"));   // the game drops the receipt whatever the answer
+        Assert.Equal("", PlayerPrefs.GetString("TEMP_RECEIPT_SAVE"));   // the game drops the receipt whatever the answer
     }
 }

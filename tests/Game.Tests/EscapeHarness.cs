@@ -1,19 +1,14 @@
-using System;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.StandIn;
 
 /// <summary>
 /// What the escape tests share (use with `using static EscapeHarness;`): the start's scenes opened
-/// at a chosen stage, the active scene, lookups and plain objects for rooms and prefabs.
+/// at a chosen stage, the fade manager and the objects the player taps.
 /// </summary>
 public static class EscapeHarness
 {
-    public static string Active => SceneManager.GetActiveScene().name;
-
     public static fadeScript Fade => GameObject.Find("FadeManager").GetComponent<fadeScript>();
-
-    public static T Find<T>(string path) where T : Component => GameObject.Find(path).GetComponent<T>();
 
     /// <summary>
     /// The start's kept objects and scene loader, then the named scene with the stage chosen (as
@@ -30,18 +25,10 @@ public static class EscapeHarness
         Host.Frames(2);
     }
 
-    /// <summary>A plain object under parent (a root if null) with these components.</summary>
-    public static GameObject Make(string name, Transform parent, params Type[] components)
-    {
-        var g = new GameObject(name, components);
-        if (parent != null) g.transform.SetParent(parent, false);
-        return g;
-    }
-
     /// <summary>A room object the player taps (toutchObjecter with its Inspector event).</summary>
     public static toutchObjecter Toucher(string name, Transform parent, toutchObjecter.TouchEvent kind, string ifAction = "")
     {
-        var t = Make(name, parent).AddComponent<toutchObjecter>();
+        var t = GameTest.Make(name, parent).AddComponent<toutchObjecter>();
         SceneBuild.Set(t, "toutchEvent", kind);
         t.ifActionItemName = ifAction;
         t.plusObject = new GameObject[0];

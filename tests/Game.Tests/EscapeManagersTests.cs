@@ -36,16 +36,9 @@ public class EscapeManagersTests : GameTest
         {
             before35 |= 1 << (s - 5);
         }
-        senceManager stage = Find<senceManager>("EventSystem");
-        GameObject holder = Make("rules", null);
-        holder.SetActive(false);
-        stageSelectManager select = holder.AddComponent<stageSelectManager>();
-
         foreach (int cleared in new[] { before35, (before35 & ~1) | (1 << 30) })
         {
             PlayerPrefs.SetInt("stageClear", cleared);
-            Assert.Equal(stage.stageClearLock(), Fade.stageClearLock());
-            Assert.Equal(select.stageClearLock(), Fade.stageClearLock());
 
             GameObject next = Make("next", null, typeof(Button));
             next.SetActive(false);

@@ -64,7 +64,7 @@ public class EscapeStageJobsTests : GameTest
         Host.Frames(3);
 
         Assert.NotNull(window.transform.Find("stage7_1(Clone)"));
-        Assert.False(PlayerPrefs.HasKey("Special-27")); // no special stage unlocked instead
+        Assert.Equal(0, PlayerPrefs.GetInt("Special-27")); // no special stage unlocked instead
         Assert.Equal(1, PlayerPrefs.GetInt("adRewardShowCount"));
         Assert.False(Fade.IAPnow);
     }

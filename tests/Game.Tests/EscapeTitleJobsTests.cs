@@ -244,7 +244,7 @@ public class EscapeTitleJobsTests : GameTest
         Open("title");
         Find("Canvas").GetComponent<touchScript>().touchShare();
         Assert.Contains("SocialWorker.CreateChooser(猫の「はなこ」として", Output.ToString());
-        Assert.Contains("Success", Output.ToString());
+        Assert.EndsWith("#はらぺこ猫, )\nSuccess\n", Output.ToString()); // the chooser's line, then its callback's
 
         Fade.stageNumber = 7; // chosen on the stage select
         SceneManager.LoadScene("stage1");

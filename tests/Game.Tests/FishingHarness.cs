@@ -29,7 +29,6 @@ public abstract class FishingHarness : GameTest
         ServerFixture.Start();
     }
 
-    protected static string Active => SceneManager.GetActiveScene().name;
     protected static GameObject Camera => GameObject.Find("Main Camera");
     protected static CommunicateIF Comm => GameObject.Find("Common/Network").GetComponent<CommunicateIF>();
     protected static ServerDataShareData Shared => GameObject.Find("Common/BlackBoard").GetComponent<ServerDataShareData>();
@@ -170,7 +169,7 @@ public abstract class FishingHarness : GameTest
         Assert.True(Host.RunUntil(() => Find() != null, 120), kind + " not shown");
         Host.Frames(20);
         var button = Find();
-        string text = button.GetComponentInParent<Popup>().transform.Find("Board/PopupText").GetComponent<Text>().text;
+        string text = button.transform.parent.Find("PopupText").GetComponent<Text>().text;
         button.TapButton();
         return text;
     }

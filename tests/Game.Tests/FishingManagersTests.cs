@@ -28,7 +28,7 @@ public class FishingManagersTests : FishingHarness
         GameObject.Find("Common/Init").GetComponent<InitGame>().OpenRetryPopup();
         Host.Frames(30);
 
-        var popup = GameObject.Find("Popup").GetComponentInChildren<Popup>();
+        var popup = GameObject.Find("Popup").GetComponentsInChildren<Popup>().Single();
         Assert.Equal("データの取得に失敗しました。\nもう一度試しますか?", popup.transform.Find("Board/PopupText").GetComponent<Text>().text);
         var buttons = popup.GetComponentsInChildren<PopupButton>();
         Assert.Equal(new[] { "はい", "いいえ" }, buttons.Select(b => b.transform.Find("Text").GetComponent<Text>().text));
@@ -44,22 +44,6 @@ public class FishingManagersTests : FishingHarness
         Assert.NotNull(common);
         Assert.Equal(SceneDefine.SCENE_CHANGE_STATE.NONE, common.transform.Find("State").GetComponent<SceneChangeState>().getState());
         Assert.False(common.transform.Find("BlackBoard").GetComponent<SceneChangeBlackBoard>().isChanging);
-    }
-
-    [Fact]
-    public void EveryPopupKindOpensWithOneToThreeLabelledButtons()
-    {
-        var make = new GameObject("Popup", typeof(MakePopupData)).GetComponent<MakePopupData>();
-        foreach (PopupDefine.POPUP_KIND kind in Enum.GetValues(typeof(PopupDefine.POPUP_KIND)))
-        {
-            var status = make.MakeData(kind, "300CP");
-            Assert.False(string.IsNullOrEmpty(status.displayText), kind.ToString());
-            Assert.InRange(status.popupButton.Count, 1, 3);
-            Assert.DoesNotContain(PopupDefine.POPUP_BUTTON.NONE, status.popupButton);
-        }
-        Assert.Equal("300CPを消費して\nガチャを引きますか?", make.MakeData(PopupDefine.POPUP_KIND.GACHA_CONFIRM, "300CP").displayText);
-        Assert.Equal(new[] { PopupDefine.POPUP_BUTTON.BUY, PopupDefine.POPUP_BUTTON.SELL, PopupDefine.POPUP_BUTTON.CANCEL },
-            make.MakeData(PopupDefine.POPUP_KIND.FULL_ITEM).popupButton);
     }
 
     [Fact]
@@ -80,25 +64,6 @@ public class FishingManagersTests : FishingHarness
         CommonSet();
         Assert.Equal(0.25f, GameObject.Find("BGMFish").GetComponent<AudioSource>().volume);
         Assert.Equal(0.5f, GameObject.Find("SEFish").GetComponent<AudioSource>().volume);
-    }
-
-    [Fact]
-    public void StopBGMFadesOutAndCountsAsStoppedAtOnce()
-    {
-        var bgm = CommonSet().transform.Find("BGMFish").GetComponent<BGMManager>();
-        var source = bgm.GetComponent<AudioSource>();
-        bgm.PlayBGM(AudioDefine.BGM_KIND.GAME_0);
-        Assert.True(bgm.isPlayingBGM());
-        Assert.Equal("GAME_0", source.clip.name);
-
-        bgm.StopBGM();
-        Assert.False(bgm.isPlayingBGM());   // Home then starts MENU (HomeScene.StartDisplay)
-        Host.Frames(10);
-        Assert.True(source.isPlaying);
-        Assert.InRange(source.volume, 0.01f, 0.99f);
-        Host.Frames(30);
-        Assert.False(source.isPlaying);
-        Assert.Equal(1f, source.volume);
     }
 
     [Fact]

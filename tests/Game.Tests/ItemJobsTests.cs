@@ -310,9 +310,9 @@ public class ItemJobsTests : FishingHarness
         Host.Frames(60);
         Host.Tap(Vector3.zero);
         Host.Frames(3);
-        Assert.Equal("2", Text("UpItemResult/ResultItemStatus/UpNowLv"));
+        Assert.Equal("3", Text("UpItemResult/ResultItemStatus/UpNowLv")); // 100 to level 2, then exactly 200 to level 3
         var enhanced = share.itemPossessionList.Find(i => i.item_possession_id == rod.item_possession_id);
-        Assert.Equal((2, 200), (enhanced.item_level, enhanced.item_exp));
+        Assert.Equal((3, 0), (enhanced.item_level, enhanced.item_exp));
         Assert.Equal(29900, share.playerData.user_possess_cp);
         Assert.Equal(12 - 2, share.itemPossessionList.Count);
     }

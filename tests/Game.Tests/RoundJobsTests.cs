@@ -12,8 +12,6 @@ using Xunit;
 /// </summary>
 public class RoundJobsTests : FishingHarness
 {
-    static T Find<T>(string path) where T : Component => GameObject.Find(path).GetComponent<T>();
-
     /// <summary>A registered user, then the program from the title to Home (login, download, init).</summary>
     void BootToHome()
     {

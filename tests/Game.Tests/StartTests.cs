@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using UnityEngine.StandIn;
 using Xunit;
 
@@ -9,8 +8,6 @@ using Xunit;
 /// </summary>
 public class StartTests : GameTest
 {
-    static string Active => SceneManager.GetActiveScene().name;
-
     public StartTests()
     {
         ServerFixture.Start();
