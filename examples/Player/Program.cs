@@ -101,7 +101,7 @@ public static class Program
 			// The screen as text: what the texts, fields and sliders hold and whether each button can be pressed.
 			var shown = Find(string.Join(" ", words, 1, words.Length - 1)) ?? throw new ArgumentException("show <object>: no such active object");
 			foreach (var t in Tree(shown.transform).Where(t => t.gameObject.activeInHierarchy))
-				foreach (var c in t.GetComponents<Component>())
+				foreach (var c in t.gameObject.GetComponents<Component>())
 				{
 					string value = c is Text text ? text.text : c is InputField field ? field.text : c is Slider slider ? slider.value.ToString(CultureInfo.InvariantCulture)
 						: c is Button button ? "interactable " + button.interactable : null;
