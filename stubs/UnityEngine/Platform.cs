@@ -46,15 +46,16 @@ namespace UnityEngine
     }
 
     // No Java here: calls do nothing and answer their type's default; an AndroidJavaObject answer is
-    // an empty object of this kind (so chained calls go on), never a callback.
+    // an empty object of this kind (so chained calls go on), never a callback. The exception is a
+    // class the Sdk stand-ins define under its Java name (the purchase plugin): its static fields answer.
     public class AndroidJavaObject : IDisposable
     {
         readonly string className;
         public AndroidJavaObject(string className, params object[] args) { this.className = className; }
-        public void Call(string methodName, params object[] args) { }
+        public virtual void Call(string methodName, params object[] args) { }
         public T Call<T>(string methodName, params object[] args) => Answer<T>(methodName);
         public T Get<T>(string fieldName) => Answer<T>(fieldName);
-        public T GetStatic<T>(string fieldName) => Answer<T>(fieldName);
+        public T GetStatic<T>(string fieldName) => (T)(Type.GetType(className + ", Sdk")?.GetField(fieldName)?.GetValue(null) ?? Answer<T>(fieldName));
         public void Dispose() { }
         static T Answer<T>(string name) =>
             typeof(T) == typeof(AndroidJavaObject) ? (T)(object)new AndroidJavaObject(name) : default;

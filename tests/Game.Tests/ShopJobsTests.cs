@@ -212,15 +212,24 @@ public class ShopJobsTests : FishingHarness
     }
 
     [Fact]
-    public void GoldShopWaitsForTheStoreWhichNeverAnswersSoNoGoldIsCredited()
+    public void GoldShopListsTheServersProductsAndAPurchaseEndsUnpaid()
     {
         var header = Header();
 
         header.TapGoldButton();
-        var popup = Shown<ShopPopUp>();
-        Host.Frames(60);
-        Assert.Equal(0, popup.transform.Find("Board/ScrollView/Content").childCount);   // no product is offered
-        Assert.NotNull(GameObject.Find("LoadingTransparent"));                         // waiting for the store
+        Shown<ShopPopUp>();
+        SetShopGoldList[] rows = null;
+        Assert.True(Host.RunUntil(() => (rows = UnityEngine.Object.FindObjectsOfType<SetShopGoldList>()).Length > 0, 120), Output.ToString());
+        Assert.Equal(new[] { "gold_10", "gold_50" }, rows.Select(r => r.scShopGoldList.product_name));
+        Assert.Null(GameObject.Find("LoadingTransparent"));   // the store has answered
+        rows[1].TapGoldButton();
+
+        var confirm = Shown<ShopConfirmPopup>();
+        Assert.Equal(("x50", "600"), (TextOf(confirm, "Board/LeftText"), TextOf(confirm, "Board/RightText")));
+        confirm.TapOKButton();
+        Assert.True(Host.RunUntil(() => Output.ToString().Contains("購入処理に失敗しました!"), 120));   // the store's refusal, handled by the game
+
+        Assert.Null(GameObject.Find("LoadingTransparent"));
         Assert.Equal("50", Board("Gold/Gold_Value"));
         Assert.Equal(0, Shared.playerData.user_purchase_gold);
         Assert.Equal("", PlayerPrefs.GetString("TEMP_RECEIPT_SAVE"));
