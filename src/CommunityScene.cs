@@ -27,6 +27,8 @@ public class CommunityScene : BaseScene
 		FRIEND_CANCEL = 40,		// 釣り友申請キャンセル
 		[EnumLabelAttribute("釣り友検索")]
 		FRIEND_SEARCH = 50,		// 釣り友検索
+		[EnumLabelAttribute("釣り友申請")]
+		FRIEND_REQUEST = 60,	// 釣り友申請
 		[EnumLabelAttribute("レビュー")]
 		REVIEW = 100,		// レビュー
 		[EnumLabelAttribute("ガッツ送信")]
@@ -1047,9 +1049,33 @@ public class CommunityScene : BaseScene
 	}
 
 	/// <summary>
+	/// 釣り友申請ボタンを押す
+	/// </summary>
+	public void TapRequestFriend(MstUser mstUser)
+	{
+		try
+		{
+			SFriendDataArgs args = new SFriendDataArgs();
+			// Setting_UserIdは自分
+			args.user_1_id = PlayerPrefs.GetString("Setting_UserId");
+			args.user_2_id = mstUser.user_id;
+
+			scCommunicateIF.setSFriendDataArgs( args );
+
+			commKind = COMMUNITY_COMM_KIND.FRIEND_REQUEST;
+
+			scCommunicateIF.StartCommunicateServer( CommunicateDefine.ACTION_KIND.REQUEST_FRIEND, this.gameObject );
+		}
+		catch
+		{
+			Debug.LogError( "TapRequestFriendにてエラー発生!" );
+		}
+	}
+
+	/// <summary>
 	/// 釣り友削除
 	/// </summary>
-	public void TapDeleteFriend()
+	public void TapDeleteFriend(MstUser mstUser)
 	{
 		try
 		{
@@ -1063,6 +1089,7 @@ public class CommunityScene : BaseScene
 			
 			// コールバック設定
 			popupStatus.returnObject = this.gameObject;
+			tempFriend = mstUser;
 			popupStatus.sendMessageText = "CallBackTapDeleteFriend";
 			
 			CreatePopup( popupStatus );
@@ -1643,10 +1670,12 @@ public class CommunityScene : BaseScene
 				CallBackDenyFriend();
 				break;
 			case COMMUNITY_COMM_KIND.FRIEND_CANCEL:
+			// A request gets back the same lists and shows the request list, as a cancel does.
+			case COMMUNITY_COMM_KIND.FRIEND_REQUEST:
 				CallBackCancelFriend();
 					break;
-			// A search result is not handled here.
 			case COMMUNITY_COMM_KIND.FRIEND_SEARCH:
+				CallBackSearchFriend();
 				break;
 			case COMMUNITY_COMM_KIND.REVIEW :
 				CallBackReview();
@@ -1766,6 +1795,30 @@ public class CommunityScene : BaseScene
 			
 		}catch{
 			Debug.LogError( "CallBackFriendにてエラー発生!" );
+		}
+	}
+
+	/// <summary>
+	/// 釣り友検索後のコールバック
+	/// </summary>
+	private void CallBackSearchFriend()
+	{
+		try{
+			List<MstUser> users = scCommunicateIF.getSFriendData().retData.friend_list;
+
+			// 見つかったらその人を検索結果に表示
+			if( users.Count > 0 ){
+				DisplayUser( PopupDefine.SPECIAL_POPUP_KIND.FRIEND_SEARCH_RESULT, users[0] );
+				return;
+			}
+			// 見つからなかった時はOKだけのポップアップで知らせ、OKで検索に戻る
+			PopupStatus popupStatus = scMakePopupData.MakeData( PopupDefine.POPUP_KIND.NO_PRODUCT_POPUP );
+			popupStatus.displayText = "該当するユーザーが見つかりませんでした。";
+			popupStatus.returnObject = this.gameObject;
+			popupStatus.sendMessageText = "TapChangeSearch";
+			CreatePopup( popupStatus );
+		}catch{
+			Debug.LogError( "CallBackSearchFriendにてエラー発生!" );
 		}
 	}
 
@@ -1998,10 +2051,15 @@ public class CommunityScene : BaseScene
 		}
 	}
 
-	/**
-	 * 対象釣り友の詳細カードを表示
-	 **/
 	public void TapCharaIcon(MstUser mstUser)
+	{
+		DisplayUser( PopupDefine.SPECIAL_POPUP_KIND.FRIEND_DETAIL, mstUser );
+	}
+
+	/**
+	 * 対象釣り友の詳細カード(検索結果も同じ)を表示
+	 **/
+	private void DisplayUser(PopupDefine.SPECIAL_POPUP_KIND popupKind, MstUser mstUser)
 	{
 		try
 		{
@@ -2010,7 +2068,7 @@ public class CommunityScene : BaseScene
 			objList.Add(mstUser);
 			
 			// ポップアップ作成
-			SpecialPopupStatus popupStatus = scMakeSpecialPopupData.MakeData( PopupDefine.SPECIAL_POPUP_KIND.FRIEND_DETAIL, objList );
+			SpecialPopupStatus popupStatus = scMakeSpecialPopupData.MakeData( popupKind, objList );
 			
 			if( null == popupStatus )
 			{

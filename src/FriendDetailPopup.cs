@@ -330,4 +330,13 @@ public class FriendDetailPopup : MonoBehaviour {
         }
         
     }
+
+    /// <summary>
+    /// 削除・申請ボタンで押すメソッド。ボタンに直接アタッチし、シーンのメソッド名(TapDeleteFriend, TapRequestFriend)を渡してください
+    /// </summary>
+    public void TapFriendButton (string sceneMethod) {
+        // The scene's method gets this popup's user, then the popup closes.
+        Camera.main.SendMessage (sceneMethod, popupArgs [0]);
+        TapCloseButton ();
+    }
 }

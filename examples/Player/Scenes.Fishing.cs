@@ -319,12 +319,14 @@ public static partial class Scenes
 			}).GetComponent<ShopConfirmPopup>().shopKind = (ShopConfirmPopup.SHOP_POPUP_KIND)i;
 
 		// Special popups (MakeSpecialPopupData's paths) with the parts their scripts look up.
-		Popup("Common/Other/FriendDetail", typeof(FriendDetailPopup), (p, at) =>
-		{
-			Parts(p, at + "Board/StatusText/", typeof(Text), "NameText", "ScoreText", "LvText", "AreaText", "EquipText", "ShogoText", "IntroduceText");
-			p.Obj(at + "Board/CharaIcon", typeof(Image));
-			p.Obj(at + "Board/DeleteFriendButton", typeof(Button));
-		});
+		// A friend's detail, and the search result FriendDetailPopup shows the same way.
+		foreach (var path in new[] { "Common/Other/FriendDetail", "Scenes/Community/Friend/SpecialPopup_SearchResult" })
+			Popup(path, typeof(FriendDetailPopup), (p, at) =>
+			{
+				Parts(p, at + "Board/StatusText/", typeof(Text), "NameText", "ScoreText", "LvText", "AreaText", "EquipText", "ShogoText", "IntroduceText");
+				p.Obj(at + "Board/CharaIcon", typeof(Image));
+				p.Obj(at + "Board/DeleteFriendButton", typeof(Button));
+			});
 		Popup("Scenes/Community/Friend/SpecialPopup_SearchFriend", typeof(SearchFriendPopup), (p, at) => Parts(p, at + "Board/", typeof(Text),
 			"Text_YourID2", "Input_Search/Text_Hide", "Input_Search/Text_Disp", "Text_Coution"));
 		Popup("Scenes/Gacha/NormalGachaPopup", typeof(SpecialGachaPopup));

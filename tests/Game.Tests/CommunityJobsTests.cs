@@ -47,7 +47,7 @@ public class CommunityJobsTests : FishingHarness
     // ------------------------------------------------------------ jobs
 
     [Fact]
-    public void F17_FriendRequestsAreAcceptedDeniedAndCancelledAndAFriendsDetailOpensFromTheList()
+    public void F17_FriendRequestsAreAcceptedDeniedAndCancelledAndAFriendIsRemovedFromTheirDetail()
     {
         string a = NewUser("A"), b = NewUser("B"), c = NewUser("C"), d = NewUser("D");
         Request(a, b);
@@ -79,17 +79,21 @@ public class CommunityJobsTests : FishingHarness
         Rows<FriendListSet>("Canvas/List/ScrollView/Content").Single().TapCharaIcon();
         var detail = Shown<FriendDetailPopup>();
         Assert.Equal(("A", "1"), (TextOf(detail, "Board/StatusText/NameText"), TextOf(detail, "Board/StatusText/LvText")));
-        detail.TapCloseButton();
-        Assert.True(Until(() => detail == null));
+        detail.TapFriendButton("TapDeleteFriend");
+        Assert.Equal("この釣り友を削除しますか?", Answer(B.YES));
+        Assert.True(Until(() => Shared.friendList.Count == 0), Output.ToString());
+        Host.Frames(2);
+        Assert.True(detail == null);
+        Assert.Empty(Rows<FriendListSet>("Canvas/List/ScrollView/Content"));
 
         // Everyone's side as the server keeps it.
-        Assert.Equal(b, SignIn(a).friendList.Single().user_id);
+        Assert.Empty(SignIn(a).friendList);
         Assert.Empty(SignIn(d).requestFriendList);
         Assert.Empty(SignIn(c).approvalFriendList);
     }
 
     [Fact]
-    public void F18_SearchRejectsTheOwnIdAndSendsANineDigitOneButNoRequestFollows()
+    public void F18_SearchShowsTheUserFoundAndSendsThemARequest()
     {
         string a = NewUser("A"), b = NewUser("B");
         SignIn(b);
@@ -106,18 +110,28 @@ public class CommunityJobsTests : FishingHarness
         search.EndEditText();
         Assert.Equal(("", "※9桁の数字を入力してください"), (input.text, TextOf(search, "Board/Text_Coution")));
 
+        // An id of no one: the player is told so, and OK goes back to the search.
+        input.text = "000000000";
+        search.TapSearchBtn();
+        Assert.Equal("該当するユーザーが見つかりませんでした。", Answer(B.OK));
+        search = Shown<SearchFriendPopup>();
+        input = search.transform.Find("Board/Input_Search/Text_Hide").GetComponent<Text>();
         input.text = a;
         search.EndEditText();
         Assert.Equal(long.Parse(a).ToString("N0", System.Globalization.CultureInfo.InvariantCulture), TextOf(search, "Board/Input_Search/Text_Disp"));
         search.TapSearchBtn();
-        Assert.True(Until(() => Sent(K.SEARCH_FRIEND) && Comm.getSFriendData() != null), Output.ToString());
-        Host.Frames(60);
-        Assert.Equal(a, Comm.getSFriendData().retData.friend_list.Single().user_id);
+        var result = Shown<FriendDetailPopup>();
+        Assert.Equal("A", TextOf(result, "Board/StatusText/NameText"));
+        result.TapFriendButton("TapRequestFriend");
+        Assert.True(Until(() => Shared.requestList.Count == 1), Output.ToString());
+        Host.Frames(2);
+        Assert.Equal(new[] { "A" }, Rows<FriendListSet>("Canvas/Request/ScrollView/Content").Select(r => TextOf(r, "txtName")));
 
-        // The result goes nowhere: no result popup, and REQUEST_FRIEND is never sent (unfinished).
-        Assert.Empty(Shared.requestList);
-        Assert.False(Sent(K.REQUEST_FRIEND));
-        Assert.Empty(SignIn(a).approvalFriendList);
+        // A sees B's request to approve.
+        SignIn(a);
+        Open("Community");
+        Tap("TapChangeApproval");
+        Assert.Equal(new[] { "B" }, Rows<FriendListSet>("Canvas/Approval/ScrollView/Content").Select(r => TextOf(r, "txtName")));
     }
 
     [Fact]

@@ -109,27 +109,6 @@ public class ServerTests : FishingHarness
     }
 
     [Fact]
-    public void ARequestPermittedMakesFriendsUntilBreached()
-    {
-        string a = NewUser("A"), b = NewUser("B");
-        Comm.setSFriendDataArgs(new SFriendDataArgs { user_1_id = a, user_2_id = b });
-        Assert.True(Send(K.REQUEST_FRIEND));
-        Assert.Equal(b, Comm.getSFriendData().retData.friend_request_list.Single().user_id);
-
-        Comm.setSApprovalFriendDataArgs(new SFriendDataArgs { user_1_id = a, user_2_id = b });
-        Assert.True(Send(K.PERMIT_FRIEND));
-        var lists = Comm.getSFriendData().retData;
-        Assert.Equal(a, lists.friend_list.Single().user_id);
-        Assert.Empty(lists.friend_approval_waiting_list);
-        SignIn(a);
-        Assert.Equal(b, Comm.getSGetUserData().retData.friendList.Single().user_id);
-
-        Comm.setSBreachFriendDataArgs(new SFriendDataArgs { user_1_id = a, user_2_id = b });
-        Assert.True(Send(K.BREACH_FRIEND));
-        Assert.Empty(Comm.getSFriendData().retData.friend_list);
-    }
-
-    [Fact]
     public void ShopListsAndPurchasesMoveGoldByTheProductPrice()
     {
         string id = NewUser();
