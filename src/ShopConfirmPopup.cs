@@ -262,7 +262,7 @@ public class ShopConfirmPopup : MonoBehaviour {
 
 			Transform itemSpriteTarget = transform.Find( ITEM_SPRITE_PATH );
 			// アイテムの画像を保持させる
-			itemSpriteTarget.SendMessage("SetMaterialSprite", selectProduct.product_item_id);
+			itemSpriteTarget.SendMessage("SetMaterialSprite", targetMstMaterial.material_attribution);
 
 		}
 		catch {

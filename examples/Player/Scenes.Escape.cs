@@ -53,6 +53,8 @@ public static partial class Scenes
 	{
 		foreach (var p in new[] { "specialAdPopup", "AdLoadFail", "Taro", "Review", "StartWait", "specialPopup" })
 			b.Off(at + "/" + p);
+		// The flyer's button: its ad (showAd) or close.
+		b.Obj(at + "/Taro/ad", typeof(Button), typeof(taroAdTouch));
 	}
 
 	/// <summary>
@@ -87,12 +89,23 @@ public static partial class Scenes
 			start.sceneName = "stageSelect";
 			start.sceneType = 3;
 			start.canTouch = true;
-			// The first-launch opening: igaworks hides its two exit buttons.
-			var opening = new GameObject("opening");
-			new GameObject("exitButtonBack").transform.SetParent(opening.transform, false);
-			new GameObject("board").transform.SetParent(opening.transform, false);
-			new GameObject("exitButton").transform.SetParent(opening.transform.Find("board"), false);
-			Host.RegisterPrefab("Prefabs/title/opening", opening);
+			// The opening (igaworks hides its two exit buttons on first launch): its clip waits
+			// (opening) until the cat is tapped three times (moguAnime: tapCat), then plays to its
+			// end; the eating cats (openingManager) wait for the clip's events; openingTouch jumps to a part.
+			var o = new SceneBuild();
+			o.Obj("opening", typeof(Animator), typeof(opening), typeof(openingManager));
+			o.Obj("opening/exitButtonBack");
+			o.Obj("opening/board/exitButton");
+			o.Obj("opening/cat", typeof(Image), typeof(Button), typeof(moguAnime));
+			o.Obj("opening/cat/tapText");
+			o.Off("opening/cat/moguCat", typeof(Animator));
+			o.Off("opening/cat/fadeCat", typeof(Animator));
+			foreach (var cat in new[] { "cat", "cat2", "cat3" }) o.Add<Animator>("opening/board/back/" + cat).enabled = false;
+			foreach (var cat in new[] { "cat2", "cat3", "catFat" }) o.Off("opening/board/back/" + cat);
+			o.Off("opening/board/back/catSit", typeof(Animator));
+			for (int i = 1; i <= 6; i++) o.Obj("opening/board/back/food" + i);
+			o.Obj("opening/part", typeof(Button), typeof(openingTouch));
+			o.Prefab("Prefabs/title/opening");
 			// The settings panel: the platform's background (configManage), the on/off buttons and
 			// cancel (configScript), the hands (configHand), the ad-removal button (ADbuy).
 			b.Off("Canvas/Config", typeof(configManage));
@@ -121,11 +134,16 @@ public static partial class Scenes
 			PopUp(b, "Canvas/BackGround/popUp");
 			for (int i = 1; i <= 48; i++)
 			{
-				b.Obj("Canvas/BackGround/selectField/stageicon" + i, typeof(Image), typeof(Animator));
-				var load = b.Obj("Canvas/BackGround/selectField/stageicon" + i + "/+SceneLoad", typeof(Button)).AddComponent<touchLoadScene>();
+				b.Obj("Canvas/BackGround/stageicon" + i, typeof(Image), typeof(Animator));
+				var load = b.Obj("Canvas/BackGround/stageicon" + i + "/+SceneLoad", typeof(Button)).AddComponent<touchLoadScene>();
 				load.sceneName = i >= 46 ? "Game" : "stage1"; // the ball-play stages
 				load.sceneType = 2;
 			}
+			// The special page's toggle (hidden until allClear; it fades the stage icons under
+			// BackGround and the stage text), and the special page.
+			b.Obj("Canvas/BackGround/special", typeof(Button), typeof(Animator), typeof(special));
+			b.Obj("Canvas/BackGround/stageSelectText", typeof(Animator));
+			b.Off("Canvas/SpecialBackGround", typeof(Animator));
 			var back = b.Obj("Canvas/BackGround/return", typeof(Button)).AddComponent<touchLoadScene>();
 			back.sceneName = "title";
 			back.sceneType = 3;
@@ -151,8 +169,8 @@ public static partial class Scenes
 			scene.MenuWindow = b.Obj("Canvas/MenuWindow");
 			b.Obj("Canvas/MenuWindow/stageTitle", typeof(Text));
 			b.Off("Canvas/MenuWindow/dog");
-			scene.ClearWindow = b.Off("Canvas/stageClear", typeof(Animator));
-			scene.GameOverWindow = b.Off("Canvas/gameOver", typeof(Animator));
+			scene.ClearWindow = b.Obj("Canvas/stageClear", typeof(Animator));
+			scene.GameOverWindow = b.Obj("Canvas/gameOver", typeof(Animator));
 			// Active, hidden by its scale: itemImage and itemName are found by name.
 			scene.GetItemWindow = b.Obj("Canvas/GetItemWindow", typeof(Animator));
 			scene.GetItemWindow.transform.localScale = Vector3.zero;
@@ -165,12 +183,21 @@ public static partial class Scenes
 			Host.RegisterPrefab("Canvas/ItemBox/dragImage", drag);
 			for (int i = 1; i <= 5; i++) b.Obj("Canvas/ItemBox/Item" + i, typeof(Image), typeof(itemIcon)).GetComponent<itemIcon>().dragImage = drag;
 			b.Each(typeof(RectTransform), "Canvas/action", "Canvas/stageHint", "Canvas/itemPoints");
-			// Inspector data: the room prefab for each stage ("Stage/stage" + stageNumberData[n]).
+			// Room 29's one-stroke timer (oneStrokeTimerManage).
+			if (Resources.Load<GameObject>("Stage/stage29") == null)
+			{
+				var room = new SceneBuild();
+				room.Obj("stage29/object/Center/timerBack/gameTimer", typeof(Text), typeof(timer));
+				room.Prefab("Stage/stage29");
+			}
+			// Inspector data: the room prefab for each stage ("Stage/stage" + stageNumberData[n]);
+			// a blank room and a blank hint ("StageHint/stage{n}_1") where none is registered.
 			scene.stageNumberData = new int[49];
 			for (int i = 0; i < 49; i++)
 			{
 				scene.stageNumberData[i] = i;
-				if (Resources.Load<GameObject>("Stage/stage" + i) == null) Host.RegisterPrefab("Stage/stage" + i, new GameObject("stage" + i));
+				foreach (var path in new[] { "Stage/stage" + i, "StageHint/stage" + i + "_1" })
+					if (Resources.Load<GameObject>(path) == null) Host.RegisterPrefab(path, new GameObject(path.Substring(path.IndexOf('/') + 1)));
 			}
 		},
 		["Game"] = b => GameScene(b, true),

@@ -270,6 +270,7 @@ public static partial class Scenes
 			Prefab("Common/Popup/Button/" + name, new[] { typeof(Button), typeof(PopupButton) }, (p, at) => p.Obj(at + "Text", typeof(Text)));
 		Prefab("Common/Loading/LoadingTransparent", new[] { typeof(Image) });
 		Prefab("Common/Loading/LoadingBlackout", new[] { typeof(Image) });
+		Prefab("Common/Other/SimpleBlack", new[] { typeof(Image) });
 		Prefab("Common/Other/BlackoutCurtainCanvas", new[] { typeof(Canvas), typeof(BlackoutCurtain) }, (p, at) =>
 		{
 			p.Obj(at + "Image", typeof(Image));
@@ -315,7 +316,7 @@ public static partial class Scenes
 			Popup("Scenes/Shop/Popup/" + confirms[i], typeof(ShopConfirmPopup), (p, at) =>
 			{
 				Parts(p, at, typeof(Text), "Board/LeftText", "Board/RightText");
-				p.Obj(at + "Board/MaterialIcon", typeof(Image));
+				Icon(p, at + "Board/MaterialIcon", typeof(SetMaterialIcon));
 			}).GetComponent<ShopConfirmPopup>().shopKind = (ShopConfirmPopup.SHOP_POPUP_KIND)i;
 
 		// Special popups (MakeSpecialPopupData's paths) with the parts their scripts look up.
@@ -363,8 +364,7 @@ public static partial class Scenes
 		Prefab("Scenes/ItemList/ItemEvolutiom", new[] { typeof(Image) });
 		Popup("Scenes/Mystatus/SelfPopup", typeof(MyStatusPopup), (p, at) =>
 		{
-			p.Obj(at + "Board/InputField", typeof(InputField));
-			p.Obj(at + "Board/InputField/SetIntroduce", typeof(Text));
+			p.Add<InputField>(at + "Board/InputField").textComponent = p.Add<Text>(at + "Board/InputField/SetIntroduce");
 		}).GetComponent<MyStatusPopup>().actionKind = CommunicateDefine.ACTION_KIND.UPDATE_USER_INTRODUCE;
 		Popup("Scenes/Mystatus/StatusPopup", typeof(StatusPopup), (p, at) =>
 		{

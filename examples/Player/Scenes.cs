@@ -88,6 +88,7 @@ public static partial class Scenes
 		PlayScene(b);
 		b.Obj("SystemManager", typeof(systemManager));
 		b.Obj("Canvas/MenuWindow/moveHint", typeof(Button));
+		b.Obj("Canvas/MenuWindow/stageTitle", typeof(Text));
 		b.Obj("Canvas/stageClear/clear/NEXT", typeof(Button));
 		b.Obj("Canvas/TimeUpPanel/cat");
 		b.Off("Canvas/TimeUpPanel/catOver");

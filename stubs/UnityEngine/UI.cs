@@ -84,9 +84,12 @@ namespace UnityEngine.UI
         public float value { get => _value; set => _value = Mathf.Clamp(value, 0f, 1f); }
     }
 
+    // Setting text shows it in its text component (the Text child the Inspector names).
     public class InputField : Selectable
     {
-        public string text { get; set; } = "";
+        string _text = "";
+        public Text textComponent { get; set; }
+        public string text { get => _text; set { _text = value; if (textComponent != null) textComponent.text = value; } }
     }
 
     public class LayoutElement : UIBehaviour

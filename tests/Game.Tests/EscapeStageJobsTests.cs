@@ -52,7 +52,6 @@ public class EscapeStageJobsTests : GameTest
     [Fact]
     public void HintBoughtWithARewardedAdShowsInTheHintWindow()
     {
-        Host.RegisterPrefab("StageHint/stage7_1", Make("stage7_1", null));
         Open("stage1", 7);
         var stage = Find<senceManager>("EventSystem");
         Assert.True(stage.adLoaded); // AdApplovin loaded a rewarded ad at the scene's start
