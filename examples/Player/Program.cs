@@ -28,7 +28,7 @@ public static class Program
 		}
 		if (Environment.GetEnvironmentVariable("STANDIN_HOSTS") == null)
 		{
-			GameServer.GameServerApp.Start("http://" + Address);
+			GameServer.GameServerApp.Start("http://" + Address, dataDir: Environment.GetEnvironmentVariable("STANDIN_DATA") ?? "data");
 			Environment.SetEnvironmentVariable("STANDIN_HOSTS", "app.example=" + Address + ",content.example=" + Address + ",api.example=" + Address);
 			if (Environment.GetEnvironmentVariable("http_proxy") == null) Environment.SetEnvironmentVariable("http_proxy", "http://" + Address);
 		}

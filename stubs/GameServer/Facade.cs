@@ -1,8 +1,10 @@
 // Stand-in for the game's PHP server (https://app.example/php/API/Facade.php): every action the
-// client sends, as a form POST with "action_id". Each user's record lives in memory (lost when the
-// server stops). Each action answers in the shape CommunicateIF reads and applies the change it
-// names, with no game rules beyond that: possessions added, removed or replaced, gold, CP and guts
-// moved by the price the product or the client names, gacha draws from the master item list.
+// client sends, as a form POST with "action_id". The users (what they own, their mail and friends)
+// are kept in users.json in the folder the server is given, written after each action and read at
+// start (without a folder, in memory only). Each action answers in the shape CommunicateIF reads
+// and applies the change it names, with no game rules beyond that: possessions added, removed or
+// replaced, gold, CP and guts moved by the price the product or the client names, gacha draws from
+// the master item list.
 // Gold comes only from a store purchase, whose receipt is never verified here: the billing
 // stand-in never pays, so BUY_GOLD always answers as a failed verification.
 using System;
@@ -20,9 +22,10 @@ namespace GameServer
     {
         // Prices the client names but does not send: ConstDBValue.CHARACTER_EVOLUTE_CP (release of the
         // stage n + 1 character), the gender change (MyStatusScene), storage extensions (ShopManager),
-        // the time extension (GameStreamMaster), the sale price per rarity (ItemListScene.SellItemMoney).
-        static readonly int[] ReleaseCp = { 10000, 30000, 50000, 100000 };
-        const int GenderCp = 10000, StorageGold = 10, ExtensionGold = 5, ExtensionSeconds = 10, SellCpPerRarity = 500;
+        // the time extension (GameStreamMaster), the sale price per rarity (ItemListScene.SellItemMoney),
+        // the evolution per rarity (MyStatusDefine.EVOLUTION_EXPEND_CP), the first review's reward (CommunicateIF.CreateFirstReviewDataResult).
+        static readonly int[] ReleaseCp = { 10000, 30000, 50000, 100000 }, EvolutionCp = { 30000, 30000, 50000, 50000, 100000, 100000 };
+        const int GenderCp = 10000, StorageGold = 10, ExtensionGold = 5, ExtensionSeconds = 10, SellCpPerRarity = 500, ReviewCp = 30000;
 
         static readonly JsonSerializerOptions Options = new JsonSerializerOptions { IncludeFields = true, Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping };
 
@@ -77,7 +80,9 @@ namespace GameServer
             public List<Fishing> fishing = new List<Fishing>();
             public HashSet<string> friends = new HashSet<string>(), sent = new HashSet<string>(), received = new HashSet<string>();
             public List<string> payloads = new List<string>();
+            public bool reviewed;
         }
+        sealed record Saved(Dictionary<string, Player> players, List<Mail> mails, int nextPossessionId, int nextMailId);
         sealed record MasterItem(int Id, int Kind, int Attribution, int Rarity);
 
         // The shop and gacha lists (prices in gold, gacha costs in CP; a ten-draw costs 8 single draws, GachaScene).
@@ -106,9 +111,10 @@ namespace GameServer
         readonly List<int> masterCharas;
         readonly List<(int Id, int Attribution, int Stage)> masterMaterials;
         int nextPossessionId = 1, nextMailId = 1;
+        readonly string file;
 
-        /// <summary>Reads the item, character and material masters the content server hands out.</summary>
-        public Facade(string contentDir)
+        /// <summary>Reads the item, character and material masters the content server hands out, and the users kept in dataDir, if any.</summary>
+        public Facade(string contentDir, string dataDir = null)
         {
             JsonElement[] Rows(string name) => JsonDocument.Parse(File.ReadAllText(Path.Combine(contentDir, "DownloadFile", "Master", name)))
                 .RootElement.EnumerateArray().ToArray();
@@ -116,9 +122,22 @@ namespace GameServer
             masterItems = Rows("ItemData.txt").Select(e => new MasterItem(Get(e, "item_id"), Get(e, "item_kind_id"), Get(e, "item_attribution"), Get(e, "item_rarity"))).ToList();
             masterCharas = Rows("MstCharacter.txt").Select(e => Get(e, "chara_id")).ToList();
             masterMaterials = Rows("MstMaterial.txt").Select(e => (Get(e, "material_id"), Get(e, "material_attribution"), Get(e, "material_stage"))).ToList();
+            file = dataDir == null ? null : Path.Combine(dataDir, "users.json");
+            if (file == null || !File.Exists(file)) return;
+            var saved = JsonSerializer.Deserialize<Saved>(File.ReadAllText(file), Options);
+            (players, mails, nextPossessionId, nextMailId) = (saved.players, saved.mails, saved.nextPossessionId, saved.nextMailId);
         }
 
+        /// <summary>Answers the action; the users are then written to the data folder, if any.</summary>
         public string Handle(IFormCollection form)
+        {
+            string reply = Act(form);
+            lock (gate)
+                if (file != null) File.WriteAllText(file, JsonSerializer.Serialize(new Saved(players, mails, nextPossessionId, nextMailId), Options));
+            return reply;
+        }
+
+        string Act(IFormCollection form)
         {
             string S(string key) => form[key].ToString();
             int I(string key) => int.TryParse(form[key], out int v) ? v : 0;
@@ -132,7 +151,9 @@ namespace GameServer
                     case 1: // ADD_USER_DATA
                         return Ok(UserData(NewPlayer(S("user_name"), I("user_area"), I("user_chara_gender"))));
                     case 2: // GET_USER_DATA
-                        return me == null ? Fail() : Ok(UserData(me));
+                        if (me == null) return Fail();
+                        Refill(u);
+                        return Ok(UserData(me));
                     case 5: // CHANGE_USER_CHARA
                     {
                         Chara chara = me?.charas.Find(c => c.chara_id == I("user_chara_id"));
@@ -173,18 +194,21 @@ namespace GameServer
                         u.user_possess_cp -= I("expend_cp");
                         return Ok(new { u.user_possess_cp, result = me.items });
                     }
-                    case 103: // EVOLUTE_ITEM: the item becomes item_evolution_id (listed last), its twin and the materials are used up
+                    case 103: // EVOLUTE_ITEM: the item becomes item_evolution_id (listed last), its twin, the materials and the rarity's CP are used up
                     {
                         Item item = me?.items.Find(i => i.item_possession_id == I("item_possession_id"));
                         if (item == null) return Fail();
-                        if (!TakeMaterials(me, S("item_enforce_material")))
-                            return Fail(new { u.user_possess_cp, item_data = me.items, material_data = me.materials });
+                        int cost = EvolutionCp[masterItems.Find(m => m.Id == item.item_id && m.Kind == item.item_kind).Rarity];
+                        // Refused without data: the client reads any item_data as the evolution done (ItemListScene.SelectGetCom).
+                        if (u.user_possess_cp < cost || !TakeMaterials(me, S("item_enforce_material")))
+                            return Fail();
                         me.items.RemoveAll(i => i != item && i.item_possession_id == I("item_same_possession_id"));
                         me.items.Remove(item);
                         me.items.Add(item);
                         item.item_id = I("item_evolution_id");
                         item.item_level = 1;
                         item.item_exp = 0;
+                        u.user_possess_cp -= cost;
                         return Ok(new { u.user_possess_cp, item_data = me.items, material_data = me.materials });
                     }
                     case 104: // SELL_ITEM
@@ -228,6 +252,7 @@ namespace GameServer
                     case 301: // GAME_START: one guts and the CP of the chosen items
                     {
                         if (me == null) return Fail();
+                        Refill(u);
                         bool ok = u.user_guts >= 1 && u.user_possess_cp >= I("consumed_cp");
                         if (ok)
                         {
@@ -300,8 +325,11 @@ namespace GameServer
                             u.user_guts++;
                         }
                         return Ok(new { playerInfo = u, mailList = Mails(me) });
-                    case 600: // FIRST_REVIEW: the client names no reward amount, so none is given
-                        return me == null ? Fail() : Ok(new { u.user_possess_cp });
+                    case 600: // FIRST_REVIEW: the reward once per user
+                        if (me == null) return Fail();
+                        if (!me.reviewed) u.user_possess_cp += ReviewCp;
+                        me.reviewed = true;
+                        return Ok(new { u.user_possess_cp });
                     case 1000: return Ok(new { GachaEventList = Gachas });
                     case 1005: // DRAW_GACHA_FIRST: one item of each kind in the user's attribution, equipped, listed first
                     {
@@ -374,6 +402,15 @@ namespace GameServer
             p.charas.Add(NewChara(p, masterCharas[0]));
             players[id] = p;
             return p;
+        }
+
+        /// <summary>The guts come back one every 10 minutes from user_last_use_guts, up to 5, as the header counts them (SetUserInfo.SetGuts).</summary>
+        static void Refill(User u)
+        {
+            if (u.user_guts >= 5 || !DateTime.TryParse(u.user_last_use_guts, CultureInfo.InvariantCulture, DateTimeStyles.None, out DateTime used)) return;
+            int back = (int)((DateTime.Now - used).TotalMinutes / 10);
+            u.user_guts = Math.Min(5, u.user_guts + back);
+            u.user_last_use_guts = Stamp(used.AddMinutes(10 * back));
         }
 
         string Friends(int action, Player one, Player two)
@@ -514,7 +551,8 @@ namespace GameServer
         List<Mail> Mails(Player p) => mails.Where(m => m.user_id == p.u.user_id && m.mail_delete_flg == 0).ToList();
         static List<int> Ids(string text, char separator) =>
             text.Split(separator).Select(t => int.TryParse(t, out int v) ? v : int.MinValue).Where(v => v != int.MinValue).ToList();
-        static string Now() => DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture);
+        static string Now() => Stamp(DateTime.Now);
+        static string Stamp(DateTime time) => time.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture);
 
         static string Ok(object retData) => Json(new { result = true, errCode = "", retData });
         static string Fail(object retData = null) => Json(new { result = false, errCode = "EC001", retData });

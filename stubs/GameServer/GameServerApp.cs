@@ -14,30 +14,30 @@ namespace GameServer
 {
     public static class GameServerApp
     {
-        /// <summary>`dotnet run --project stubs/GameServer -- --urls http://127.0.0.1:5080 [--content DIR]`</summary>
+        /// <summary>`dotnet run --project stubs/GameServer -- --urls http://127.0.0.1:5080 [--content DIR] [--data DIR]`</summary>
         public static void Main(string[] args)
         {
             var builder = WebApplication.CreateBuilder(args);
             var app = builder.Build();
-            Map(app, FindContent(builder.Configuration["content"]));
+            Map(app, FindContent(builder.Configuration["content"]), builder.Configuration["data"]);
             app.Run();
         }
 
-        /// <summary>Starts the servers in-process (url may use port 0: app.Urls then holds the bound address).</summary>
-        public static WebApplication Start(string url, string contentRoot = null)
+        /// <summary>Starts the servers in-process (url may use port 0: app.Urls then holds the bound address); dataDir keeps the users.</summary>
+        public static WebApplication Start(string url, string contentRoot = null, string dataDir = null)
         {
             var builder = WebApplication.CreateBuilder();
             builder.WebHost.UseUrls(url);
             builder.Logging.ClearProviders();
             var app = builder.Build();
-            Map(app, FindContent(contentRoot));
+            Map(app, FindContent(contentRoot), dataDir);
             app.StartAsync().GetAwaiter().GetResult();
             return app;
         }
 
-        static void Map(WebApplication app, string content)
+        static void Map(WebApplication app, string content, string data)
         {
-            var facade = new Facade(content);
+            var facade = new Facade(content, data);
             var stats = new StatsEndpoint();
             app.MapPost("/php/API/Facade.php", async (HttpRequest req) =>
                 Results.Text(facade.Handle(await req.ReadFormAsync()), "application/json; charset=utf-8"));

@@ -182,13 +182,12 @@ public class CommunityJobsTests : FishingHarness
     public void F21_TheReviewRewardIsClaimedOnceThenTheStoreOnlyOpens()
     {
         SignIn(NewUser("A"));
-        Shared.playerData.user_possess_cp = 0;
         Open("Community");
 
         Tap("TapReview");
         Answer(B.YES);
         Assert.True(Until(() => PlayerPrefs.GetInt("Community_Review") == 1), Output.ToString());
-        Assert.Equal((30000, 50), (Shared.playerData.user_possess_cp, Shared.playerData.user_present_gold));
+        Assert.Equal((60000, 50), (Shared.playerData.user_possess_cp, Shared.playerData.user_present_gold));
         Assert.Contains("OpenURL: https://www.google.co.jp", Output.ToString());
 
         Host.Frames(60);
@@ -197,6 +196,15 @@ public class CommunityJobsTests : FishingHarness
         Host.Frames(60);
         Assert.Equal(2, Regex.Matches(Output.ToString(), "OpenURL: https://www.google.co.jp").Count);
         Assert.Single(Regex.Matches(Output.ToString(), "actionkind = FIRST_REVIEW"));
+
+        // The same user reviewing again from another install (its flag unset) is not paid twice.
+        PlayerPrefs.SetInt("Community_Review", 0);
+        Host.Frames(60);
+        Tap("TapReview");
+        Answer(B.YES);
+        Assert.True(Until(() => PlayerPrefs.GetInt("Community_Review") == 1), Output.ToString());
+        Assert.Equal(2, Regex.Matches(Output.ToString(), "actionkind = FIRST_REVIEW").Count);
+        Assert.Equal(60000, Shared.playerData.user_possess_cp);
     }
 
     [Fact]

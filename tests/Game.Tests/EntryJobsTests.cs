@@ -1,11 +1,13 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using Kender.uGUI;
 using UnityEngine;
 using UnityEngine.StandIn;
 using UnityEngine.UI;
 using Xunit;
+using K = CommunicateDefine.ACTION_KIND;
 
 /// <summary>
 /// The fishing game's way in, as the player drives it through the start's scenes with the server
@@ -57,6 +59,37 @@ public class EntryJobsTests : FishingHarness
         Assert.Equal(("釣り人", "30,000", "50"), (Text("UserInfoBoard/UserName/UserName_Value"),
             Text("UserInfoBoard/CP/CP_Value"), Text("UserInfoBoard/Gold/Gold_Value")));
         Assert.Null(GameObject.Find("UserInfoBoard/News/News_Exclamation")); // no mail: the badge is hidden
+    }
+
+    [Fact]
+    public void AReturningUserIsKnownWhenTheServerStartsAgainOnItsFolderWithTheGutsRefilled()
+    {
+        Downloaded();
+        ServerFixture.Restart(DataDir);
+        try
+        {
+            string id = Registered(2);
+            for (int round = 0; round < 3; round++)
+            {
+                Comm.setSGetStartGameDataArgs(new SGetStartGameDataArgs { user_id = id });
+                Assert.True(Send(K.GAME_START));
+            }
+            // The last of three rounds began 25 minutes before this start: two guts have come back, the next is 5 minutes on.
+            string file = Path.Combine(DataDir, "users.json"), used = DateTime.Now.AddMinutes(-25).ToString("yyyy-MM-dd HH:mm:ss");
+            File.WriteAllText(file, Regex.Replace(File.ReadAllText(file), "\"user_last_use_guts\":\"[^\"]*\"", "\"user_last_use_guts\":\"" + used + "\""));
+            ServerFixture.Restart(DataDir);
+
+            TapTitle();
+            Host.Frames(60);
+
+            Assert.Equal("Home", Active);
+            Assert.Equal(id, Shared.playerData.user_id);
+            Assert.Equal((4, 4), (Shared.playerData.user_guts, GameObject.Find("Common/BlackBoard").GetComponent<GameBlackBoard>().userLocalGuts));
+        }
+        finally
+        {
+            ServerFixture.Restart();
+        }
     }
 
     [Fact]

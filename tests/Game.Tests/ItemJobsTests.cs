@@ -317,10 +317,9 @@ public class ItemJobsTests : FishingHarness
         Assert.Equal(12 - 2, share.itemPossessionList.Count);
     }
 
-    [Fact]
-    public void ATopLevelRodEvolvesWithItsTwinAndMaterialsIntoTheNextRod()
+    /// <summary>A beginner rod evolved in the list with its twin, as the player taps through to the confirmation's YES; the rod and its twin.</summary>
+    static List<MstItemPossession> EvolveABeginnerRod(ServerDataShareData share)
     {
-        var share = Player(allItems: 2);
         // A beginner rod the player has enhanced to its top level (10 for rarity 0); the server does not check levels.
         var rods = share.itemPossessionList.Where(i => i.item_kind_id == 0 && i.item_id == 1 && i.item_state == 1).ToList();
         rods[0].item_level = 10;
@@ -331,6 +330,7 @@ public class ItemJobsTests : FishingHarness
         camera.SendMessage("TapChangeUpEvolutionItem");   // 進化
         Host.Frames(60);
         Assert.Equal(("(20)", "5", "(20)", "3"), (Text("Material1Possess"), Text("Material1Num"), Text("Material2Possess"), Text("Material2Num")));
+        Assert.Equal("30,000", Text("EvolutionItem/SozaiItem/CPText"));
         camera.SendMessage("TapChangeEvolutionItem");     // the twin to use up
         Assert.True(Host.RunUntil(() => GameObject.Find("EvolutionScrollView/Content").transform.childCount > 0, 120));
         Host.Frames(2);
@@ -341,6 +341,14 @@ public class ItemJobsTests : FishingHarness
         Assert.True(GameObject.Find("StartButton").GetComponent<Button>().interactable);
         camera.GetComponent<ItemListScene>().TapStartEvolution();
         Answer(PopupDefine.POPUP_BUTTON.YES);
+        return rods;
+    }
+
+    [Fact]
+    public void ATopLevelRodEvolvesWithItsTwinAndMaterialsIntoTheNextRod()
+    {
+        var share = Player(allItems: 2);
+        var rods = EvolveABeginnerRod(share);
 
         Assert.True(Host.RunUntil(() => GameObject.Find("ItemEvolutiom(Clone)") != null, 1200), Output.ToString());
         Host.Frames(60);
@@ -351,6 +359,26 @@ public class ItemJobsTests : FishingHarness
         Assert.Equal((2, 1), (evolved.item_id, evolved.item_level));
         Assert.DoesNotContain(share.itemPossessionList, i => i.item_possession_id == rods[1].item_possession_id);
         Assert.Equal((15, 17), (share.materialList.Find(m => m.material_id == 0).material_count, share.materialList.Find(m => m.material_id == 5).material_count));
+        Assert.Equal((0, 0), (share.playerData.user_possess_cp, ServerUser().user_possess_cp));
+    }
+
+    [Fact]
+    public void AnEvolveIsRefusedWhenTheServerHoldsLessCpThanItTakes()
+    {
+        var share = Player(allItems: 2);
+        // 10000 CP spent on a round since the list read the player's 30000.
+        Comm.setSGetStartGameDataArgs(new SGetStartGameDataArgs { user_id = share.playerData.user_id, consumed_cp = 10000 });
+        Assert.True(Send(K.GAME_START));
+        var rods = EvolveABeginnerRod(share);
+
+        Answer(PopupDefine.POPUP_BUTTON.CANCEL);   // the client reads the refusal as a failed request
+        Host.Frames(60);
+        Assert.Null(GameObject.Find("ItemEvolutiom(Clone)"));
+        Assert.Equal(20000, ServerUser().user_possess_cp);
+        var kept = Comm.getSGetUserData().retData;
+        Assert.Equal(1, kept.itemPossessionList.Find(i => i.item_possession_id == rods[0].item_possession_id).item_id);
+        Assert.Contains(kept.itemPossessionList, i => i.item_possession_id == rods[1].item_possession_id);
+        Assert.Equal(20, kept.materialList.Find(m => m.material_id == 0).material_count);
     }
 
     [Fact]

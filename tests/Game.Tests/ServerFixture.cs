@@ -10,7 +10,8 @@ using Microsoft.AspNetCore.Builder;
 /// on a free loopback port, once, when the test assembly loads, and points the hosts the code names
 /// at it: STANDIN_HOSTS for the engine's WWW/UnityWebRequest (app.example, content.example,
 /// api.example) and http_proxy for httpManager's HttpWebRequest (.NET reads it at first use, so it is
-/// set before any test runs). Restart() gives a fresh server (no users, no stats rows) on the same port.
+/// set before any test runs). Restart() gives a fresh server (no users, no stats rows) on the same port;
+/// Restart(dataDir), one that keeps its users in that folder and reads those kept there.
 /// </summary>
 public static class ServerFixture
 {
@@ -37,20 +38,20 @@ public static class ServerFixture
         }
     }
 
-    public static string Restart()
+    public static string Restart(string dataDir = null)
     {
         lock (gate)
         {
             if (app != null) app.StopAsync().GetAwaiter().GetResult();
             app = null;
-            Launch();
+            Launch(dataDir);
             return Url;
         }
     }
 
-    static void Launch()
+    static void Launch(string dataDir = null)
     {
-        app = GameServerApp.Start(Url ?? "http://127.0.0.1:0", ContentDir);
+        app = GameServerApp.Start(Url ?? "http://127.0.0.1:0", ContentDir, dataDir);
         Url = app.Urls.First();
         string address = new Uri(Url).Authority;
         Environment.SetEnvironmentVariable("STANDIN_HOSTS", $"app.example={address},content.example={address},api.example={address}");

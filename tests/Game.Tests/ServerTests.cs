@@ -95,6 +95,8 @@ public class ServerTests : FishingHarness
         Assert.Equal(items.Count - 2, enforced.itemPossessionList.Count);
         Assert.Equal(3, enforced.itemPossessionList.Find(i => i.item_possession_id == reel.item_possession_id).item_level);
 
+        Comm.setSFirstReviewArgs(new SFirstReviewArgs { user_id = id }); // the 30000 CP the evolution takes
+        Assert.True(Send(K.FIRST_REVIEW));
         Comm.setSEvoluteItemDataArgs(new SEvoluteItemDataArgs { user_id = id, item_possession_id = rod.item_possession_id, item_same_possession_id = -1, item_enforce_material = "0-5,5-3", item_kind_id = 0, item_rarity = 0, item_evolution_id = 2 });
         Assert.True(Send(K.EVOLUTE_ITEM));
         var evolved = Comm.getSEvoluteItemData().retData;
