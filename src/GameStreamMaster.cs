@@ -565,6 +565,7 @@ public class GameStreamMaster : BaseScene
 		// Waits 3.7 s of scaled time, so the wait stretches while timeScale is 0.
 		yield return new WaitForSeconds(3.7f);
 		timeUpPanel.transform.Find("cat").gameObject.SetActive(false);
+		if (systemManager == null) { ContinuePurchase(); yield break; }
 		// A score exactly equal to TARGET_SCORE counts as a clear. The fail path shows its image
 		// for one more second before ending the stage.
 		if (GameDefine.TARGET_SCORE > scGameBlackBoard.gameScore)

@@ -10,7 +10,7 @@ using UnityEngine.StandIn;
 
 /// <summary>
 /// `Player fishing|escape`: starts the game at its first scene and runs frames, reading commands
-/// from stdin: tap | send &lt;object&gt; &lt;method&gt; [arg] | frames &lt;n&gt; | quit.
+/// from stdin: tap | drag x1 y1 x2 y2 ... | send &lt;object&gt; &lt;method&gt; [arg] | frames &lt;n&gt; | quit.
 /// Unless STANDIN_HOSTS is set, it starts the server stand-in in-process on 127.0.0.1:5080 and
 /// points the game's hosts (STANDIN_HOSTS, http_proxy) at it. STANDIN_DATA defaults to ./data.
 /// </summary>
@@ -78,6 +78,13 @@ public static class Program
 			Host.Tap(new Vector3(Screen.width / 2f, Screen.height / 2f, 0f));
 			Frames(2);
 			break;
+		case "drag":
+			if (words.Length < 3 || words.Length % 2 == 0) throw new ArgumentException("drag x1 y1 x2 y2 ...");
+			var points = new Vector3[words.Length / 2];
+			for (int i = 0; i < points.Length; i++)
+				points[i] = new Vector3(float.Parse(words[2 * i + 1], CultureInfo.InvariantCulture), float.Parse(words[2 * i + 2], CultureInfo.InvariantCulture), 0f);
+			Drag(points);
+			break;
 		case "send":
 			// The object's name may hold spaces ("Main Camera"): the shortest leading words that name
 			// an active object.
@@ -96,7 +103,7 @@ public static class Program
 			Frames(words.Length > 1 ? int.Parse(words[1], CultureInfo.InvariantCulture) : 1);
 			break;
 		default:
-			throw new ArgumentException("commands: tap | send <object> <method> [arg] | frames <n> | quit");
+			throw new ArgumentException("commands: tap | drag x1 y1 x2 y2 ... | send <object> <method> [arg] | frames <n> | quit");
 		}
 	}
 
@@ -114,6 +121,20 @@ public static class Program
 					return Convert.ChangeType(s, p, CultureInfo.InvariantCulture);
 				}
 		return s;
+	}
+
+	/// <summary>The pointer held down across the screen points, one frame a point, then released; a touch as well, which the game reads on Android.</summary>
+	public static void Drag(params Vector3[] points)
+	{
+		foreach (var p in points)
+		{
+			Host.SetMouse(p, true);
+			Host.SetTouches(new Touch { position = p });
+			Frames(1);
+		}
+		Host.SetMouse(points[points.Length - 1], false);
+		Host.SetTouches();
+		Frames(1);
 	}
 
 	static void Frames(int n)

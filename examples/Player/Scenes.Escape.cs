@@ -14,7 +14,7 @@ public static partial class Scenes
 	/// <summary>The objects the escape scenes expect to exist already, kept across scenes.</summary>
 	public static void EscapeCommon(SceneBuild b)
 	{
-		var fade = b.Add<fadeScript>("FadeManager");
+		var fade = FadeAndSound(b);
 		b.Obj("FadeManager/Curtain", typeof(Image));
 		// Inspector data: a title for each stage and the hint thumbnails (named "loadDescript": none).
 		var none = new GameObject("loadDescript");
@@ -22,9 +22,6 @@ public static partial class Scenes
 		fade.titles = new string[49];
 		fade.loadDescript = new GameObject[49];
 		for (int i = 0; i < 49; i++) { fade.titles[i] = string.Empty; fade.loadDescript[i] = none; }
-		b.Obj("SoundManager/BGM", typeof(AudioSource));
-		b.Obj("SoundManager/SE", typeof(AudioSource));
-		b.Add<SoundManager>("SoundManager");
 		b.Obj("httpManager/adCanvas/adDebugText", typeof(Text));
 		b.Obj("httpManager", typeof(httpManager), typeof(updateUserData));
 		b.Obj("AdBanner/adCanvas/adDebugText", typeof(Text));
@@ -38,6 +35,16 @@ public static partial class Scenes
 			SceneBuild.Set(manager, "howToPanel", new[] { howTo.Obj(name + "/back/page", typeof(Animator)).transform });
 			howTo.Prefab("Prefabs/stageHowTo/" + name);
 		}
+	}
+
+	/// <summary>"FadeManager" (fadeScript) and "SoundManager" with its BGM and SE, which the Game scene looks up in both games.</summary>
+	static fadeScript FadeAndSound(SceneBuild b)
+	{
+		var fade = b.Add<fadeScript>("FadeManager");
+		b.Obj("SoundManager/BGM", typeof(AudioSource));
+		b.Obj("SoundManager/SE", typeof(AudioSource));
+		b.Add<SoundManager>("SoundManager");
+		return fade;
 	}
 
 	/// <summary>The per-scene ad objects (AdListener starts with the scene's managers).</summary>

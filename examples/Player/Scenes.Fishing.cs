@@ -401,6 +401,11 @@ public static partial class Scenes
 			Parts(p, at + "Board/", typeof(Text), "PointNum", "ScoreNum", "PlusNum", "UserName", "GetItemName", "GetItemNum");
 			p.Obj(at + "Board/GetItemImage", typeof(Image));
 		});
+		Popup("Scenes/Game/GameHighScore", typeof(GameHighScorePopup), (p, at) =>
+		{
+			p.Obj(at + "Board/Result/GUTSURIImage", typeof(Image));
+			p.Obj(at + "Board/Result/ScoreText", typeof(Text));
+		});
 		Popup("Scenes/Game/GameResult2", typeof(GameResultPopup2), (p, at) =>
 		{
 			Parts(p, at + "Board/", typeof(Text), "CharacterLevel/Now", "CharacterLevel/Max", "CharacterLevelUp", "RodSkillLevel/Now", "RodSkillLevel/Max", "SkillLevelUp");

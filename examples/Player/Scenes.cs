@@ -61,6 +61,17 @@ public static partial class Scenes
 		var maker = b.Obj("BallMakerContainer/BallMakerOrigin", typeof(BallMakerScript));
 		SceneBuild.Set(b.Add<BallMakerManager>("BallMakerContainer"), "trBallMakerOrigin", maker.transform);
 		var master = b.Obj("GameMaster", typeof(GameMaster), typeof(GameStreamMaster), typeof(GameRodRush), typeof(GameGutsShot), typeof(RodRushAnimation));
+		// The templates GameMaster instantiates for a chain and each link line (out of the scene).
+		var chain = new SceneBuild();
+		var animation = chain.Add<ChainAnimationScript>("ChainAnimation");
+		chain.Wire(animation, "ChainAnimation");
+		SceneBuild.Set(master.GetComponent<GameMaster>(), "trChainAnimation", animation.transform);
+		chain.Prefab("GameMaster/trChainAnimation");
+		var line = new SceneBuild();
+		var effect = line.Obj("LineEffect", typeof(LineRenderer)).AddComponent<LineEffectScript>();
+		line.Wire(effect, "LineEffect");
+		SceneBuild.Set(master.GetComponent<GameMaster>(), "trLineEffect", effect.transform);
+		line.Prefab("GameMaster/trLineEffect");
 		foreach (var c in master.GetComponents<MonoBehaviour>()) b.Wire(c, "Canvas/GameMaster");
 		b.Obj("Canvas/GameMaster/gmSpecialButton/ButtonChara", typeof(Image));
 		b.Obj("Canvas/GameMaster/trCountDown/Icon", typeof(Text));
@@ -81,15 +92,16 @@ public static partial class Scenes
 		b.Each(typeof(Text), "Canvas/targetScoreText", "Canvas/Chain/ChainText", "Canvas/Chain/ChainHedder");
 		b.Off("Canvas/TimeUpPanel");
 		b.Obj("Canvas/TimeUpPanel/target/targetScoreText", typeof(Text));
+		b.Obj("Canvas/TimeUpPanel/cat");
 		var face = b.Add<hanakoFaceSystem>("Canvas/face");
 		face.face = new GameObject[5];
 		for (int i = 0; i < 5; i++) face.face[i] = b.Obj("Canvas/face/face" + i, typeof(Image));
-		if (!escape) return;
+		// GameMaster and GameStreamMaster look these up in the fishing build too; with no systemManager, TimeUp offers the extension.
+		if (!escape) { FadeAndSound(b); b.Obj("SystemManager"); return; }
 		PlayScene(b);
 		b.Obj("SystemManager", typeof(systemManager));
 		b.Obj("Canvas/MenuWindow/moveHint", typeof(Button));
 		b.Obj("Canvas/stageClear/clear/NEXT", typeof(Button));
-		b.Obj("Canvas/TimeUpPanel/cat");
 		b.Off("Canvas/TimeUpPanel/catOver");
 		b.Off("Canvas/TimeUpPanel/catClear");
 		b.Obj("Canvas/popUp/StartWait", typeof(startWait));
