@@ -29,10 +29,9 @@ namespace UnityEngine
 
     public struct Touch
     {
-        public int fingerId { get; set; }
+        public int fingerId { get; }
         public Vector2 position { get; set; }
-        public TouchPhase phase { get; set; }
-        public int tapCount { get; set; }
+        public TouchPhase phase { get; }
     }
 
     /// <summary>What the host set for the frame (StandIn.Host.SetMouse/Tap/SetTouches); only the left button and KeyCode.Mouse0.</summary>
