@@ -30,14 +30,14 @@ public static class Program
 			Console.Error.WriteLine("usage: Player fishing|escape [scene]");
 			return 2;
 		}
+		if (Environment.GetEnvironmentVariable("STANDIN_DATA") == null) Environment.SetEnvironmentVariable("STANDIN_DATA", Path.GetFullPath("data"));
+		Directory.CreateDirectory(Environment.GetEnvironmentVariable("STANDIN_DATA"));
 		if (Environment.GetEnvironmentVariable("STANDIN_HOSTS") == null)
 		{
-			GameServer.GameServerApp.Start("http://" + Address, dataDir: Environment.GetEnvironmentVariable("STANDIN_DATA") ?? "data");
+			GameServer.GameServerApp.Start("http://" + Address, dataDir: Environment.GetEnvironmentVariable("STANDIN_DATA"));
 			Environment.SetEnvironmentVariable("STANDIN_HOSTS", "app.example=" + Address + ",content.example=" + Address + ",api.example=" + Address);
 			Environment.SetEnvironmentVariable("http_proxy", "http://" + Address);
 		}
-		if (Environment.GetEnvironmentVariable("STANDIN_DATA") == null) Environment.SetEnvironmentVariable("STANDIN_DATA", Path.GetFullPath("data"));
-		Directory.CreateDirectory(Environment.GetEnvironmentVariable("STANDIN_DATA"));
 
 		Host.Reset();
 		UnityEngine.Random.InitState(Environment.TickCount);
