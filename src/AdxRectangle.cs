@@ -33,8 +33,8 @@ public class AdxRectangle : MonoBehaviour
         float ws = s.x / Screen.width;
         float hs = s.y / Screen.height;
        
-        // Fixed at 1, so the iOS size and position below use the canvas ratio and raw pixels only.
-        float scaleFactor = 1.0f;
+        // Screen pixels per point on iOS, and 1 elsewhere.
+        float scaleFactor = Application.platform == RuntimePlatform.IPhonePlayer ? MobileAds.Utils.GetDeviceScale() : 1.0f;
         addText("scaleFactor:" + scaleFactor);
         addText("scale x,y:" + ws + "," + hs);
         //描画サイズを計算

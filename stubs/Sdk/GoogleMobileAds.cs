@@ -1,5 +1,6 @@
 // Stand-in for the Google Mobile Ads (AdMob) Unity plugin, GoogleMobileAds.Api (event-based
-// banner API): a banner load succeeds at once and raises OnAdLoaded; Show and Hide log.
+// banner API): a banner load succeeds at once and raises OnAdLoaded; Show and Hide log; the
+// device scale is 1.
 using System;
 using UnityEngine;
 
@@ -32,6 +33,18 @@ namespace GoogleMobileAds.Api
 			public AdRequest Build()
 			{
 				return new AdRequest();
+			}
+		}
+	}
+
+	public class MobileAds
+	{
+		public static class Utils
+		{
+			// The stand-in device has one screen pixel per point.
+			public static float GetDeviceScale()
+			{
+				return 1.0f;
 			}
 		}
 	}
