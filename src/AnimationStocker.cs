@@ -103,6 +103,7 @@ public class AnimationStocker : MonoBehaviour {
 
 		//アニメーション先頭の一つを外して、他を一つづつ詰める
 		for(int i=0; i<9; i++)gmAnimationStock[i] = gmAnimationStock[i+1];
+		gmAnimationStock[9] = null;
 
 		//１フレーム待機
 		yield return null;
