@@ -982,6 +982,8 @@ public class CommunicateIF : BaseScene {
     /// <returns></returns>
     private void ParseWWWResult(CommunicateDefine.ACTION_KIND actionKind) {
         Debug.Log("actionkind = " + actionKind);
+        // Starts as false so that a parser that throws, or a kind with no parse case, reports failure.
+        commResult = false;
         try { 
             switch (actionKind) {
                 case CommunicateDefine.ACTION_KIND.ADD_USER_DATA:
@@ -1183,7 +1185,7 @@ public class CommunicateIF : BaseScene {
                     StartCoroutine(ParseFirstReview(commData));
                     break;
                 default:
-                    // An unknown kind leaves commResult at its value from the previous request.
+                    // An unknown kind leaves commResult false.
                     Debug.LogError("WWWのパースが作成されていません!");
                     break;
             }
@@ -1270,9 +1272,8 @@ public class CommunicateIF : BaseScene {
 
             if (string.IsNullOrEmpty(result)) {
                 Debug.LogError("返ってきた値が空です!");
-                // The empty-reply path calls EndConnect(false) itself. The popup is then requested
-                // again when CommunicateServer calls EndConnect(commResult = false).
-                EndConnect(false);
+                // The empty-reply path does not call EndConnect itself. The popup is requested
+                // once when CommunicateServer calls EndConnect(commResult = false).
                 result = string.Empty;
             } else {
                 Debug.Log("##### 返ってきた値は以下となります #####");
@@ -2698,9 +2699,8 @@ public class CommunicateIF : BaseScene {
     }
 
     /// <summary>
-    /// Ranking parsers have no try/catch. A bad reply throws out of StartCoroutine into
-    /// ParseWWWResult's catch, which rethrows to ExecuteCommunicate. There commResult becomes
-    /// false.
+    /// Ranking parsers have no try/catch. If a bad reply throws, the coroutine stops and
+    /// commResult keeps the false value set in ParseWWWResult.
     /// </summary>
     private IEnumerator ParseGetMNRankingData(WWW commData) {
         if (GetErrorFromServer(commData) == false || timeOutFlg == true) {
