@@ -70,6 +70,7 @@ public class DownloadManager : BaseScene {
 	//初期化
 	private void InitDownload() {
 		try {
+			downloadSucceededFlg = true;
 			base.Start();
 
 			scDownloadShareData.downloadedSize = 0;
