@@ -269,9 +269,9 @@ public class EntryScript : BaseScene {
 			playerName = "";
 			inputname.text = "";
 			playerArea = "";
-			// The label goes back to the first prefecture, but areaId is not touched, so the value
-			// sent keeps the last combo selection.
+			// The label and areaId both go back to the first prefecture.
 			inputArea.text = "北海道";
+			areaId = 0;
 			i_Text.text = "";
 
 			StartCoroutine(ResetUserEntry());

@@ -130,6 +130,33 @@ public class EntryJobsTests : FishingHarness
     }
 
     [Fact]
+    public void AnEntryResetAfterChoosingAPrefectureRegistersTheFirstPrefectureItShows()
+    {
+        Downloaded();
+        TapTitle();
+        Host.Frames(60);
+        var entry = Camera.GetComponent<EntryScript>();
+        entry.TapOkAgreement();
+        Host.Frames(30);
+        Answer(PopupDefine.POPUP_BUTTON.YES);
+        Host.Frames(130);
+        GameObject.Find("AreaBox").GetComponent<AComboBox>().SelectedIndex = 12;   // 東京都
+        Camera.SendMessage("TapResetUserEntry");
+        Host.Frames(150);
+        AssertPanel("UserEntry");
+        GameObject.Find("InputName/Text").GetComponent<Text>().text = "太郎";
+        Camera.SendMessage("TapGenderButton");
+        Host.Frames(150);
+        Camera.SendMessage("TapBoyButton");
+        Host.Frames(150);
+        Assert.Equal("北海道", Text("AreaText"));
+
+        entry.TapOkButton();
+        Assert.True(Host.RunUntil(() => PlayerPrefs.GetInt("Entry_Stage") == 1, 600));
+        Assert.Equal(0, Shared.playerData.user_area);
+    }
+
+    [Fact]
     public void TheFirstGachaGivesFiveItemsAndLeadsHome()
     {
         Downloaded();
