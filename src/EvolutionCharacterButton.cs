@@ -10,6 +10,7 @@ public class EvolutionCharacterButton : BaseScene {
     public int button_charaId;                                //ボタンのIDが入ります
     private List<object> argsList;                            //ポップアップに渡すargs
     private CommunicateDefine.ACTION_KIND actionKind;         //行動の種類
+    private int prevCharaId;                                  //変更前のキャラクターID
 
     protected override void Start()
     {
@@ -141,7 +142,8 @@ public class EvolutionCharacterButton : BaseScene {
             {
                 SendCharaData();
                 // The local player data is updated before the server answers and is overwritten
-                // again from the reply in CallBackChangeCharacter.
+                // again from the reply in CallBackChangeCharacter, or set back if the change fails.
+                prevCharaId = scServerDataShareData.playerData.user_chara_id;
                 scServerDataShareData.playerData.user_chara_id = button_charaId;
                 // actionKind must be set before the call so CommCallBack knows which reply handler
                 // to run.
@@ -336,9 +338,13 @@ public class EvolutionCharacterButton : BaseScene {
         {
             Debug.Log("通信が終了しました 結果 : " + commResult);
 
-            // On failure only the tap lock is released; no local data is changed.
+            // On failure the tap lock is released and a character change is undone locally.
             if (false == commResult)
             {
+                if (CommunicateDefine.ACTION_KIND.CHANGE_USER_CHARA == actionKind)
+                {
+                    scServerDataShareData.playerData.user_chara_id = prevCharaId;
+                }
                 scNetworkBlackBoard.cantTapButton = false;
                 return;
             }
@@ -373,6 +379,8 @@ public class EvolutionCharacterButton : BaseScene {
             if (!scCommunicateIF.getSChangeUserChara().result)
             {
                 Debug.LogError("Failed to change Character");
+                scServerDataShareData.playerData.user_chara_id = prevCharaId;
+                scNetworkBlackBoard.cantTapButton = false;
                 return;
             }
 
@@ -400,6 +408,7 @@ public class EvolutionCharacterButton : BaseScene {
             if (!scCommunicateIF.getSReleaseUserChara().result)
             {
                 Debug.LogError("Failed to release Character");
+                scNetworkBlackBoard.cantTapButton = false;
                 return;
             }
             //キャラクター解放のデータを取得
