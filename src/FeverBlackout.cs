@@ -3,7 +3,7 @@ using System.Collections;
 
 /// <summary>
 /// Full-screen black overlay whose alpha fades for fever. It rests off screen at y -100 until
-/// FeverBlack moves it into view.
+/// FeverBlack or SuddenBlack moves it into view.
 /// </summary>
 public class FeverBlackout : MonoBehaviour {
 
@@ -74,7 +74,7 @@ public class FeverBlackout : MonoBehaviour {
         
         imageAlpha	= targetAlpha;
         scRenderer.color = new Color(0,0,0, imageAlpha);
-        this.transform.position = new Vector3(0, -100, -5);
+        this.transform.position = new Vector3(0, 0, 1);
     }
 
 
