@@ -189,8 +189,8 @@ public class GachaAnimation : MonoBehaviour
         // earlier one starts from the same state.
         imDolphin.color = new Color(1f,1f,1f,1f);
         trDolphin.localPosition = dolphinStartPos;
-        // An all-zero quaternion is passed as the starting rotation here.
-        trDolphin.localRotation = new Quaternion(0f,0f,0f,0f);
+        // The identity rotation is passed as the starting rotation here.
+        trDolphin.localRotation = Quaternion.identity;
         trDolphin.sizeDelta = dolphinFirstSize;
 
         time = 0f;
