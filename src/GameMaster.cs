@@ -701,13 +701,11 @@ public class GameMaster : BaseScene
         //ここからまた色検査がいる
         foreach (Transform ball in trBallContainer)
         {
-            // If the first pass found nothing, the second pass takes the first ball in the
-            // container as its starting candidate without checking it; that ball may be of another
-            // kind, which the kind check after this method then rejects.
+            // If the first pass found nothing, nowSelected is left as it is and the checks after
+            // this method decide whether it can be linked.
             if(findedEmpty == lastSelected)
             {
-                findedEmpty = ball;
-                continue;
+                return;
             }
             //findedBallVec生成
             findedDistVec = ball.position - lastSelected.position;
@@ -748,8 +746,8 @@ public class GameMaster : BaseScene
                 findedEmpty = ball;
             }
         }
-        // This always overwrites nowSelected: when nothing matches in either pass it can become
-        // the last selected ball or an unchecked ball.
+        // Reached only when the first pass found a candidate, so nowSelected becomes a checked
+        // matching ball.
         nowSelected = findedEmpty;
     }
 
