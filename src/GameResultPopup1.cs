@@ -133,8 +133,8 @@ public class GameResultPopup1: BaseScene
             if (commResult)
             {
                 SGetEndGameData sGetEndGameData = scCommunicateIF.getSGetEndGameData();
-                // When the call succeeds but the server's result flag is false, nothing happens:
-                // WaitTap never starts, so the popup stays open and the button stays locked.
+                // When the call succeeds but the server's result flag is false, the popup closes
+                // with false, as it does on a failed call.
                 if (scCommunicateIF.getSGetEndGameData().result)
                 {
                     scServerDataShareData.playerData = sGetEndGameData.retData.user_Data;
@@ -145,6 +145,12 @@ public class GameResultPopup1: BaseScene
                     mstReward = sGetEndGameData.retData.rewardData;
 
                     StartCoroutine(WaitTap());
+                }
+                else
+                {
+                    List<System.Object> sendMessageObject = new List<System.Object>();
+                    sendMessageObject.Add(false);
+                    scSpecialPopup.SetCloseFlg(true, sendMessageObject);
                 }
             }
             else
@@ -474,9 +480,9 @@ public class GameResultPopup1: BaseScene
             Debug.LogError("報酬のデータが入っていません");
         }
         imGetItemimage.enabled = true;
-        // If mstReward is null, only an error is logged, and this line then throws inside the
-        // coroutine, which stops it before the button is unlocked.
-        if (mstReward.rare_reward_flag)
+        // If mstReward is null, an error is logged and no reward is shown; the button is still
+        // unlocked below.
+        if (mstReward != null && mstReward.rare_reward_flag)
         {
             int material_id = mstReward.mstRareReward.get_material_id;
 
@@ -498,7 +504,7 @@ public class GameResultPopup1: BaseScene
         }
 
 
-        if (mstReward.score_reward_flag)
+        if (mstReward != null && mstReward.score_reward_flag)
         {
 
             // item_id が無いとき (-1の時) は cpの大きさで報酬判定
