@@ -69,7 +69,7 @@ public partial class GameRodRush : MonoBehaviour
         skillPoint += add_point;
 
         // 魚を移動させる
-        fish_move += fish_point;
+        fish_move += fish_point * add_point;
 
         // ゲージがMAXになった場合
         if (skillMax <= skillPoint)
@@ -102,8 +102,8 @@ public partial class GameRodRush : MonoBehaviour
         float now_fish_pos = trSkillFish.position.x;                    // 今の魚の位置
         float end_fish_pos = now_fish_pos + fish_move;                  //最終的に移動させたい位置
         // The end position is clamped to max_fish_pos, so a long run of gains cannot carry the
-        // fish past the end marker. This clamp is written for a fish that moves toward smaller x.
-        if (end_fish_pos <= max_fish_pos) { end_fish_pos = max_fish_pos; }
+        // fish past the end marker. This clamp works whichever side of the start the end marker is on.
+        if ((end_fish_pos - max_fish_pos) * (max_fish_pos - fish_pos.x) >= 0) { end_fish_pos = max_fish_pos; }
 
         // For example, skillPoint 5 of skillMax 10 gives 0.5. Only a full gauge (1.0) turns on the
         // rod bend.
