@@ -43,26 +43,28 @@ public class HomeScene : BaseScene {
 //---------- n20140911 newnew 追加▽ ----------//
 			//魚影としてランダム選択した魚を表示
 			GameObject FishshadowObject = GameObject.Find("Canvas/UnderButtons/Play/Fishshadow");
-			// Only logs. The SendMessage below then throws, and the outer catch silently skips the
-			// rest of StartDisplay.
+			// Only logs and skips the shadow display; the rest of StartDisplay still runs.
 			if(null == FishshadowObject)
 			{
 				Debug.LogError("Canvas/UnderButtons/Play/Fishshadowが見つかりません");
 			}
-			FishshadowObject.SendMessage("DisplayFishShadowIDImage", UnityEngine.PlayerPrefs.GetInt("Last_Pick_Attribution"));
+			else
+			{
+				FishshadowObject.SendMessage("DisplayFishShadowIDImage", UnityEngine.PlayerPrefs.GetInt("Last_Pick_Attribution"));
+			}
 //---------- n20140911 newnew 追加△ ----------//
 
 			// デバッグボタンの表示切替
-			Button DebugAllbutton = GameObject.Find("Debug_GetAllDataButton").GetComponent<Button>();
-			// GetComponent on a missing object throws before this check, so a missing button also
-			// ends in the silent catch.
+			GameObject DebugAllbuttonObject = GameObject.Find("Debug_GetAllDataButton");
+			Button DebugAllbutton = (null != DebugAllbuttonObject) ? DebugAllbuttonObject.GetComponent<Button>() : null;
+			// A missing button is only logged, and the setup below is skipped.
 			if(null == DebugAllbutton)
 			{
 				Debug.LogError("Debug_GetAllDataButtonが見つかりません");
 			}
 			// Debug_GetAllItem is set to 1 after a full-data request, so the button works only
 			// until it has been used once.
-			if(0 == PlayerPrefs.GetInt("Debug_GetAllItem"))
+			else if(0 == PlayerPrefs.GetInt("Debug_GetAllItem"))
 			{
 				DebugAllbutton.interactable = true;
 			}
