@@ -305,10 +305,16 @@ public class HomeSelectItem : BaseScene
 
             // ここで必要なデータを格納する
             // ゲームで使用するキャラ情報を変数に格納する
-            SaveCharaData();
+            if (SaveCharaData() == false)
+            {
+                throw new InvalidOperationException();
+            }
 
             // ゲームで使用する装備情報を変数に格納する
-            SaveEquipData();
+            if (SaveEquipData() == false)
+            {
+                throw new InvalidOperationException();
+            }
 
             // 魚情報を抽選する
             StartPickUpFishes();
@@ -865,7 +871,7 @@ public class HomeSelectItem : BaseScene
             }
 
             MstItemPossession currentRod = new MstItemPossession();
-            MstItem mstItem = new MstItem();
+            MstItem mstItem = null;
 
             for (int i = 0; i < equipRodList.Count; i++)
             {
