@@ -89,10 +89,8 @@ public class InitUserData : MonoBehaviour
             {
                 Debug.LogWarning("データが存在しません!新しく作成します!");
 
-                CreateNewDownloadData(path);
-                // Returns false even after a fresh file is created, so a first run reports
-                // failure.
-                return false;
+                // Returns whether the fresh file was created.
+                return CreateNewDownloadData(path);
             }
 
 
