@@ -1518,7 +1518,7 @@ public class ItemListScene : BaseScene {
 	public void TapStartEvolution(){
 		try
 		{
-			evolutionCP										= 30000																			;
+			evolutionCP										= MyStatusDefine.EVOLUTION_EXPEND_CP[selectItem.mstItem.item_rarity]			;
 			if( scServerDataShareData.playerData.user_possess_cp >= evolutionCP ){
 				comStatus									= (int)COM_STATE.EVOLUTION																;
 				PopupStatus popupData						= scMakePopupData.MakeData(
