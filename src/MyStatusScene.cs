@@ -1472,7 +1472,7 @@ public class MyStatusScene : BaseScene
 
             // With no rod in the chosen attribution the current user_equip_id is sent; otherwise
             // the rod's master item_id is sent, not its possession id.
-            if (scSelectItemBlackBoard.afterEquipItem[scSelectItemBlackBoard.ItemAttribution, 0] == null)
+            if (scSelectItemBlackBoard.afterEquipItem[scSelectItemBlackBoard.ItemAttribution, 0] == null || scSelectItemBlackBoard.afterEquipItem[scSelectItemBlackBoard.ItemAttribution, 0].item_possession_id == -1)
             {
                 changeEquipArgs.user_equip_id = scServerDataShareData.playerData.user_equip_id;
             }
