@@ -77,6 +77,8 @@ public class PopupManager : MonoBehaviour {
             yield break;
         }
         
+        this.displayPopupFlg = true;
+
         //ユーザ情報ボタンを非表示にする
         this.gmUserInfoBoard = GameObject.Find("UserInfoBoard");
         if (null != this.gmUserInfoBoard)
@@ -98,6 +100,8 @@ public class PopupManager : MonoBehaviour {
     	{
 	    	Destroy(tfPopup.gameObject);
 	    }
+
+        this.displayPopupFlg = false;
 
         //タップ後にコールバック先へ値を渡す
         popupStatus.returnObject.SendMessage(popupStatus.sendMessageText, this.popupButton);
