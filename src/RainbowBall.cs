@@ -145,7 +145,7 @@ public class RainbowBall : MonoBehaviour
     {
         
 		// ゲームが動けないフラグとか
-		if(scGameBlackBoard.cantSelectBall || scGameBlackBoard.whileRodRush) {
+		if(moveFlg || scGameBlackBoard.cantSelectBall || scGameBlackBoard.whileRodRush) {
 			// The whole coroutine runs in a single frame: it never yields except here, where it
 			// aborts without clearing anything.
 			yield break;
