@@ -468,7 +468,12 @@ public class RodRushAnimation : MonoBehaviour {
 		StartCoroutine(ChangeAlphaSprite(true,srSkillBlackout));
 		scGameBlackBoard.whileRodRush = true;
 		
+		int passBreaker = 0;
 		while( changeResult > 0 ){;
+			passBreaker++;
+			if( passBreaker > 50 ){
+				break;
+			}
 			//ランダムの円の位置を決定する
 			float randomX = UnityEngine.Random.Range(-2.4f,2.4f);
 			float randomY = UnityEngine.Random.Range(-2f,3f);
@@ -522,7 +527,12 @@ public class RodRushAnimation : MonoBehaviour {
 		
 		StartCoroutine(ChangeAlphaSprite(true,srSkillBlackout));
 		scGameBlackBoard.whileRodRush = true;			
+		int passBreaker = 0;
 		while( changeResult > 0 ){;
+			passBreaker++;
+			if( passBreaker > 50 ){
+				break;
+			}
 			//ランダムの円の位置を決定する
 			float randomX = UnityEngine.Random.Range(-2.4f,2.4f);
 			float randomY = UnityEngine.Random.Range(-2f,3f);
@@ -676,9 +686,11 @@ public class RodRushAnimation : MonoBehaviour {
 		}
 		yield return new WaitForSeconds((float)0.4f);
 		
-		// This loop does not skip null entries, unlike the loop above, so a ball destroyed during
-		// the 0.4 s wait will throw here.
+		// Like the loop above, this loop skips balls destroyed during the 0.4 s wait.
 		for( int i=0;i<changeBall.Count;i++){
+			if( null == changeBall[i] ){
+				continue;
+			}
 			Vector3 pos = changeBall[i].transform.position;
 			float rotz = changeBall[i].transform.localEulerAngles.z;
 			Destroy( changeBall[i] );
@@ -914,8 +926,7 @@ public class RodRushAnimation : MonoBehaviour {
 			if(tmpScript.IsSelected()){
 				continue;
 			}
-			// For the revert, indices 2, 3 and 4 all go to revert3, so revert4 and revert5 stay
-			// empty and attributions 3 and 4 are never given here.
+			// For the revert, each index from 0 to 4 goes to its own group.
 			int randomNumber = UnityEngine.Random.Range(0,scServerDataShareData.fishList.Count);
 			switch(randomNumber)
 			{
@@ -929,10 +940,10 @@ public class RodRushAnimation : MonoBehaviour {
 				revert3.Add(ball);
 				break;
 			case 3:
-				revert3.Add(ball);
+				revert4.Add(ball);
 				break;
 			case 4:
-				revert3.Add(ball);
+				revert5.Add(ball);
 				break;
 			}
 		}
