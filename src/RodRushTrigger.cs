@@ -244,9 +244,10 @@ public class RodRushTrigger : MonoBehaviour {
 		Vector3 wayPos2 = new Vector3 (2.5f,-2.8f,0f);
 		Vector3 endPos = new Vector3 (2.5f,3,0f);
 		float limitTime = 0.2f;
-		// The list is not reset here, so balls from the previous attack stay counted and are not
+		// The list is reset here, so balls from the previous attack are not counted and can be
 		// caught again.
 		GetObjects ();		//オブジェクト取得
+		conBallList = new List<Transform>();
 
 		while (time < limitTime * timeExtend) {
 			time += Time.deltaTime;
