@@ -1135,14 +1135,13 @@ public class ShopManager : BaseScene
 
             // GameObjectへのCache
             GameObject goUI = GameObject.Find("UserInfoBoard");
-            // If UserInfoBoard is missing, this returns before DisplayThanksPopup. cantTapButton
-            // is then never cleared, because only the thanks callback or the catch below clears
-            // it. The same applies to the Guts, Item and extend callbacks.
-            if (null == goUI)
+            // If UserInfoBoard is missing, only the reload is skipped. The thanks popup is still
+            // shown, and its callback clears cantTapButton. The Guts, Item and extend callbacks
+            // instead return before their popup in that case.
+            if (null != goUI)
             {
-                return;
+                goUI.SendMessage("ReloadPlayerData");
             }
-            goUI.SendMessage("ReloadPlayerData");
             DisplayThanksPopup("CP");
         }
         catch
