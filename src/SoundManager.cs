@@ -10,8 +10,8 @@ public class SoundManager : MonoBehaviour
 	private AudioSource BGM;
 	public AudioClip gameBGM;
     /// <summary>
-    /// Static, so playSE works without an instance, but it is reassigned by every copy's Awake,
-    /// including a duplicate that is then destroyed.
+    /// Static, so playSE works without an instance; a duplicate that destroys itself points it back
+    /// at the kept copy's source.
     /// </summary>
     private static AudioSource SE;
 	public AudioClip systemDecide;
@@ -33,6 +33,7 @@ public class SoundManager : MonoBehaviour
 		// A second SoundManager from a reloaded scene destroys itself, keeping the first copy and
 		// its playing music.
 		if(SoundManager.instance != null){
+			SE = SoundManager.instance.transform.Find ("SE").gameObject.GetComponent<AudioSource>();
 			Destroy (this.gameObject);
 		}else{
 			instance = this;
