@@ -114,8 +114,8 @@ public class TitleScene : BaseScene {
 			if(commResult){
 
 				SGetUserData retData = (SGetUserData)scCommunicateIF.getSGetUserData();
-				// If the request succeeds but the result is false or null, tapFlag stays false and
-				// the screen stops taking taps.
+				// If the request succeeds but the result is false or null, tapFlag is set back to
+				// true so the screen takes taps again.
 				if(retData != null && retData.result){
 
 					// サーバーから取得したデータを「スコアサーバーのBlackBoard」に保存
@@ -131,9 +131,11 @@ public class TitleScene : BaseScene {
 
 					base.StartCoroutine(scInitGame.StartInitGame());
 
+				}else{
+					this.tapFlag = true;
 				}
 			}else{
-				// Only a failed request re-enables tapping so the player can try again.
+				// A failed request also re-enables tapping so the player can try again.
 				this.tapFlag = true;
 			}
 
