@@ -119,17 +119,35 @@ public class httpManager : MonoBehaviour {
 			IAsyncResult ia = req.BeginGetResponse (new System.AsyncCallback (responseCallBack), req);
 		} catch (System.Exception) {
 			Debug.Log ("タイムアウト");
+			if (url == INSERT_URL) {
+				insertFail = true;
+			}
 		}
 	}
 
 
 	private static void responseCallBack(System.IAsyncResult ar) {
 		HttpWebRequest request = (HttpWebRequest)ar.AsyncState;
-		HttpWebResponse res = (HttpWebResponse)request.EndGetResponse(ar);
-		Stream stream = res.GetResponseStream();
-		requestData = new MemoryStream();
-		bufferData = new byte[1024];
-		IAsyncResult result = stream.BeginRead(bufferData, 0, bufferData.Length, new System.AsyncCallback(readCallBack), stream);
+		HttpWebResponse res = null;
+		try {
+			res = (HttpWebResponse)request.EndGetResponse(ar);
+			Stream stream = res.GetResponseStream();
+			requestData = new MemoryStream();
+			bufferData = new byte[1024];
+			IAsyncResult result = stream.BeginRead(bufferData, 0, bufferData.Length, new System.AsyncCallback(readCallBack), stream);
+		} catch (System.Exception e) {
+			Debug.Log (e.Message);
+			if (res != null) {
+				res.Close();
+			}
+			WebException we = e as WebException;
+			if (we != null && we.Response != null) {
+				we.Response.Close();
+			}
+			if (request.RequestUri.AbsoluteUri == INSERT_URL) {
+				insertFail = true;
+			}
+		}
 	}
 	
 	private static void readCallBack(System.IAsyncResult ar) {

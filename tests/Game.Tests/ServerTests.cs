@@ -1,4 +1,6 @@
 using System;
+using System.Net;
+using System.Net.Sockets;
 using System.Threading;
 using UnityEngine;
 using UnityEngine.StandIn;
@@ -27,6 +29,30 @@ public class ServerTests : GameTest
         Assert.True(RunWhileWaiting(() => debug.text.StartsWith("payDate:")));
         Assert.Equal("payDate:2020-05-06 07:08:09", debug.text);
         Assert.Equal("2020-05-06 07:08:09", PlayerPrefs.GetString("payDate"));
+    }
+
+    [Fact]
+    public void AnEscapeStatsInsertThatCannotReachTheServerIsTriedFiveTimesThenTheIdIsDropped()
+    {
+        var closed = new TcpListener(IPAddress.Loopback, 0);
+        closed.Start();
+        int port = ((IPEndPoint)closed.LocalEndpoint).Port;
+        closed.Stop();
+        IWebProxy proxy = WebRequest.DefaultWebProxy;
+        WebRequest.DefaultWebProxy = new WebProxy("http://127.0.0.1:" + port);   // no network
+        try
+        {
+            var b = new SceneBuild();
+            b.Obj("httpManager", typeof(httpManager), typeof(updateUserData));
+            Text debug = b.Add<Text>("httpManager/adCanvas/adDebugText");
+            b.Done();
+            Assert.True(RunWhileWaiting(() => debug.text == "insert失敗"), debug.text);
+            Assert.Equal("", PlayerPrefs.GetString("userId"));
+        }
+        finally
+        {
+            WebRequest.DefaultWebProxy = proxy;
+        }
     }
 
     /// <summary>httpManager answers on a thread-pool callback, so frames run while the answer is on its way.</summary>
