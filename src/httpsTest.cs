@@ -157,20 +157,45 @@ public class httpsTest : MonoBehaviour {
         catch (Exception)
         {
             Debug.Log("タイムアウト");
+            if (url == INSERT_URL)
+            {
+                insertFail = true;
+            }
         }
     }
 
     static void responseCallBack(IAsyncResult ar)
     {
         HttpWebRequest request = (HttpWebRequest)ar.AsyncState;
-        // レスポンスを取得
-        HttpWebResponse response = (HttpWebResponse)request.EndGetResponse(ar);
-        // レスポンスのストリームを取得
-        Stream resStream = response.GetResponseStream();
+        HttpWebResponse response = null;
+        try
+        {
+            // レスポンスを取得
+            response = (HttpWebResponse)request.EndGetResponse(ar);
+            // レスポンスのストリームを取得
+            Stream resStream = response.GetResponseStream();
 
-        requestData = new MemoryStream();
-        bufferData = new byte[1024];
-        resStream.BeginRead(bufferData, 0, bufferData.Length, new AsyncCallback(readCallBack), resStream);
+            requestData = new MemoryStream();
+            bufferData = new byte[1024];
+            resStream.BeginRead(bufferData, 0, bufferData.Length, new AsyncCallback(readCallBack), resStream);
+        }
+        catch (Exception e)
+        {
+            Debug.Log(e.Message);
+            if (response != null)
+            {
+                response.Close();
+            }
+            WebException we = e as WebException;
+            if (we != null && we.Response != null)
+            {
+                we.Response.Close();
+            }
+            if (request.RequestUri.AbsoluteUri == INSERT_URL)
+            {
+                insertFail = true;
+            }
+        }
     }
 
     static void readCallBack(IAsyncResult ar)
