@@ -41,7 +41,7 @@ public class special : MonoBehaviour {
                 isReset = false;
                 specialBackGround.SetActive(false);
             }
-            else if(specialBackGround.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).normalizedTime == 0)
+            else if(specialBackGround.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).normalizedTime < 1)
             {
                 // isReset guards against a stale normalizedTime of 1 left from the previous clip.
                 isReset = true;
