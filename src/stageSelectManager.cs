@@ -238,6 +238,7 @@ public class stageSelectManager : MonoBehaviour {
         PlayerPrefs.SetInt("Special" + (specialStageNum - STAGE_NUM), 2);
         GameObject icon = GameObject.Find("stageicon" + specialStageNum);
         icon.transform.Find("+SceneLoad/stateImage").gameObject.SetActive(false);
+        icon.transform.Find("+SceneLoad").GetComponent<touchLoadScene>().canTouch = true;
 
         GameObject http = GameObject.Find("httpManager");
         http.GetComponent<updateUserData>().updateSpecialReleaseNum();
