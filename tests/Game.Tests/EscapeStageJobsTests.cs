@@ -8,7 +8,7 @@ using Xunit;
 using static EscapeHarness;
 
 /// <summary>
-/// The escape game in a stage (notes/survey.md 3.2 E10-E15): a room solved with an item, a quiz
+/// The escape game in a stage: a room solved with an item, a quiz
 /// special, the ball-play special in the "Game" scene, a hint after a rewarded ad, the in-stage menu,
 /// interstitials. The start builds the scenes; a test adds only its room prefabs.
 /// </summary>

@@ -6,7 +6,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// The fishing round (notes/survey.md 3.1 F6-F8): from Home through the board to time-up and the
+/// The fishing round: from Home through the board to time-up and the
 /// results back to Home, the chain rule, the paid extension, and pause / quit. The start boots the
 /// program (Title, login, download) to Home; the popups come from the prefabs the scripts load.
 /// </summary>

@@ -7,7 +7,7 @@ using Xunit;
 
 /// <summary>
 /// The gacha, the shops (gold, CP, guts, items, box extensions), the settings popup and the
-/// first-visit explanations (notes/survey.md 3.1: F9, F10, F11, F25, F27), driven from the scene
+/// first-visit explanations, driven from the scene
 /// scripts with the server stand-in answering.
 /// </summary>
 public class ShopJobsTests : FishingHarness
@@ -23,7 +23,7 @@ public class ShopJobsTests : FishingHarness
 
     static string Board(string path) => GameObject.Find("UserInfoBoard/" + path).GetComponent<Text>().text;
 
-    // ---------------------------------------------------------------- F9 gacha
+    // ---------------------------------------------------------------- gacha
 
     static GachaListSet Row(string name)
     {
@@ -103,7 +103,7 @@ public class ShopJobsTests : FishingHarness
         Assert.Equal(0, Shared.itemPossessionList.Last().item_kind_id);
     }
 
-    // ---------------------------------------------------------------- F27 first visit
+    // ---------------------------------------------------------------- first visit
 
     [Fact]
     public void FirstVisitToTheGachaShowsTheExplanationOnce()
@@ -121,7 +121,7 @@ public class ShopJobsTests : FishingHarness
         Assert.Null(UnityEngine.Object.FindObjectOfType<FirstScenePopup>());
     }
 
-    // ---------------------------------------------------------------- F25 settings
+    // ---------------------------------------------------------------- settings
 
     [Fact]
     public void SettingsFromHomeShowTheSavedVolumesAndTheGoldHeldByKind()
@@ -149,7 +149,7 @@ public class ShopJobsTests : FishingHarness
         Assert.Equal(0.25f, PlayerPrefs.GetFloat("Setting_BGMVolume"));
     }
 
-    // ---------------------------------------------------------------- F10, F11 shops
+    // ---------------------------------------------------------------- shops
 
     /// <summary>A menu scene with the status header.</summary>
     static SetUserInfo Header()
