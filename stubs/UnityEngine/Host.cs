@@ -81,7 +81,7 @@ namespace UnityEngine.StandIn
             foreach (var t in g.transform.children.ToArray()) foreach (var x in Subtree(t.gameObject)) yield return x;
         }
 
-        // Frame order: requests, Start, FixedUpdate, Update, coroutines, LateUpdate, end-of-frame coroutines, Destroy, LoadScene, time.
+        // Frame order: requests, Start, FixedUpdate, Update, coroutines, LateUpdate, Destroy, LoadScene, time, input.
         internal static void Frame()
         {
             frame++;

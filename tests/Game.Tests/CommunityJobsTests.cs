@@ -44,10 +44,10 @@ public class CommunityJobsTests : FishingHarness
 
     bool Until(Func<bool> condition) => Host.RunUntil(condition, 600);
 
-    // ------------------------------------------------------------ jobs
+    // ------------------------------------------------------------ friends, mail, review, invite, rankings, debug buttons
 
     [Fact]
-    public void F17_FriendRequestsAreAcceptedDeniedAndCancelledAndAFriendIsRemovedFromTheirDetail()
+    public void FriendRequestsAreAcceptedDeniedAndCancelledAndAFriendIsRemovedFromTheirDetail()
     {
         string a = NewUser("A"), b = NewUser("B"), c = NewUser("C"), d = NewUser("D");
         Request(a, b);
@@ -93,7 +93,7 @@ public class CommunityJobsTests : FishingHarness
     }
 
     [Fact]
-    public void F18_SearchShowsTheUserFoundAndSendsThemARequest()
+    public void SearchShowsTheUserFoundAndSendsThemARequest()
     {
         string a = NewUser("A"), b = NewUser("B");
         SignIn(b);
@@ -135,7 +135,7 @@ public class CommunityJobsTests : FishingHarness
     }
 
     [Fact]
-    public void F19_GutsSentToAFriendLockTheirButtonAndArriveAsMail()
+    public void GutsSentToAFriendLockTheirButtonAndArriveAsMail()
     {
         string a = NewUser("A"), b = NewUser("B");
         Request(a, b, permit: true);
@@ -159,7 +159,7 @@ public class CommunityJobsTests : FishingHarness
     }
 
     [Fact]
-    public void F20_MailGutsAreReceivedOneAndThenAll()
+    public void MailGutsAreReceivedOneAndThenAll()
     {
         string a = NewUser("A"), b = NewUser("B");
         for (int i = 0; i < 3; i++)
@@ -193,7 +193,7 @@ public class CommunityJobsTests : FishingHarness
     }
 
     [Fact]
-    public void F21_TheReviewRewardIsClaimedOnceThenTheStoreOnlyOpens()
+    public void TheReviewRewardIsClaimedOnceThenTheStoreOnlyOpens()
     {
         SignIn(NewUser("A"));
         Open("Community");
@@ -222,7 +222,7 @@ public class CommunityJobsTests : FishingHarness
     }
 
     [Fact]
-    public void F22_InviteAndInquiryOpenLineAndTheMailApp()
+    public void InviteAndInquiryOpenLineAndTheMailApp()
     {
         Open("Community");
         Tap("TapInviteLineButton");
@@ -240,7 +240,7 @@ public class CommunityJobsTests : FishingHarness
     }
 
     [Fact]
-    public void F23_RankingsFollowTheChosenTargetAndTermAndOpenAPlayersDetail()
+    public void RankingsFollowTheChosenTargetAndTermAndOpenAPlayersDetail()
     {
         string low = NewUser("low"), high = NewUser("high");
         foreach (var (id, score) in new[] { (low, 100), (high, 900000000) })
@@ -279,7 +279,7 @@ public class CommunityJobsTests : FishingHarness
     }
 
     [Fact]
-    public void F29_DebugButtonsGetEveryItemOnceSwitchTheSpecialFlagAndDeleteTheId()
+    public void DebugButtonsGetEveryItemOnceSwitchTheSpecialFlagAndDeleteTheId()
     {
         string a = NewUser("A");
         int items = SignIn(a).itemPossessionList.Count;
