@@ -661,11 +661,11 @@ public class BaseScene : PurchaseBase
                     itemPossessionList.Add(data);
                 }
             }
-            foreach(MstItem result2 in scMasterTable.getMstItemTable().recs)
+            foreach(MstItem mstItem in scMasterTable.getMstItemTable().recs)
             {
-                if(result2.item_attribution == attribution_Id && result2.item_kind_id == saved_Kind_Id)
+                if(mstItem.item_attribution == attribution_Id && mstItem.item_kind_id == saved_Kind_Id)
                 {
-                    selectedItemList.Add(result2);
+                    selectedItemList.Add(mstItem);
                 }
             }
             if(itemPossessionList.Count != 0)
@@ -719,11 +719,11 @@ public class BaseScene : PurchaseBase
                     itemPossessionList.Add(data);
                 }
             }
-            foreach(MstItem result2 in scMasterTable.getMstItemTable().recs)
+            foreach(MstItem mstItem in scMasterTable.getMstItemTable().recs)
             {
-                if(result2.item_attribution == attribution_Id && result2.item_kind_id == saved_Kind_Id)
+                if(mstItem.item_attribution == attribution_Id && mstItem.item_kind_id == saved_Kind_Id)
                 {
-                    selectedItemList.Add(result2);
+                    selectedItemList.Add(mstItem);
                 }
             }
             if(itemPossessionList.Count != 0)

@@ -3128,9 +3128,9 @@ public class CommunicateIF : BaseScene {
             }
             // Serialising and parsing again gives an independent JsonData for the record. All
             // fields are then read from that copy.
-            string userPossessionRecord = JsonMapper.ToJson(retData);
+            string userRecordJson = JsonMapper.ToJson(retData);
 
-            JsonData userRecord = JsonMapper.ToObject(userPossessionRecord);
+            JsonData userRecord = JsonMapper.ToObject(userRecordJson);
 
             mstUser.user_id = convertToString(userRecord, "user_id");
             mstUser.user_name = convertToString(userRecord, "user_name");
@@ -3498,19 +3498,19 @@ public class CommunicateIF : BaseScene {
 		}
 
 		for (int i = 0; i < retData.Count; i++) {
-			string sCPShopRecord = JsonMapper.ToJson(retData[i]);
+			string sGutsShopRecord = JsonMapper.ToJson(retData[i]);
 
-			JsonData sCPShopDataRecord = JsonMapper.ToObject(sCPShopRecord);
+			JsonData sGutsShopDataRecord = JsonMapper.ToObject(sGutsShopRecord);
 
-			SGetGutsShopList sCPShopList = new SGetGutsShopList();
+			SGetGutsShopList sGutsShopList = new SGetGutsShopList();
 
-			sCPShopList.product_id = convertToInteger(sCPShopDataRecord, "product_id");
-			sCPShopList.product_quantity = convertToInteger(sCPShopDataRecord, "product_quantity");
-			sCPShopList.product_price = convertToInteger(sCPShopDataRecord, "product_price");
-			sCPShopList.product_bonus_quantity = convertToInteger(sCPShopDataRecord, "product_bonus_quantity");
-			sCPShopList.product_campaign_flg = convertToInteger(sCPShopDataRecord, "product_campaign_flg");
+			sGutsShopList.product_id = convertToInteger(sGutsShopDataRecord, "product_id");
+			sGutsShopList.product_quantity = convertToInteger(sGutsShopDataRecord, "product_quantity");
+			sGutsShopList.product_price = convertToInteger(sGutsShopDataRecord, "product_price");
+			sGutsShopList.product_bonus_quantity = convertToInteger(sGutsShopDataRecord, "product_bonus_quantity");
+			sGutsShopList.product_campaign_flg = convertToInteger(sGutsShopDataRecord, "product_campaign_flg");
 
-			sGutsShopLists.Add(sCPShopList);
+			sGutsShopLists.Add(sGutsShopList);
 		}
 
 		return sGutsShopLists;
@@ -4415,10 +4415,10 @@ public class CommunicateIF : BaseScene {
     /// </summary>
     private void CreateGetMonthlyUserRankingResult() {
         try {
-            SGetRankingData weeklyNationalRankingData = new SGetRankingData();
-            weeklyNationalRankingData.result = true;
-            weeklyNationalRankingData.retData = new SGetRankingResult();
-            weeklyNationalRankingData.retData.rankingList = new List<TblRanking>();
+            SGetRankingData monthlyUserRankingData = new SGetRankingData();
+            monthlyUserRankingData.result = true;
+            monthlyUserRankingData.retData = new SGetRankingResult();
+            monthlyUserRankingData.retData.rankingList = new List<TblRanking>();
             for (int i = 0; i < 49; i++) {
                 TblRanking ranking = new TblRanking();
                 MstUser user = new MstUser();
@@ -4445,7 +4445,7 @@ public class CommunicateIF : BaseScene {
                 // 100049, so ranks 99999 to 100098 lie around the player's entry.
                 ranking.rank = i + 99999;
                 ranking.userData = user;
-                weeklyNationalRankingData.retData.rankingList.Add(ranking);
+                monthlyUserRankingData.retData.rankingList.Add(ranking);
             }
             TblRanking myRanking = new TblRanking();
             MstUser myUser = new MstUser();
@@ -4454,7 +4454,7 @@ public class CommunicateIF : BaseScene {
 
             myRanking.userData = myUser;
             myRanking.rank = 100049; 
-            weeklyNationalRankingData.retData.rankingList.Add(myRanking);
+            monthlyUserRankingData.retData.rankingList.Add(myRanking);
             for (int i = 0; i < 50; i++) {
                 TblRanking ranking = new TblRanking();
                 MstUser user = new MstUser();
@@ -4479,9 +4479,9 @@ public class CommunicateIF : BaseScene {
 
                 ranking.rank = i + 99999 + 51;
                 ranking.userData = user;
-                weeklyNationalRankingData.retData.rankingList.Add(ranking);
+                monthlyUserRankingData.retData.rankingList.Add(ranking);
             }
-            setSGetMonthlyUserRankingData(weeklyNationalRankingData);
+            setSGetMonthlyUserRankingData(monthlyUserRankingData);
             Debug.Log("月間ユーザセットしました");
             if(getSGetMonthlyUserRankingData() == null){
                 Debug.Log("だがしかし...");
@@ -4497,10 +4497,10 @@ public class CommunicateIF : BaseScene {
     /// </summary>
     private void CreateGetWeeklyUserRankingResult() {
         try {
-            SGetRankingData weeklyNationalRankingData = new SGetRankingData();
-            weeklyNationalRankingData.result = true;
-            weeklyNationalRankingData.retData = new SGetRankingResult();
-            weeklyNationalRankingData.retData.rankingList = new List<TblRanking>();
+            SGetRankingData weeklyUserRankingData = new SGetRankingData();
+            weeklyUserRankingData.result = true;
+            weeklyUserRankingData.retData = new SGetRankingResult();
+            weeklyUserRankingData.retData.rankingList = new List<TblRanking>();
             for (int i = 0; i < 49; i++) {
                 TblRanking ranking = new TblRanking();
                 MstUser user = new MstUser();
@@ -4525,7 +4525,7 @@ public class CommunicateIF : BaseScene {
 
                 ranking.rank = i + 1234;
                 ranking.userData = user;
-                weeklyNationalRankingData.retData.rankingList.Add(ranking);
+                weeklyUserRankingData.retData.rankingList.Add(ranking);
             }
             TblRanking myRanking = new TblRanking();
             MstUser myUser = new MstUser();
@@ -4536,7 +4536,7 @@ public class CommunicateIF : BaseScene {
             // The offline weekly ranking puts the player at 1284, after ranks 1234 to 1282 and
             // before 1285 to 1334. No entry has rank 1283.
             myRanking.rank = 1284; 
-            weeklyNationalRankingData.retData.rankingList.Add(myRanking);
+            weeklyUserRankingData.retData.rankingList.Add(myRanking);
             for (int i = 0; i < 50; i++) {
                 TblRanking ranking = new TblRanking();
                 MstUser user = new MstUser();
@@ -4560,9 +4560,9 @@ public class CommunicateIF : BaseScene {
 
                 ranking.rank = i + 1234 + 51;
                 ranking.userData = user;
-                weeklyNationalRankingData.retData.rankingList.Add(ranking);
+                weeklyUserRankingData.retData.rankingList.Add(ranking);
             }
-            setSGetWeeklyUserRankingData(weeklyNationalRankingData);
+            setSGetWeeklyUserRankingData(weeklyUserRankingData);
             Debug.Log("週間ユーザセットしました");
         } catch {
             Debug.LogError("CreateGetWeeklyNationalRankingResultにてエラー発生!");
@@ -4575,10 +4575,10 @@ public class CommunicateIF : BaseScene {
     /// </summary>
     private void CreateGetMonthlyFriendRankingResult() {
         try {
-            SGetRankingData weeklyNationalRankingData = new SGetRankingData();
-            weeklyNationalRankingData.result = true;
-            weeklyNationalRankingData.retData = new SGetRankingResult();
-            weeklyNationalRankingData.retData.rankingList = new List<TblRanking>();
+            SGetRankingData monthlyFriendRankingData = new SGetRankingData();
+            monthlyFriendRankingData.result = true;
+            monthlyFriendRankingData.retData = new SGetRankingResult();
+            monthlyFriendRankingData.retData.rankingList = new List<TblRanking>();
             for (int i = 0; i < 25; i++) {
                 TblRanking ranking = new TblRanking();
                 MstUser user = new MstUser();
@@ -4601,9 +4601,9 @@ public class CommunicateIF : BaseScene {
                 user.user_high_score = 99999999;
                 ranking.rank = i + 1;
                 ranking.userData = user;
-                weeklyNationalRankingData.retData.rankingList.Add(ranking);
+                monthlyFriendRankingData.retData.rankingList.Add(ranking);
             }
-            setSGetMonthlyFriendRankingData(weeklyNationalRankingData);
+            setSGetMonthlyFriendRankingData(monthlyFriendRankingData);
         } catch {
             Debug.LogError("CreateGetMonthlyFriendRankingResultにてエラー発生!");
             throw;
@@ -4615,10 +4615,10 @@ public class CommunicateIF : BaseScene {
     /// </summary>
     private void CreateGetWeeklyFriendRankingResult() {
         try {
-            SGetRankingData weeklyNationalRankingData = new SGetRankingData();
-            weeklyNationalRankingData.result = true;
-            weeklyNationalRankingData.retData = new SGetRankingResult();
-            weeklyNationalRankingData.retData.rankingList = new List<TblRanking>();
+            SGetRankingData weeklyFriendRankingData = new SGetRankingData();
+            weeklyFriendRankingData.result = true;
+            weeklyFriendRankingData.retData = new SGetRankingResult();
+            weeklyFriendRankingData.retData.rankingList = new List<TblRanking>();
             for (int i = 0; i < 25; i++) {
                 TblRanking ranking = new TblRanking();
                 MstUser user = new MstUser();
@@ -4641,9 +4641,9 @@ public class CommunicateIF : BaseScene {
                 user.user_high_score = 99999999;
                 ranking.rank = i + 1;
                 ranking.userData = user;
-                weeklyNationalRankingData.retData.rankingList.Add(ranking);
+                weeklyFriendRankingData.retData.rankingList.Add(ranking);
             }
-            setSGetWeeklyFriendRankingData(weeklyNationalRankingData);
+            setSGetWeeklyFriendRankingData(weeklyFriendRankingData);
         } catch {
             Debug.LogError("CreateGetWeeklyFriendRankingResultにてエラー発生!");
             throw;

@@ -112,7 +112,7 @@ public class EachListManager : MonoBehaviour
         RectTransform listBase = (RectTransform)Resources.Load(listData[0].listBasePath, typeof(RectTransform));
 
         //リストの子として配置するオブジェクトを用意する
-        Transform listCreatePrefab = this.transform.Find("Content");
+        Transform trContent = this.transform.Find("Content");
         // The prefab path is read from the first entry, so this kind needs at least one entry. An
         // empty list throws on listData[0] before this check.
         if (null == listBase) 
@@ -120,7 +120,7 @@ public class EachListManager : MonoBehaviour
             Debug.LogError("リストのベースが存在しません!! : " + listData[0].listBasePath); 
             return; 
         }
-        if (null == listCreatePrefab) 
+        if (null == trContent) 
         { 
             Debug.LogError("Contentオブジェクトが子階層に存在しません!"); 
             return;
@@ -134,7 +134,7 @@ public class EachListManager : MonoBehaviour
             RectTransform rect =  (RectTransform)Instantiate(listBase);
             // Passing false keeps the prefab's local position, scale and anchors instead of
             // preserving its world placement, so the row lays out inside Content.
-            rect.SetParent(listCreatePrefab, false);
+            rect.SetParent(trContent, false);
             // Each row needs a component with a SetStatus method that accepts this entry type.
             // SendMessage reports an error when no receiver is found.
             rect.SendMessage("SetStatus",listData[no]);
@@ -160,13 +160,13 @@ public class EachListManager : MonoBehaviour
         RectTransform listBase = (RectTransform)Resources.Load("Sample2Base", typeof(RectTransform));
 
         //リストの子として配置するオブジェクトを用意する
-        Transform listCreatePrefab = this.transform.Find("Content");
+        Transform trContent = this.transform.Find("Content");
         if (null == listBase)
         {
             Debug.LogError("リストのベースが存在しません!! : Sample2Base");
             return;
         }
-        if (null == listCreatePrefab)
+        if (null == trContent)
         {
             Debug.LogError("Contentオブジェクトが子階層に存在しません!");
             return;
@@ -176,7 +176,7 @@ public class EachListManager : MonoBehaviour
         for (int no = 0; no < listData.Count; no++)
         {
             RectTransform rect = (RectTransform)Instantiate(listBase);
-            rect.SetParent(listCreatePrefab, false);
+            rect.SetParent(trContent, false);
             rect.SendMessage("SetStatus", listData[no]);
         }
 
@@ -198,12 +198,12 @@ public class EachListManager : MonoBehaviour
 		RectTransform listBase = (RectTransform)Resources.Load ("Scenes/ItemList/ItemListBase", typeof(RectTransform));
 
 		//リストの子として配置するオブジェクトを用意する
-		Transform listCreatePrefab = this.transform.Find ("Content");
+		Transform trContent = this.transform.Find ("Content");
 		if (null == listBase) {
 			Debug.LogError ("リストのベースが存在しません!! : Scenes/ItemList/ItemListBase");
 			return;
 		}
-		if (null == listCreatePrefab) {
+		if (null == trContent) {
 			Debug.LogError ("Containtオブジェクトが子階層に存在しません!");
 			return;
 		}
@@ -211,7 +211,7 @@ public class EachListManager : MonoBehaviour
 		//リストを生成する
 		for (int no = 0; no < listData.Count; no++) {
 			RectTransform rect = (RectTransform)Instantiate (listBase);
-			rect.SetParent (listCreatePrefab, false);
+			rect.SetParent (trContent, false);
 			rect.SendMessage ("SetStatus", listData [no]);
 		}
 
@@ -234,12 +234,12 @@ public class EachListManager : MonoBehaviour
 		RectTransform listBase = (RectTransform)Resources.Load ("Scenes/ItemList/EvolutionBase", typeof(RectTransform));
 
 		//リストの子として配置するオブジェクトを用意する
-		Transform listCreatePrefab = this.transform.Find ("Content");
+		Transform trContent = this.transform.Find ("Content");
 		if (null == listBase) {
 			Debug.LogError ("リストのベースが存在しません!! : Scenes/ItemList/EvolutionBase");
 			return;
 		}
-		if (null == listCreatePrefab) {
+		if (null == trContent) {
 			Debug.LogError ("Containtオブジェクトが子階層に存在しません!");
 			return;
 		}
@@ -247,7 +247,7 @@ public class EachListManager : MonoBehaviour
 		//リストを生成する
 		for (int no = 0; no < listData.Count; no++) {
 			RectTransform rect = (RectTransform)Instantiate (listBase);
-			rect.SetParent (listCreatePrefab, false);
+			rect.SetParent (trContent, false);
 			rect.SendMessage ("SetStatus", listData [no]);
 		}
 
@@ -269,12 +269,12 @@ public class EachListManager : MonoBehaviour
 		RectTransform listBase = (RectTransform)Resources.Load ("Scenes/ItemList/UpBase", typeof(RectTransform));
 
 		//リストの子として配置するオブジェクトを用意する
-		Transform listCreatePrefab = this.transform.Find ("Content");
+		Transform trContent = this.transform.Find ("Content");
 		if (null == listBase) {
 			Debug.LogError ("リストのベースが存在しません!! : Scenes/ItemList/UpBase");
 			return;
 		}
-		if (null == listCreatePrefab) {
+		if (null == trContent) {
 			Debug.LogError ("Containtオブジェクトが子階層に存在しません!");
 			return;
 		}
@@ -282,7 +282,7 @@ public class EachListManager : MonoBehaviour
 		//リストを生成する
 		for (int no = 0; no < listData.Count; no++) {
 			RectTransform rect = (RectTransform)Instantiate (listBase);
-			rect.SetParent (listCreatePrefab, false);
+			rect.SetParent (trContent, false);
 			rect.SendMessage ("SetStatus", listData [no]);
 		}
 	}
@@ -304,12 +304,12 @@ public class EachListManager : MonoBehaviour
 		RectTransform listBase = (RectTransform)Resources.Load ("Scenes/Ranking/NationalRankingBase", typeof(RectTransform));
 
 		//リストの子として配置するオブジェクトを用意する
-		Transform listCreatePrefab = this.transform.Find ("Content");
+		Transform trContent = this.transform.Find ("Content");
 		if (null == listBase) {
 			Debug.LogError ("リストのベースが存在しません!! : Scenes/Ranking/NationalRankingBase");
 			return;
 		}
-		if (null == listCreatePrefab) {
+		if (null == trContent) {
 			Debug.LogError ("Contentオブジェクトが子階層に存在しません!");
 			return;
 		}
@@ -317,7 +317,7 @@ public class EachListManager : MonoBehaviour
 		//リストを生成する
 		for (int no = 0; no < listData.Count; no++) {
 			RectTransform rect = (RectTransform)Instantiate (listBase);
-			rect.SetParent (listCreatePrefab, false);
+			rect.SetParent (trContent, false);
 			rect.SendMessage ("SetStatus", listData [no]);
 		}
 	}
@@ -338,12 +338,12 @@ public class EachListManager : MonoBehaviour
 		RectTransform listBase = (RectTransform)Resources.Load ("Scenes/Community/Friend/FriendListBase", typeof(RectTransform));
 
 		//リストの子として配置するオブジェクトを用意する
-		Transform listCreatePrefab = this.transform.Find ("Content");
+		Transform trContent = this.transform.Find ("Content");
 		if (null == listBase) {
 			Debug.LogError ("リストのベースが存在しません!! : Scenes/Community/Friend/FriendListBase");
 			return;
 		}
-		if (null == listCreatePrefab) {
+		if (null == trContent) {
 			Debug.LogError ("Contentオブジェクトが子階層に存在しません!");
 			return;
 		}
@@ -351,7 +351,7 @@ public class EachListManager : MonoBehaviour
 		//リストを生成する
 		for (int no = 0; no < listData.Count; no++) {
 			RectTransform rect = (RectTransform)Instantiate (listBase);
-			rect.SetParent (listCreatePrefab, false);
+			rect.SetParent (trContent, false);
 			rect.SendMessage ("SetStatus", listData [no]);
 		}
 	}
@@ -372,12 +372,12 @@ public class EachListManager : MonoBehaviour
 		RectTransform listBase = (RectTransform)Resources.Load ("Scenes/Community/Friend/FriendRequestListBase", typeof(RectTransform));
 
 		//リストの子として配置するオブジェクトを用意する
-		Transform listCreatePrefab = this.transform.Find ("Content");
+		Transform trContent = this.transform.Find ("Content");
 		if (null == listBase) {
 			Debug.LogError ("リストのベースが存在しません!! : Scenes/Community/Friend/FriendRequestListBase");
 			return;
 		}
-		if (null == listCreatePrefab) {
+		if (null == trContent) {
 			Debug.LogError ("Contentオブジェクトが子階層に存在しません!");
 			return;
 		}
@@ -385,7 +385,7 @@ public class EachListManager : MonoBehaviour
 		//リストを生成する
 		for (int no = 0; no < listData.Count; no++) {
 			RectTransform rect = (RectTransform)Instantiate (listBase);
-			rect.SetParent (listCreatePrefab, false);
+			rect.SetParent (trContent, false);
 			rect.SendMessage ("SetStatus", listData [no]);
 		}
 	}
@@ -406,12 +406,12 @@ public class EachListManager : MonoBehaviour
 		RectTransform listBase = (RectTransform)Resources.Load ("Scenes/Community/Friend/FriendApprovalListBase", typeof(RectTransform));
 
 		//リストの子として配置するオブジェクトを用意する
-		Transform listCreatePrefab = this.transform.Find ("Content");
+		Transform trContent = this.transform.Find ("Content");
 		if (null == listBase) {
 			Debug.LogError ("リストのベースが存在しません!! : Scenes/Community/Friend/FriendApprovalListBase");
 			return;
 		}
-		if (null == listCreatePrefab) {
+		if (null == trContent) {
 			Debug.LogError ("Contentオブジェクトが子階層に存在しません!");
 			return;
 		}
@@ -419,7 +419,7 @@ public class EachListManager : MonoBehaviour
 		//リストを生成する
 		for (int no = 0; no < listData.Count; no++) {
 			RectTransform rect = (RectTransform)Instantiate (listBase);
-			rect.SetParent (listCreatePrefab, false);
+			rect.SetParent (trContent, false);
 			rect.SendMessage ("SetStatus", listData [no]);
 		}
 	}
@@ -440,12 +440,12 @@ public class EachListManager : MonoBehaviour
 		RectTransform listBase = (RectTransform)Resources.Load ("Scenes/Shop/ListBase/TradeGoldListBase", typeof(RectTransform));
 
 		//リストの子として配置するオブジェクトを用意する
-		Transform listCreatePrefab = this.transform.Find ("Content");
+		Transform trContent = this.transform.Find ("Content");
 		if (null == listBase) {
 			Debug.LogError ("リストのベースが存在しません!! : Scenes/Shop/ListBase/TradeGoldListBase");
 			return;
 		}
-		if (null == listCreatePrefab) {
+		if (null == trContent) {
 			Debug.LogError ("Contentオブジェクトが子階層に存在しません!");
 			return;
 		}
@@ -453,7 +453,7 @@ public class EachListManager : MonoBehaviour
 		//リストを生成する
 		for (int no = 0; no < listData.Count; no++) {
 			RectTransform rect = (RectTransform)Instantiate (listBase);
-			rect.SetParent (listCreatePrefab, false);
+			rect.SetParent (trContent, false);
 			rect.SendMessage ("SetStatus", listData [no]);
 		}
 	}
@@ -470,12 +470,12 @@ public class EachListManager : MonoBehaviour
 		RectTransform listBase = (RectTransform)Resources.Load ("Scenes/Shop/ListBase/TradeCPListBase", typeof(RectTransform));
 
 		//リストの子として配置するオブジェクトを用意する
-		Transform listCreatePrefab = this.transform.Find ("Content");
+		Transform trContent = this.transform.Find ("Content");
 		if (null == listBase) {
 			Debug.LogError ("リストのベースが存在しません!! : Scenes/Shop/ListBase/TradeCPListBase");
 			return;
 		}
-		if (null == listCreatePrefab) {
+		if (null == trContent) {
 			Debug.LogError ("Contentオブジェクトが子階層に存在しません!");
 			return;
 		}
@@ -483,7 +483,7 @@ public class EachListManager : MonoBehaviour
 		//リストを生成する
 		for (int no = 0; no < listData.Count; no++) {
 			RectTransform rect = (RectTransform)Instantiate (listBase);
-			rect.SetParent (listCreatePrefab, false);
+			rect.SetParent (trContent, false);
 			rect.SendMessage ("SetStatus", listData [no]);
 		}
 	}
@@ -500,12 +500,12 @@ public class EachListManager : MonoBehaviour
 		RectTransform listBase = (RectTransform)Resources.Load ("Scenes/Shop/ListBase/TradeGutsListBase", typeof(RectTransform));
 
 		//リストの子として配置するオブジェクトを用意する
-		Transform listCreatePrefab = this.transform.Find ("Content");
+		Transform trContent = this.transform.Find ("Content");
 		if (null == listBase) {
 			Debug.LogError ("リストのベースが存在しません!! : Scenes/Shop/ListBase/TradeGutsListBase");
 			return;
 		}
-		if (null == listCreatePrefab) {
+		if (null == trContent) {
 			Debug.LogError ("Contentオブジェクトが子階層に存在しません!");
 			return;
 		}
@@ -513,7 +513,7 @@ public class EachListManager : MonoBehaviour
 		//リストを生成する
 		for (int no = 0; no < listData.Count; no++) {
 			RectTransform rect = (RectTransform)Instantiate (listBase);
-			rect.SetParent (listCreatePrefab, false);
+			rect.SetParent (trContent, false);
 			rect.SendMessage ("SetStatus", listData [no]);
 		}
 	}
@@ -530,12 +530,12 @@ public class EachListManager : MonoBehaviour
 		RectTransform listBase = (RectTransform)Resources.Load ("Scenes/Shop/ListBase/TradeItemListBase", typeof(RectTransform));
 
 		//リストの子として配置するオブジェクトを用意する
-		Transform listCreatePrefab = this.transform.Find ("Content");
+		Transform trContent = this.transform.Find ("Content");
 		if (null == listBase) {
 			Debug.LogError ("リストのベースが存在しません!! : Scenes/Shop/ListBase/TradeItemListBase");
 			return;
 		}
-		if (null == listCreatePrefab) {
+		if (null == trContent) {
 			Debug.LogError ("Contentオブジェクトが子階層に存在しません!");
 			return;
 		}
@@ -543,7 +543,7 @@ public class EachListManager : MonoBehaviour
 		//リストを生成する
 		for (int no = 0; no < listData.Count; no++) {
 			RectTransform rect = (RectTransform)Instantiate (listBase);
-			rect.SetParent (listCreatePrefab, false);
+			rect.SetParent (trContent, false);
 			rect.SendMessage ("SetStatus", listData [no]);
 		}
 	}
@@ -564,12 +564,12 @@ public class EachListManager : MonoBehaviour
 		RectTransform listBase = (RectTransform)Resources.Load ("Scenes/ListBook/PictureBookListBase", typeof(RectTransform));
 
 		//リストの子として配置するオブジェクトを用意する
-		Transform listCreatePrefab = this.transform.Find ("Content");
+		Transform trContent = this.transform.Find ("Content");
 		if (null == listBase) {
 			Debug.LogError ("リストのベースが存在しません!! : Scenes/ListBook/PictureBookListBase");
 			return;
 		}
-		if (null == listCreatePrefab) {
+		if (null == trContent) {
 			Debug.LogError ("Contentオブジェクトが子階層に存在しません!");
 			return;
 		}
@@ -577,7 +577,7 @@ public class EachListManager : MonoBehaviour
 		//リストを生成する
 		for (int no = 0; no < listData.Count; no++) {
 			RectTransform rect = (RectTransform)Instantiate (listBase);
-			rect.SetParent (listCreatePrefab, false);
+			rect.SetParent (trContent, false);
 			rect.SendMessage ("SetStatus", listData [no]);
 		}
 	}
@@ -597,12 +597,12 @@ public class EachListManager : MonoBehaviour
 		RectTransform listBase = (RectTransform)Resources.Load ("Scenes/Community/Mail/MailBase", typeof(RectTransform));
 
 		//リストの子として配置するオブジェクトを用意する
-		Transform listCreatePrefab = this.transform.Find ("Content");
+		Transform trContent = this.transform.Find ("Content");
 		if (null == listBase) {
 			Debug.LogError ("リストのベースが存在しません!! : Scenes/Community/Mail/MailBase");
 			return;
 		}
-		if (null == listCreatePrefab) {
+		if (null == trContent) {
 			Debug.LogError ("Contentオブジェクトが子階層に存在しません!");
 			return;
 		}
@@ -610,7 +610,7 @@ public class EachListManager : MonoBehaviour
 		//リストを生成する
 		for (int no = 0; no < listData.Count; no++) {
 			RectTransform rect = (RectTransform)Instantiate (listBase);
-			rect.SetParent (listCreatePrefab, false);
+			rect.SetParent (trContent, false);
 			rect.SendMessage ("SetStatus", listData [no]);
 		}
 	}
@@ -630,12 +630,12 @@ public class EachListManager : MonoBehaviour
 		RectTransform listBase = (RectTransform)Resources.Load ("Scenes/Gacha/GachaListBase", typeof(RectTransform));
 
 		//リストの子として配置するオブジェクトを用意する
-		Transform listCreatePrefab = this.transform.Find ("Content");
+		Transform trContent = this.transform.Find ("Content");
 		if (null == listBase) {
 			Debug.LogError ("リストのベースが存在しません!! : Scenes/Gacha/GachaListBase");
 			return;
 		}
-		if (null == listCreatePrefab) {
+		if (null == trContent) {
 			Debug.LogError ("Contentオブジェクトが子階層に存在しません!");
 			return;
 		}
@@ -643,7 +643,7 @@ public class EachListManager : MonoBehaviour
 		//リストを生成する
 		for (int no = 0; no < listData.Count; no++) {
 			RectTransform rect = (RectTransform)Instantiate (listBase);
-			rect.SetParent (listCreatePrefab, false);
+			rect.SetParent (trContent, false);
 			rect.SendMessage ("SetStatus", listData [no]);
 		}
 	}

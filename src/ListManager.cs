@@ -57,15 +57,15 @@ public class ListManager :	BaseScene
     {
 
         //Contentオブジェクトを取得する
-        Transform listCreatePrefab = this.transform.Find("Content");
-        if (null == listCreatePrefab)
+        Transform trContent = this.transform.Find("Content");
+        if (null == trContent)
         {
             Debug.LogError("子階層にContentが存在しません!処理を中断します!");
             yield break;
         }
 
         //この時点でリストの再生成は可能なため、リストを削除する
-        foreach (Transform item in listCreatePrefab)
+        foreach (Transform item in trContent)
         {
             Destroy(item.gameObject);
         }

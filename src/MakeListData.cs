@@ -786,7 +786,7 @@ public class MakeListData : MonoBehaviour {
 		List<object> data = new List<object> ();
 
 		ShopShareData shopShareData;
-		MasterTable mst_element;
+		MasterTable masterTable;
 
 		//ShopShareDataの取得
 		GameObject BBObj = GameObject.Find("BlackBoard");
@@ -804,7 +804,7 @@ public class MakeListData : MonoBehaviour {
 		// Unlike the BlackBoard lookup, the master lookup has no null check here and sits outside
 		// the try block. A missing object throws to the caller, not to the catch below.
 		GameObject MasterObj = GameObject.Find ("Common/Master");
-		mst_element = MasterObj.GetComponent<MasterTable> ();
+		masterTable = MasterObj.GetComponent<MasterTable> ();
 
 		try {
 			for(int i = 0;i < shopShareData.shopItemList.Count;i++){
@@ -826,7 +826,7 @@ public class MakeListData : MonoBehaviour {
 				int materialId = shopShareData.shopItemList [i].product_item_id;
 				// A product id with no matching material makes Find return null. The next line
 				// then throws, and the catch below drops the whole shop list, not just this row.
-				MstMaterial material = mst_element.getMstMaterialTable ().recs.Find(key=>key.material_id == materialId);
+				MstMaterial material = masterTable.getMstMaterialTable ().recs.Find(key=>key.material_id == materialId);
 
 				itemName.labelName = "txtItem";	
 				itemName.labelText = material.material_name;
@@ -939,9 +939,9 @@ public class MakeListData : MonoBehaviour {
 					break;
 				}	
 			
-				MailList tmpBookList = new MailList();
+				MailList tmpMailList = new MailList();
 			
-				tmpBookList.labelList = new List<LabelStatus>();
+				tmpMailList.labelList = new List<LabelStatus>();
 
 				LabelStatus titleLabel = new LabelStatus();
 				LabelStatus mailLabel = new LabelStatus();
@@ -950,22 +950,22 @@ public class MakeListData : MonoBehaviour {
 
 				titleLabel.labelName = "Title";
 				titleLabel.labelText = mail.mail_title;
-				tmpBookList.labelList.Add (titleLabel);
+				tmpMailList.labelList.Add (titleLabel);
 
 				mailLabel.labelName = "Mail";
 				mailLabel.labelText = mail.mail_text;
-				tmpBookList.labelList.Add (mailLabel);
+				tmpMailList.labelList.Add (mailLabel);
 
 				receivedLabel.labelName = "ReceivedDate";
 				// The received time is shown as month/day and 24-hour time, so 5 March 14:07 shows
 				// as "03/05 14:07".
 				receivedLabel.labelText = mail.create_datetime.ToString("MM/dd HH:mm");
-				tmpBookList.labelList.Add (receivedLabel);
+				tmpMailList.labelList.Add (receivedLabel);
 			
-				tmpBookList.mstMail = mail;
+				tmpMailList.mstMail = mail;
 				// Mail rows use the picture book prefab path.
-				tmpBookList.listBasePath = "Scenes/ListBook/PictureBookListBase";
-				data.Add(tmpBookList);
+				tmpMailList.listBasePath = "Scenes/ListBook/PictureBookListBase";
+				data.Add(tmpMailList);
 			}
 
 		} catch {

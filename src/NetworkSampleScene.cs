@@ -86,23 +86,23 @@ public class NetworkSampleScene : BaseScene
         {
             case CommunicateDefine.ACTION_KIND.ADD_USER_DATA:
             {
-                SAddUserDataArgs sAddUserData
+                SAddUserDataArgs sAddUserDataArgs
                     = new SAddUserDataArgs();
-                sAddUserData.user_name = "実機テストさん";
-                sAddUserData.user_area = 1;
-                sAddUserData.user_invitation_id = "123456789";
-                sAddUserData.user_chara_gender = 1;
+                sAddUserDataArgs.user_name = "実機テストさん";
+                sAddUserDataArgs.user_area = 1;
+                sAddUserDataArgs.user_invitation_id = "123456789";
+                sAddUserDataArgs.user_chara_gender = 1;
                 //  渡す値をセットする
-                this.scCommunicateIF.setSAddUserDataArgs(sAddUserData);
+                this.scCommunicateIF.setSAddUserDataArgs(sAddUserDataArgs);
             }
                 break;
             case CommunicateDefine.ACTION_KIND.GET_USER_DATA:
             {
-                SGetUserDataArgs sGetUserData
+                SGetUserDataArgs sGetUserDataArgs
                     = new SGetUserDataArgs();
-                sGetUserData.user_id = "948051731";
+                sGetUserDataArgs.user_id = "948051731";
                 //  渡す値をセットする
-                this.scCommunicateIF.setSGetUserDataArgs(sGetUserData);
+                this.scCommunicateIF.setSGetUserDataArgs(sGetUserDataArgs);
             }
                 break;
         }

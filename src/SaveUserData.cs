@@ -77,7 +77,7 @@ public class SaveUserData : MonoBehaviour
     {
 		Debug.Log ("SaveUserData_Item");
         string path = string.Empty;
-        string dataFromJson = string.Empty;
+        string jsonText = string.Empty;
 
         try
         {
@@ -106,10 +106,10 @@ public class SaveUserData : MonoBehaviour
 
 
             // ダウンロードアイテムテーブルをJSON形式にする
-            dataFromJson = JsonMapper.ToJson(downloadItemList);
+            jsonText = JsonMapper.ToJson(downloadItemList);
 
             // ファイルに保存する
-            File.WriteAllText(path, dataFromJson, Encoding.UTF8);
+            File.WriteAllText(path, jsonText, Encoding.UTF8);
         }
         catch
         {
@@ -129,7 +129,7 @@ public class SaveUserData : MonoBehaviour
             Debug.Log("ダウンロードしたキャラクターの情報を保存します");
 
             string path = string.Empty;
-            string dataFromJson = string.Empty;
+            string jsonText = string.Empty;
 
             // UserDataオブジェクトが存在しなかったらセーブしない
             GameObject gmUserData = GameObject.Find("UserData");
@@ -156,12 +156,12 @@ public class SaveUserData : MonoBehaviour
 
 
             // ダウンロードキャラテーブルをJSON形式にする
-            dataFromJson = JsonMapper.ToJson(downloadCharacterList);
-            Debug.Log(dataFromJson);
+            jsonText = JsonMapper.ToJson(downloadCharacterList);
+            Debug.Log(jsonText);
 
 
             // ファイルに保存する
-            File.WriteAllText(path, dataFromJson, Encoding.UTF8);
+            File.WriteAllText(path, jsonText, Encoding.UTF8);
         }
         catch
         {
@@ -181,7 +181,7 @@ public class SaveUserData : MonoBehaviour
             Debug.Log("ダウンロードした魚の情報を保存します");
 
             string path = string.Empty;
-            string dataFromJson = string.Empty;
+            string jsonText = string.Empty;
 
             // UserDataオブジェクトが存在しなかったらセーブしない
             GameObject gmUserData = GameObject.Find("UserData");
@@ -208,12 +208,12 @@ public class SaveUserData : MonoBehaviour
 
 
             // ダウンロード魚テーブルをJSON形式にする
-            dataFromJson = JsonMapper.ToJson(downloadFishList);
-            Debug.Log(dataFromJson);
+            jsonText = JsonMapper.ToJson(downloadFishList);
+            Debug.Log(jsonText);
 
 
             // ファイルに保存する
-            File.WriteAllText(path, dataFromJson, Encoding.UTF8);
+            File.WriteAllText(path, jsonText, Encoding.UTF8);
         }
         catch
         {
@@ -235,7 +235,7 @@ public class SaveUserData : MonoBehaviour
             Debug.Log("ダウンロードしたマスタの情報を保存します");
 
             string path = string.Empty;
-            string dataFromJson = string.Empty;
+            string jsonText = string.Empty;
 
             // UserDataオブジェクトが存在しなかったらセーブしない
             GameObject gmUserData = GameObject.Find("UserData");
@@ -262,12 +262,12 @@ public class SaveUserData : MonoBehaviour
 
 
             // ダウンロードマスタテーブルをJSON形式にする
-            dataFromJson = JsonMapper.ToJson(downloadMasterList);
-            Debug.Log(dataFromJson);
+            jsonText = JsonMapper.ToJson(downloadMasterList);
+            Debug.Log(jsonText);
 
 
             // ファイルに保存する
-            File.WriteAllText(path, dataFromJson, Encoding.UTF8);
+            File.WriteAllText(path, jsonText, Encoding.UTF8);
         }
         catch
         {

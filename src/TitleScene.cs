@@ -88,7 +88,7 @@ public class TitleScene : BaseScene {
                 {
                     // The user id has to be set as the request arguments before the request
                     // starts.
-                    this.SaveUserData();
+                    this.SetGetUserDataArgs();
 
                     // 通信開始
                     scCommunicateIF.StartCommunicateServer(this.actionKind, this.gameObject);
@@ -148,7 +148,7 @@ public class TitleScene : BaseScene {
 	/// <summary>
 	/// サーバーから端末にデータをセーブするメソッド
 	/// </summary>
-	private void SaveUserData()
+	private void SetGetUserDataArgs()
 	{
 
 		try {
@@ -160,7 +160,7 @@ public class TitleScene : BaseScene {
 			scCommunicateIF.setSGetUserDataArgs(sendData);
 
 		} catch {
-			Debug.Log ("SaveUserDataでエラーが発生しました");
+			Debug.Log ("SetGetUserDataArgsでエラーが発生しました");
 		}
 
 	}
