@@ -120,9 +120,9 @@ public class AdxBanner : MonoBehaviour {
     /// <param name="text"></param>
     public void showDebugText(string text)
     {
-        var text2 = gameObject.transform.Find("adCanvas/adDebugText").gameObject;
+        var debugTextObject = gameObject.transform.Find("adCanvas/adDebugText").gameObject;
         
-        text2.SetActive(true);
-        text2.GetComponent<Text>().text = text;
+        debugTextObject.SetActive(true);
+        debugTextObject.GetComponent<Text>().text = text;
     }
 }

@@ -110,9 +110,9 @@ public class BallMakerScript : BaseScene {
 	public IEnumerator SetBalls(Transform[] trBallBace){
 		//一旦、5属性分のBallをCopyInスプライトを張る
 		for(int i = 0;i < 5;i++){
-			Transform trManba = trBallBace[i];
+			Transform trBall = trBallBace[i];
 			//fishの初期化
-			BallScript s_BallScript = trManba.GetComponent<BallScript>();
+			BallScript s_BallScript = trBall.GetComponent<BallScript>();
 			for(int j = 0; j < 4; j++){
 				Sprite s;
 				// Both branches load the same sprite, so all four children of a ball show the same
@@ -128,11 +128,11 @@ public class BallMakerScript : BaseScene {
 				// Index i is used both as the ball kind and as the attribution ID, so those two
 				// enums must line up for 0-4.
 				s_BallScript.SetBallInfo((GameDefine.BALL_KIND)i, (ConstDBValue.ATTRIBUTION_NAME_ID)i, 100);
-				trManba.name = "fish" + i;
+				trBall.name = "fish" + i;
 			}catch{
 				Debug.LogError("ボールのデータ設定中にエラー発生");
 			}
-			trBalls[i] = trManba;
+			trBalls[i] = trBall;
 		}
 
 		yield return null;

@@ -548,14 +548,14 @@ public class BallScript : MonoBehaviour
     {
         try
         {
-            SpriteRenderer material = childSprite[index].GetComponent<SpriteRenderer>();
+            SpriteRenderer spriteRenderer = childSprite[index].GetComponent<SpriteRenderer>();
 
-            if (null != material)
+            if (null != spriteRenderer)
             {
-                material.sprite = image;
+                spriteRenderer.sprite = image;
                 // Each later slot is 25% more transparent: slot 0 is opaque and slot 3 has alpha
                 // 0.25. Any failure, such as an index out of range, is only logged.
-                material.color = new Vector4(1.0f, 1.0f, 1.0f, 1.0f - (0.25f * index));
+                spriteRenderer.color = new Vector4(1.0f, 1.0f, 1.0f, 1.0f - (0.25f * index));
             }
         }
         catch

@@ -498,17 +498,17 @@ public class ChainAnimationScript : BaseScene
         }
 
         // Rounds to nearest. Score goes to feverScore during fever, otherwise to gameScore.
-        int been = (int)((fChainBonus + fTotalScore) * ChainRatio + 0.5);
+        int gainedScore = (int)((fChainBonus + fTotalScore) * ChainRatio + 0.5);
 
         scGameBlackBoard.beforeComboCount = scGameBlackBoard.comboCount;
 
         if (scGameBlackBoard.feverTime)
         {
-            scGameBlackBoard.feverScore += been;
+            scGameBlackBoard.feverScore += gainedScore;
         }
         else
         {
-            scGameBlackBoard.gameScore += been;
+            scGameBlackBoard.gameScore += gainedScore;
         }
 
         scGameBlackBoard.chainNum = 0;

@@ -145,20 +145,20 @@ public class EvolutionBase : BaseIcon {
 		Debug.Log(selectItemBlackBoard.selectItemList.mstItemPossession);
 		
 		//ブラックボードから値を引っ張ってきてそれぞれのデータを判断して返す
-		MstItemPossession itemList = selectItemBlackBoard.selectItemList.mstItemPossession;
+		MstItemPossession selectedPossession = selectItemBlackBoard.selectItemList.mstItemPossession;
 		//	使用中はおけない
 		if (mstItemPossession.item_state != (int)ConstDBValue.ITEM_STATE.NORMAL) {
 			ChangeColor(ICON_STATE.DISABLE);
 			return false;
 		}
 
-		if (itemList.item_kind_id != mstItemPossession.item_kind_id
-		    || itemList.item_id != mstItemPossession.item_id){
+		if (selectedPossession.item_kind_id != mstItemPossession.item_kind_id
+		    || selectedPossession.item_id != mstItemPossession.item_id){
 			ChangeColor(ICON_STATE.DISABLE);
 			return false;
 		}
 		
-		if (mstItemPossession.item_possession_id == itemList.item_possession_id){
+		if (mstItemPossession.item_possession_id == selectedPossession.item_possession_id){
 			ChangeColor(ICON_STATE.DISABLE);
 			return false;
 		}

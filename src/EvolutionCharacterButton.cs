@@ -21,7 +21,7 @@ public class EvolutionCharacterButton : BaseScene {
 
     private void OpenCharacter()
     {
-        int charaListIndex = scServerDataShareData.charaPossessionList.Count;
+        int charaListCount = scServerDataShareData.charaPossessionList.Count;
         Button button = this.gameObject.GetComponent<Button>();
         if (null == button)
         {
@@ -30,7 +30,7 @@ public class EvolutionCharacterButton : BaseScene {
         }
         // Walks owned characters in list order and stops at the first one equal to button_charaId
         // or to its next stage; if none match, the button ends disabled.
-        for (int i = 0; i < charaListIndex; i++)
+        for (int i = 0; i < charaListCount; i++)
         {
             int tempCharaId = scServerDataShareData.charaPossessionList[i].chara_id;
             int nextCharaId = -1;
@@ -229,10 +229,10 @@ public class EvolutionCharacterButton : BaseScene {
     private System.Collections.IEnumerator SetCharacterPopupStart()
     {
         //popus表示データ作成
-        PopupStatus shortagePopup =
+        PopupStatus setCharacterPopup =
             scMakePopupData.MakeData(PopupDefine.POPUP_KIND.SET_CHARACTER);
 
-        if (null == shortagePopup)
+        if (null == setCharacterPopup)
         {
             Debug.LogError("作成に失敗!");
             yield break;
@@ -256,11 +256,11 @@ public class EvolutionCharacterButton : BaseScene {
             yield break;
         }
         //ポップアップ用の引数を設定
-        shortagePopup.returnObject = this.gameObject;
-        shortagePopup.sendMessageText = "CallBackShortageOk";
+        setCharacterPopup.returnObject = this.gameObject;
+        setCharacterPopup.sendMessageText = "CallBackShortageOk";
 
         //ポップアップを作成
-        CreatePopup(shortagePopup);
+        CreatePopup(setCharacterPopup);
     }
 
     public void CallBackShortageOk(PopupDefine.POPUP_BUTTON popupButton)

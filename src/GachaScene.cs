@@ -248,14 +248,14 @@ public class GachaScene : BaseScene
 
         // Number of new items expected: 1 for gachaNum 0, 10 for gachaNum 1, and 0 for any other
         // value.
-        int numSpr1 = 0;
+        int drawCount = 0;
         if (gachaNum == 0)
         {
-            numSpr1 = 1;
+            drawCount = 1;
         }
         else if (gachaNum == 1)
         {
-            numSpr1 = 10;
+            drawCount = 10;
         }
 
         
@@ -296,18 +296,18 @@ public class GachaScene : BaseScene
         Debug.Log("増えたアイテムの数は " + result.Count + " 件");
         
         // エラー判定、数が違う場合もエラー
-        if ( numSpr1 != result.Count )
+        if ( drawCount != result.Count )
         {
             Debug.LogError("数が異常です!");
             return;
         }
 
         // n回目のロットガチャ
-        for (int count = 0; count < numSpr1; count++)
+        for (int count = 0; count < drawCount; count++)
         {
             // Slots are named Result{n}_{i}, for example Result10_0 to Result10_9; a missing slot
             // is skipped.
-            GameObject resultItem = GameObject.Find("Result" + numSpr1 + "_" + count);
+            GameObject resultItem = GameObject.Find("Result" + drawCount + "_" + count);
             if (null == resultItem)
             {
                 continue;

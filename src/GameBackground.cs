@@ -60,14 +60,14 @@ public class GameBackground : MonoBehaviour
         try
         {
             int daytime = 0;
-            int Time = DateTime.Now.Hour;
+            int hour = DateTime.Now.Hour;
 
             // Night 0 to 5 and 18 to 23; morning 6 to 14; evening 15 to 17. Hour never reaches 24.
-            if ((0 <= Time && Time < 6) || (18 <= Time && Time <= 24))
+            if ((0 <= hour && hour < 6) || (18 <= hour && hour <= 24))
             {
                 daytime = 2;
             }
-            else if (6 <= Time && Time < 15)
+            else if (6 <= hour && hour < 15)
             {
                 daytime = 0;
             }

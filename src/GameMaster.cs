@@ -634,10 +634,10 @@ public class GameMaster : BaseScene
         //指の位置(tapPosition)と各ボールまでの角度を計算し
         //一番小さい角度のものを採用する
         Transform lastSelected = trSelectedBallList[selectedBallsNum - 1];
-        // findedEmpty starting as lastSelected means no candidate has been found yet; the second
+        // findedBall starting as lastSelected means no candidate has been found yet; the second
         // loop tests for this value.
-        Transform findedEmpty = lastSelected; //初期値のボールは何もタッチしてないが処理の便宜上初期値として存在
-        if (null == lastSelected || null == findedEmpty) { return; }
+        Transform findedBall = lastSelected; //初期値のボールは何もタッチしてないが処理の便宜上初期値として存在
+        if (null == lastSelected || null == findedBall) { return; }
         float dis = Vector2.Distance(lastSelected.position, tapPosition);
         // When the finger is still within the last ball's own radius there is no direction to
         // search in, so nowSelected is left as it is.
@@ -648,8 +648,8 @@ public class GameMaster : BaseScene
         }
 
         //前のボールから指の位置(tapPosition)への位置ベクトル
-        Vector3 firstTapToLastBallVec = tapPosition - lastSelected.position;
-        firstTapToLastBallVec.z = 0.0f;
+        Vector3 lastBallToTapVec = tapPosition - lastSelected.position;
+        lastBallToTapVec.z = 0.0f;
         Vector3 findedDistVec;
         // Candidates must lie within 50 degrees of the direction from the last ball to the finger.
         float ang = 50.0f;
@@ -691,10 +691,10 @@ public class GameMaster : BaseScene
             //調整値は適当設定
             if (ball != lastSelected &&
                 lastSelected.GetComponent<BallScript>().GetKind() == ball.GetComponent<BallScript>().GetKind() &&
-                Vector2.Angle(firstTapToLastBallVec, findedDistVec) <= ang &&
+                Vector2.Angle(lastBallToTapVec, findedDistVec) <= ang &&
                 Vector2.Distance(lastSelected.position, ball.position) < GameDefine.BALL_DISTANCE)
             {
-                findedEmpty = ball;
+                findedBall = ball;
                 break;
             }
         }
@@ -703,7 +703,7 @@ public class GameMaster : BaseScene
         {
             // If the first pass found nothing, nowSelected is left as it is and the checks after
             // this method decide whether it can be linked.
-            if(findedEmpty == lastSelected)
+            if(findedBall == lastSelected)
             {
                 return;
             }
@@ -740,15 +740,15 @@ public class GameMaster : BaseScene
             //調整値は適当設定
             if (ball != lastSelected &&
                 scLastSelectedBall.GetKind() == scFindedBall.GetKind() &&
-                Vector2.Angle(firstTapToLastBallVec, findedDistVec) <= ang &&
-                Vector2.Distance(lastSelected.position, ball.position) < Vector2.Distance(lastSelected.position, findedEmpty.position))
+                Vector2.Angle(lastBallToTapVec, findedDistVec) <= ang &&
+                Vector2.Distance(lastSelected.position, ball.position) < Vector2.Distance(lastSelected.position, findedBall.position))
             {
-                findedEmpty = ball;
+                findedBall = ball;
             }
         }
         // Reached only when the first pass found a candidate, so nowSelected becomes a checked
         // matching ball.
-        nowSelected = findedEmpty;
+        nowSelected = findedBall;
     }
 
     //ゲイルキャッチ

@@ -197,8 +197,8 @@ public class GameResultPopup1: BaseScene
         int after_L_sExp = 0;        // スキルの操作後の最終的な経験値
 
         // These hold the stored experience before this game; the new gain is added on top.
-        int maxLevelCharaExp = scGameBlackBoard.charaExp;
-        int maxLevelSkillExp = scGameBlackBoard.rodSkillExp;
+        int prevCharaExp = scGameBlackBoard.charaExp;
+        int prevSkillExp = scGameBlackBoard.rodSkillExp;
 
          // キャラのレベル増減とスキルレベルの増減を確認する
 
@@ -219,7 +219,7 @@ public class GameResultPopup1: BaseScene
             after_cLevel = scGameBlackBoard.charaLevel;
 
             // 1 獲得経験値＋前回の経験値
-            after_L_cExp = get_exp + maxLevelCharaExp;
+            after_L_cExp = get_exp + prevCharaExp;
 
             // 上がる　レベルアップするか判断する処理
             while (0 < GetCharaExp(after_cLevel))
@@ -238,7 +238,7 @@ public class GameResultPopup1: BaseScene
 
             // 上がる前のサオレベル
             after_sLevel = scGameBlackBoard.rodSkillLevel;
-            after_L_sExp = get_skillExp + maxLevelSkillExp;
+            after_L_sExp = get_skillExp + prevSkillExp;
 
             // 上がる　レベルアップするか判断する処理
             while (0 < GetSkillExp(after_sLevel))

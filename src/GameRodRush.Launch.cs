@@ -99,9 +99,9 @@ public partial class GameRodRush : MonoBehaviour
             // カットイン画像の設定
             Text txCutInText = GameObject.Find("CutInText").GetComponent<Text>();
             txCutInText.text = "ロッドラッシュ！";
-            Image imCutInRot = GameObject.Find("CutInRodImage").GetComponent<Image>();
+            Image imCutInRod = GameObject.Find("CutInRodImage").GetComponent<Image>();
             Image impCutInChara = GameObject.Find("CutInCharaImage").GetComponent<Image>();
-            imCutInRot.sprite = scGameBlackBoard.spRodCutIn;
+            imCutInRod.sprite = scGameBlackBoard.spRodCutIn;
             // The character image is set fully transparent (alpha 0).
             impCutInChara.color = new Color(1f, 1f, 1f, 0f);
 

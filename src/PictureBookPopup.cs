@@ -49,17 +49,17 @@ public class PictureBookPopup : BaseScene
     {
         try
         {
-            bool getFish = false;
+            bool notCaught = false;
 
             // Popup status order is set by PictureBookScene.TapDetailed: 0 name, 1 attribute, 2
             // score, 3 fish id.
             int fishId = (int)scSpecialPopup.GetPopupStatus()[3];
             TblFishing fishing = scServerDataShareData.tblFishing.Find(key => key.fish_id == fishId);
-            // getFish is true when the fish has NOT been caught: no fishing record, or a count of
+            // notCaught is true when the fish has NOT been caught: no fishing record, or a count of
             // zero or less.
             if (null == fishing || 0 >= fishing.fish_count)
             {
-                getFish = true;
+                notCaught = true;
             }
 
             // fish_sprite_detail is indexed by fish id, so ids must be below the fish table count
@@ -67,7 +67,7 @@ public class PictureBookPopup : BaseScene
             if (null != scSpriteBlackBoard.fish_sprite_detail[fishId])
             {
                 getImage.sprite = scSpriteBlackBoard.fish_sprite_detail[fishId];
-                if (getFish)
+                if (notCaught)
                 {
                     // Uncaught fish show their silhouette darkened to 10% brightness instead of
                     // hiding the image.
@@ -81,7 +81,7 @@ public class PictureBookPopup : BaseScene
 
             // Name and score stay "???" until the fish is caught; the attribute is shown either
             // way.
-            if (null != scSpecialPopup.GetPopupStatus()[0] && !getFish)
+            if (null != scSpecialPopup.GetPopupStatus()[0] && !notCaught)
             {
                 nameText.text = (string)scSpecialPopup.GetPopupStatus()[0];
             }
@@ -99,7 +99,7 @@ public class PictureBookPopup : BaseScene
                 // check.
                 attributeText.text = ConstDBValue.ATTRIBUTION_NAME[(int)scSpecialPopup.GetPopupStatus()[1]];
             }
-            if (null != scSpecialPopup.GetPopupStatus()[2] && !getFish)
+            if (null != scSpecialPopup.GetPopupStatus()[2] && !notCaught)
             {
                 getpointText.text = ((int)scSpecialPopup.GetPopupStatus()[2]).ToString();
             }

@@ -150,8 +150,8 @@ public class SelectFish : BaseScene {
 					}else{//選ばれた場合
                         //リストに登録します。
 						sendingList.Add(fishWorkList[idx]);
-                        int scoreAttribution = fishWorkList[idx].fish_attribution;
-                        scGameBlackBoard.fishData[scoreAttribution] = fishWorkList[idx];
+                        int fishAttribution = fishWorkList[idx].fish_attribution;
+                        scGameBlackBoard.fishData[fishAttribution] = fishWorkList[idx];
 						break;
 					}
 				}

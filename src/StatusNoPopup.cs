@@ -151,8 +151,8 @@ public class StatusNoPopup : BaseScene
             int NeedCount1 = ConstDBValue.CHARACTER_EVOLUTE_MATERIAL[mstSelectCharacter.chara_stage - 1, 0];
             int NeedCount2 = ConstDBValue.CHARACTER_EVOLUTE_MATERIAL[mstSelectCharacter.chara_stage - 1, 1];
 
-            // Despite its name this holds the CP the player owns; consumption_need is the cost.
-            int NeedCP = scServerDataShareData.playerData.user_possess_cp;
+            // possessCP is the CP the player owns; consumption_need is the cost.
+            int possessCP = scServerDataShareData.playerData.user_possess_cp;
             int consumption_need = ConstDBValue.CHARACTER_EVOLUTE_CP[(mstSelectCharacter.chara_stage) - 1];
 
 
@@ -184,7 +184,7 @@ public class StatusNoPopup : BaseScene
                 btnYes.interactable = false;
                 return;
             }
-            else if(consumption_need > NeedCP){
+            else if(consumption_need > possessCP){
                 txtException.text = "※CPが不足しています";
                 btnYes.interactable = false;
                 return;

@@ -90,11 +90,11 @@ public class itemIcon : MonoBehaviour,IBeginDragHandler,IDragHandler,IEndDragHan
                 draggingObject.transform.SetParent(canvasTran);
                 draggingObject.transform.SetAsLastSibling();
                 draggingObject.transform.localScale = Vector3.one;
-                Image ri = draggingObject.GetComponent<Image>();
-                Image ji = this.GetComponent<Image>();
-                ri.sprite = ji.sprite;
-                ri.color = ji.color;
-                ri.material = ji.material;
+                Image draggingImage = draggingObject.GetComponent<Image>();
+                Image iconImage = this.GetComponent<Image>();
+                draggingImage.sprite = iconImage.sprite;
+                draggingImage.color = iconImage.color;
+                draggingImage.material = iconImage.material;
                 GetComponent<Image>().color = Vector4.one*0.6f;
         }
 }

@@ -28,7 +28,7 @@ namespace Kender.uGUI
 			var tochigi = new ComboBoxItem("栃木県");
 			var gumma = new ComboBoxItem("群馬県");
 			var saitama = new ComboBoxItem("埼玉県");
-			var tibakmen = new ComboBoxItem("千葉県");
+			var tiba = new ComboBoxItem("千葉県");
 			var tokyo = new ComboBoxItem("東京都");
 			var kanagawa = new ComboBoxItem("神奈川県");
 			var niigata = new ComboBoxItem("新潟県");
@@ -41,7 +41,7 @@ namespace Kender.uGUI
 			var sizuoka = new ComboBoxItem("静岡県");
 			var aiti = new ComboBoxItem("愛知県");
 			var mie = new ComboBoxItem("三重県");
-			var sizu = new ComboBoxItem("滋賀県");
+			var siga = new ComboBoxItem("滋賀県");
 			var kyoto = new ComboBoxItem("京都府");
 			var osaka = new ComboBoxItem("大阪府");
 			var hyogo = new ComboBoxItem("兵庫県");
@@ -123,7 +123,7 @@ namespace Kender.uGUI
 				areaId = 10;
 				SetAreaId();
 			}; 
-			tibakmen.OnSelect += () => 
+			tiba.OnSelect += () => 
 			{
 				areaId = 11;
 				SetAreaId();
@@ -188,7 +188,7 @@ namespace Kender.uGUI
 				areaId = 23;
 				SetAreaId();
 			};         
-			sizu.OnSelect += () => 
+			siga.OnSelect += () => 
 			{
 				areaId = 24;
 				SetAreaId();
@@ -307,8 +307,8 @@ namespace Kender.uGUI
 			// areaId values above.
 			comboBox.AddItems (
 				hokkaido, aomori, iwate, miyagi, akita, yamagata, fukushima,
-				ibaraki, tochigi, gumma, saitama, tibakmen, tokyo, kanagawa,
-                niigata, toyama, isikawa, hukui, yamanashi, nagano, gihu, sizuoka, aiti, mie, sizu,
+				ibaraki, tochigi, gumma, saitama, tiba, tokyo, kanagawa,
+                niigata, toyama, isikawa, hukui, yamanashi, nagano, gihu, sizuoka, aiti, mie, siga,
 				kyoto, osaka, hyogo, nara, wakayama, tottori, simane, okayama, hiroshima, yamaguti,
 				tokushima, kagawa, ehime, kochi, hukuoka, saga, nagasaki, kumamoto,
 				oita, miyazaki, kagosima, okinawa);
@@ -322,10 +322,10 @@ namespace Kender.uGUI
 			Debug.Log("Set number to EntryScript" + areaId);
 			// EntryScript is found through the object named "Main Camera". If that object is
 			// missing, Find returns null and the SendMessage call throws.
-			GameObject num = GameObject.Find("Main Camera");
+			GameObject mainCamera = GameObject.Find("Main Camera");
 			// SendMessage reaches every component on that object that has an AreaNumber(int)
 			// method. With none, Unity logs an error by default.
-			num.SendMessage("AreaNumber", areaId);
+			mainCamera.SendMessage("AreaNumber", areaId);
 		}
 	}
 }
