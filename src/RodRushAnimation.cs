@@ -271,15 +271,15 @@ public class RodRushAnimation : MonoBehaviour {
 		StartCoroutine(ChangeAlphaSprite(true,srSkillBlackout));
 		scGameBlackBoard.whileRodRush = true;
 		
-		var rodRushCircle = Instantiate(tfRodRushSquare);
-		yield return StartCoroutine(rodRushCircle.GetComponent<RodRushTrigger>().DeleteMomentSquare(pos,size,deg));
+		var rodRushSquare = Instantiate(tfRodRushSquare);
+		yield return StartCoroutine(rodRushSquare.GetComponent<RodRushTrigger>().DeleteMomentSquare(pos,size,deg));
 		
 		trDeleteBalls = scGameBlackBoard.deleteBallList.ToArray();
 		
 		yield return StartCoroutine(ExecuteDelete());
 
 		scGameBlackBoard.deleteBallList = new List<Transform>();
-		Destroy(rodRushCircle.gameObject);
+		Destroy(rodRushSquare.gameObject);
 		StartCoroutine(ChangeAlphaSprite(false,srSkillBlackout));
 		scGameBlackBoard.whileRodRush = false;
 	}
@@ -432,13 +432,13 @@ public class RodRushAnimation : MonoBehaviour {
 		// The character's own attribution is the target colour for this shape.
 		int rodType = scGameBlackBoard.charaAttribution;
 
-		var rodRushCircle = Instantiate(tfRodRushSquare);
-		yield return StartCoroutine(rodRushCircle.GetComponent<RodRushTrigger>().DeleteMomentSquare(pos,size,deg));
+		var rodRushSquare = Instantiate(tfRodRushSquare);
+		yield return StartCoroutine(rodRushSquare.GetComponent<RodRushTrigger>().DeleteMomentSquare(pos,size,deg));
 		
 		yield return StartCoroutine(ExecuteChange(scGameBlackBoard.deleteBallList,rodType));
 
 		scGameBlackBoard.deleteBallList = new List<Transform>();
-		Destroy(rodRushCircle.gameObject);
+		Destroy(rodRushSquare.gameObject);
 		StartCoroutine(ChangeAlphaSprite(false,srSkillBlackout));
 		scGameBlackBoard.whileRodRush = false;
 	}
@@ -673,7 +673,7 @@ public class RodRushAnimation : MonoBehaviour {
 
 	public IEnumerator StartAnimationBomb(List<GameObject> changeBall,GameDefine.BOMB_KIND bombKind){
         // Gravity is saved here and restored at the end, unlike ExecuteChange.
-        Vector3 nowGravityScale = Physics.gravity;
+        Vector3 savedGravity = Physics.gravity;
 		Physics.gravity = Vector3.zero;
 		StartCoroutine(ChangeAlphaSprite(true,srSkillBlackout));
 		scGameBlackBoard.whileRodRush = true;
@@ -708,7 +708,7 @@ public class RodRushAnimation : MonoBehaviour {
 		SetPositionZ();
 		StartCoroutine(ChangeAlphaSprite(false,srSkillBlackout));
 		scGameBlackBoard.whileRodRush = false;
-		Physics.gravity = nowGravityScale;
+		Physics.gravity = savedGravity;
 		yield break;
 	}
 	/// <summary>

@@ -11,8 +11,8 @@ using System.Collections.Generic;
 
 public class httpManager : MonoBehaviour {
 
-    private readonly static string passwordChar = "0123456789abcdefghijklmnopqrstuvwxyzABCDEFGHIJKLMNOPQRSTUVWXYZ";
-    private static MemoryStream requestData;
+    private readonly static string userIdChars = "0123456789abcdefghijklmnopqrstuvwxyzABCDEFGHIJKLMNOPQRSTUVWXYZ";
+    private static MemoryStream responseData;
 	private static byte[] bufferData;
 	private static string INSERT_URL = "http://api.example/escapeCat/insert.php";
 	private static string UPDATE_URL = "http://api.example/escapeCat/update.php";
@@ -132,7 +132,7 @@ public class httpManager : MonoBehaviour {
 		try {
 			res = (HttpWebResponse)request.EndGetResponse(ar);
 			Stream stream = res.GetResponseStream();
-			requestData = new MemoryStream();
+			responseData = new MemoryStream();
 			bufferData = new byte[1024];
 			IAsyncResult result = stream.BeginRead(bufferData, 0, bufferData.Length, new System.AsyncCallback(readCallBack), stream);
 		} catch (System.Exception e) {
@@ -156,16 +156,16 @@ public class httpManager : MonoBehaviour {
 		
 		//まだ読み込める場合
 		if (size > 0) {
-			requestData.Write(bufferData, 0, size);
+			responseData.Write(bufferData, 0, size);
 			IAsyncResult result = resStream.BeginRead(bufferData, 0, bufferData.Length, new System.AsyncCallback(readCallBack), resStream);
 		    //全部読み込んだ場合
 		} else {
-			byte[] byteResult = requestData.ToArray();
+			byte[] byteResult = responseData.ToArray();
 			string stringResult = System.Text.Encoding.UTF8.GetString(byteResult);
 			debugText=stringResult;
 			Debug.Log(stringResult);
 			resStream.Close();
-			requestData.Close();
+			responseData.Close();
 			if(stringResult.Contains("error:insert")){
 				Debug.Log("insert失敗");
 				insertFail=true;
@@ -299,8 +299,8 @@ public class httpManager : MonoBehaviour {
     private string generateUserId(int length) {
         StringBuilder sb = new StringBuilder(length);
 		for (int i = 0; i < length; i++) {
-			int randomIndex = UnityEngine.Random.Range(0, passwordChar.Length);
-			char selectedChar = passwordChar[randomIndex];
+			int randomIndex = UnityEngine.Random.Range(0, userIdChars.Length);
+			char selectedChar = userIdChars[randomIndex];
 			sb.Append(selectedChar);
 		}
 		return sb.ToString();

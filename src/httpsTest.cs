@@ -11,13 +11,13 @@ using System.Net.Security;
 
 public class httpsTest : MonoBehaviour {
 
-	static readonly string passwordChar = "0123456789abcdefghijklmnopqrstuvwxyzABCDEFGHIJKLMNOPQRSTUVWXYZ";
+	static readonly string userIdChars = "0123456789abcdefghijklmnopqrstuvwxyzABCDEFGHIJKLMNOPQRSTUVWXYZ";
 	static readonly string INSERT_URL = "https://203.0.113.15/escapecat/insert.php";
 	static readonly string UPDATE_URL = "https://203.0.113.15/escapecat/update.php";
 	static readonly string INSERT = "insert";
 	static readonly string UPDATE = "update";
 
-    static MemoryStream requestData;
+    static MemoryStream responseData;
     static byte[] bufferData;
     static bool insertFail = false;
     static string payDate = string.Empty;
@@ -175,7 +175,7 @@ public class httpsTest : MonoBehaviour {
             // レスポンスのストリームを取得
             Stream resStream = response.GetResponseStream();
 
-            requestData = new MemoryStream();
+            responseData = new MemoryStream();
             bufferData = new byte[1024];
             resStream.BeginRead(bufferData, 0, bufferData.Length, new AsyncCallback(readCallBack), resStream);
         }
@@ -204,19 +204,19 @@ public class httpsTest : MonoBehaviour {
         int reads = resStream.EndRead(ar);
         if (reads > 0)
         {
-            requestData.Write(bufferData, 0, reads);
+            responseData.Write(bufferData, 0, reads);
             resStream.BeginRead(bufferData, 0, bufferData.Length, new AsyncCallback(readCallBack), resStream);
         }
         else
         {
             // ストリームから取得したデータを文字列に変換
-            byte[] readData = requestData.ToArray();
+            byte[] readData = responseData.ToArray();
             string result = System.Text.Encoding.UTF8.GetString(readData);
             debugText = result;
             Debug.Log(result);
             // レスポンスを閉じる
             resStream.Close();
-            requestData.Close();
+            responseData.Close();
             if (result.Contains("error:insert"))
             {
                 Debug.Log("insert失敗");
@@ -337,8 +337,8 @@ private bool OnRemoteCertificateValidationCallback(
 
 	    for (var i = 0; i < length; i++)
     	{
-	        var randomPosition = UnityEngine.Random.Range(0, passwordChar.Length);
-	        var randomCharacter = passwordChar[randomPosition];
+	        var randomPosition = UnityEngine.Random.Range(0, userIdChars.Length);
+	        var randomCharacter = userIdChars[randomPosition];
 	        sb.Append(randomCharacter);
 	    }
 

@@ -17,29 +17,29 @@ public class openingTouch : MonoBehaviour
 
 	public void touchOpening (int openingNumber)
 	{
-		float OpeningMovieClipNumber = 0.0f;
+		float startNormalizedTime = 0.0f;
 
 		// These are normalized start points in openingAnime. Any other number starts from 0.
 		switch (openingNumber) {
 		case 1:
-			OpeningMovieClipNumber = 0.38f;            
+			startNormalizedTime = 0.38f;            
 			break;
 
 		case 2:
-			OpeningMovieClipNumber = 0.67f;
+			startNormalizedTime = 0.67f;
 			break;
 
 		case 3:
-			OpeningMovieClipNumber = 0.93f;
+			startNormalizedTime = 0.93f;
 			break;
 
 		case 4:
-			OpeningMovieClipNumber = 1.0f;
+			startNormalizedTime = 1.0f;
 			break;
 
 		}
 
-		parentAnimator.Play (("openingAnime"), 0, OpeningMovieClipNumber);
+		parentAnimator.Play (("openingAnime"), 0, startNormalizedTime);
 		// The button is disabled so a second tap can't restart the clip.
 		gameObject.GetComponent<Button> ().enabled = false;       
 	}

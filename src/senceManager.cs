@@ -750,13 +750,13 @@ public class senceManager : MonoBehaviour
     public static int count = 0;
     IEnumerator openGetItemWindow()
     {
-        // coltim is shared with closeGetItemWindow, so an open and a close cannot animate the
-        // window at the same time.
-        if (coltim)
+        // itemWindowAnimating is shared with closeGetItemWindow, so an open and a close cannot
+        // animate the window at the same time.
+        if (itemWindowAnimating)
         {
             yield break;
         }
-        coltim = true;
+        itemWindowAnimating = true;
         float fade = 0.25f;
 
         for (float time = 0; time < fade; time += Time.deltaTime)
@@ -765,18 +765,18 @@ public class senceManager : MonoBehaviour
             yield return null;
         }
         GetItemWindow.GetComponent<RectTransform>().localScale = Vector3.one;
-        coltim = false;
+        itemWindowAnimating = false;
         yield break;
     }
 
-    bool coltim = false;
+    bool itemWindowAnimating = false;
     IEnumerator closeGetItemWindow()
     {
-        if (coltim)
+        if (itemWindowAnimating)
         {
             yield break;
         }
-        coltim = true;
+        itemWindowAnimating = true;
 
         float fade = 0.25f;
 
@@ -790,7 +790,7 @@ public class senceManager : MonoBehaviour
             }
         }
         GetItemWindow.GetComponent<RectTransform>().localScale = Vector3.zero;
-        coltim = false;
+        itemWindowAnimating = false;
         yield break;
 
     }
@@ -901,8 +901,8 @@ public class senceManager : MonoBehaviour
         updateHttp.updateClearStageNumber();
 
         GameObject soundManager = GameObject.Find("SoundManager");
-        SoundManager addStageNumber = soundManager.GetComponent<SoundManager>();
-        addStageNumber.playBGM();
+        SoundManager scSoundManager = soundManager.GetComponent<SoundManager>();
+        scSoundManager.playBGM();
 
         float randam = UnityEngine.Random.Range(0.1f, 1f);
         for (float f = 0f; f < randam; f += Time.deltaTime)

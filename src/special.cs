@@ -23,9 +23,9 @@ public class special : MonoBehaviour {
             this.gameObject.SetActive(false);
 
         }
-        GameObject dropDownList = GameObject.Find("Canvas");
-        backGround = dropDownList.transform.Find("BackGround").gameObject;
-        specialBackGround = dropDownList.transform.Find("SpecialBackGround").gameObject;
+        GameObject canvas = GameObject.Find("Canvas");
+        backGround = canvas.transform.Find("BackGround").gameObject;
+        specialBackGround = canvas.transform.Find("SpecialBackGround").gameObject;
     }
 	
 	// Update is called once per frame

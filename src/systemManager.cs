@@ -470,8 +470,8 @@ public class systemManager : MonoBehaviour
                         item.GetComponent<Image>().sprite = subAction;
                         item.GetComponent<Image>().color = Vector4.one * 1f;
                         item.GetComponent<itemIcon>().useItem = true;
-                        GameObject itemText = GameObject.Find("itemImage");
-                        itemText.GetComponent<Image>().sprite = subAction;
+                        GameObject itemImage = GameObject.Find("itemImage");
+                        itemImage.GetComponent<Image>().sprite = subAction;
                         GameObject Name = GameObject.Find("itemName");
                         Name.GetComponent<Text>().text = itemDatabase.getItemName(subAction);
                         itemGet = true;

@@ -21,14 +21,14 @@ public class taroTitashi : MonoBehaviour {
 		string[] ccRecipients = {
 			"cc@hoge.com",
 		};
-		string[] bdcRecipients = {
+		string[] bccRecipients = {
 			"bcc@hoge.com",
 		};
 		
 		SWorker.SocialWorker.PostMail (
 			toRecipients,
 			ccRecipients,
-			bdcRecipients,
+			bccRecipients,
 			subject,
 			body,
 			path,

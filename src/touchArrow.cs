@@ -30,14 +30,14 @@ public class touchArrow : MonoBehaviour {
         if (col != null){
             backGround.GetComponent<noteCreate>().count++;
             backGround.GetComponent<noteCreate>().combo++;
-            GameObject positionMissOrigin;
-            GameObject miss;
+            GameObject judgeOrigin;
+            GameObject judge;
             float arrowPosition = col.transform.position.y;
             // The judging point is 30 units above the arrow. Under 20 is perfect, under 60
             // excellent, otherwise good.
             float touchPosition = transform.position.y + 30f;
             if( Mathf.Abs(arrowPosition - touchPosition) < 20f){
-                positionMissOrigin = (GameObject)Resources.Load("Prefabs/stage/dance/PERFECT");
+                judgeOrigin = (GameObject)Resources.Load("Prefabs/stage/dance/PERFECT");
                 backGround.GetComponent<noteCreate>().scorePerfect++;
 				if(hardMode){
                 	// Child 2 is the effect for perfect and excellent, child 3 for good; normal
@@ -45,13 +45,13 @@ public class touchArrow : MonoBehaviour {
                 	transform.GetChild(2).gameObject.SetActive(true);
 				}
             }else if(Mathf.Abs(arrowPosition - touchPosition) < 60f){
-                positionMissOrigin = (GameObject)Resources.Load("Prefabs/stage/dance/EXCELENT");
+                judgeOrigin = (GameObject)Resources.Load("Prefabs/stage/dance/EXCELENT");
                 backGround.GetComponent<noteCreate>().scoreExcelent++;
 				if(hardMode){
                     transform.GetChild(2).gameObject.SetActive(true);
                 }
             }else{
-                positionMissOrigin = (GameObject)Resources.Load("Prefabs/stage/dance/GOOD");
+                judgeOrigin = (GameObject)Resources.Load("Prefabs/stage/dance/GOOD");
                 backGround.GetComponent<noteCreate>().scoreGood++;
 				if(hardMode){
                     transform.GetChild(3).gameObject.SetActive(true);
@@ -60,13 +60,13 @@ public class touchArrow : MonoBehaviour {
             if(!hardMode){
                 transform.GetChild(2).gameObject.SetActive(true);
             }
-            miss = Instantiate(positionMissOrigin);
+            judge = Instantiate(judgeOrigin);
             Destroy (col.gameObject);
             // Cleared at once so a second tap in the same frame does not hit the destroyed note.
             col = null;
-            miss.transform.SetParent(transform.parent.parent);
-            miss.transform.localScale = Vector3.one;
-            miss.transform.localPosition = Vector3.zero;
+            judge.transform.SetParent(transform.parent.parent);
+            judge.transform.localScale = Vector3.one;
+            judge.transform.localPosition = Vector3.zero;
             transform.GetChild(0).gameObject.SetActive(true);
         } else {
             // A tap with no note present shows child 1 and does not change the combo.
