@@ -43,7 +43,7 @@ public class BallMakerManager :BaseScene{
 		float distance = 4f/(GameDefine.BALLMAKER_NUM+ 1);
 
 		for(int i = 0;i<GameDefine.BALLMAKER_NUM;i++){
-			Transform t = Instantiate(trBallMakerOrigin)as Transform;
+			Transform t = Instantiate(trBallMakerOrigin);
 			t.name = "BallMaker" + i;
 
 			trBallMaker[i] = t;

@@ -29,7 +29,7 @@ public class BallMakerScript : BaseScene {
 
 			//ここでball作る
 			//開始時のボールは縦位置にばらつきを持たせておく
-			Transform newBall = Instantiate(trBalls[kind]) as Transform;
+			Transform newBall = Instantiate(trBalls[kind]);
 			newBall.parent = gmBallContainer.transform;
 			// Stacks successive balls 0.05 units higher each time, giving them up to about 5 units
 			// of spread before makeNum wraps.
@@ -61,7 +61,7 @@ public class BallMakerScript : BaseScene {
 			int kind = Random.Range(0, scGameBlackBoard.ballVariety);
 			//ここでball作る
 			//開始時のボールは縦位置にばらつきを持たせておく
-			Transform newBall = Instantiate(trBalls[kind]) as Transform;
+			Transform newBall = Instantiate(trBalls[kind]);
 			newBall.parent = gmBallContainer.transform;
 			newBall.position = transform.position + new Vector3(0,makeNum/20.0f,0);
 		}else{
@@ -71,7 +71,7 @@ public class BallMakerScript : BaseScene {
 
 			// limitedList holds indices into trBalls, so every entry must be a valid template
 			// index.
-			Transform newBall = Instantiate(trBalls[scGameBlackBoard.limitedList[kind]]) as Transform;
+			Transform newBall = Instantiate(trBalls[scGameBlackBoard.limitedList[kind]]);
 			newBall.parent = gmBallContainer.transform;
 			//開始時のボールは縦位置にばらつきを持たせておく
 			newBall.position = transform.position + new Vector3(0,makeNum/20.0f,0);
@@ -87,18 +87,18 @@ public class BallMakerScript : BaseScene {
 
 	//指定した場所にボールを生成
 	public void MakeSingleBall(int kind, Vector3 makePosition){
-		Transform newBall = Instantiate(trBalls[kind]) as Transform;
+		Transform newBall = Instantiate(trBalls[kind]);
 		newBall.parent = gmBallContainer.transform;
 		newBall.position = makePosition;
 	}
 	public void MakeSingleBall(int kind, float deg , Vector3 makePosition){
-		Transform newBall = Instantiate(trBalls[kind]) as Transform;
+		Transform newBall = Instantiate(trBalls[kind]);
 		newBall.parent = gmBallContainer.transform;
 		newBall.position = makePosition;
 		newBall.localEulerAngles = new Vector3(0,0,deg);
 	}
 	public void MakeSingleBigBall(int kind, float deg , Vector3 makePosition){
-		Transform newBall = Instantiate(trBalls[kind]) as Transform;
+		Transform newBall = Instantiate(trBalls[kind]);
 		newBall.parent = gmBallContainer.transform;
 		newBall.position = makePosition;
 		newBall.localEulerAngles = new Vector3(0,0,deg);

@@ -266,7 +266,7 @@ public class ChainAnimationScript : BaseScene
         if (totalChainNum >= condition && deleteMethod == GameDefine.DELETE_METHOD.COMMON)
         {
             // Only COMMON spawns the rainbow ball, although SPECIAL also records a position above.
-            Transform trRainbow = (Transform)Instantiate(trRainbowBall);
+            Transform trRainbow = Instantiate(trRainbowBall);
             trRainbow.position = rainbowPosition;
             trRainbow.parent = GameObject.Find("BallContainer").transform;
             ballsNum--;

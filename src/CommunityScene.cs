@@ -1170,8 +1170,7 @@ public class CommunityScene : BaseScene
 			Debug.Log("YESorOK");
 			SReceiveSingleGutsArgs args = new SReceiveSingleGutsArgs();
 			args.user_id = PlayerPrefs.GetString("Setting_UserId");
-			// mail_id is cast to int for the request.
-			args.mail_id = (int)tempMail.mail_id;
+			args.mail_id = tempMail.mail_id;
 			
 			scCommunicateIF.setSReceiveSingleGuts( args );
 			

@@ -15,7 +15,7 @@ public class DisplayScore : MonoBehaviour
     {
         // スコアまたはハイスコアをテキストに出力する
 		if (isScore) {
-			int score = (int)GameObject.Find("Common/BlackBoard").GetComponent<GameBlackBoard>().gameScore;
+			int score = GameObject.Find("Common/BlackBoard").GetComponent<GameBlackBoard>().gameScore;
 			transform.GetComponent<TextMesh>().text = score + string.Empty;
 		}
 		else {

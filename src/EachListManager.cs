@@ -130,8 +130,8 @@ public class EachListManager : MonoBehaviour
         for(int no = 0; no < listData.Count; no++)
         {
             // Instantiating a component clones its whole GameObject and returns the clone's
-            // matching component, which is why the cast to RectTransform holds.
-            RectTransform rect =  (RectTransform)Instantiate(listBase);
+            // matching component, a RectTransform here.
+            RectTransform rect = Instantiate(listBase);
             // Passing false keeps the prefab's local position, scale and anchors instead of
             // preserving its world placement, so the row lays out inside Content.
             rect.SetParent(trContent, false);
@@ -175,7 +175,7 @@ public class EachListManager : MonoBehaviour
         //リストを生成する
         for (int no = 0; no < listData.Count; no++)
         {
-            RectTransform rect = (RectTransform)Instantiate(listBase);
+            RectTransform rect = Instantiate(listBase);
             rect.SetParent(trContent, false);
             rect.SendMessage("SetStatus", listData[no]);
         }
@@ -210,7 +210,7 @@ public class EachListManager : MonoBehaviour
 
 		//リストを生成する
 		for (int no = 0; no < listData.Count; no++) {
-			RectTransform rect = (RectTransform)Instantiate (listBase);
+			RectTransform rect = Instantiate(listBase);
 			rect.SetParent (trContent, false);
 			rect.SendMessage ("SetStatus", listData [no]);
 		}
@@ -246,7 +246,7 @@ public class EachListManager : MonoBehaviour
 
 		//リストを生成する
 		for (int no = 0; no < listData.Count; no++) {
-			RectTransform rect = (RectTransform)Instantiate (listBase);
+			RectTransform rect = Instantiate(listBase);
 			rect.SetParent (trContent, false);
 			rect.SendMessage ("SetStatus", listData [no]);
 		}
@@ -281,7 +281,7 @@ public class EachListManager : MonoBehaviour
 
 		//リストを生成する
 		for (int no = 0; no < listData.Count; no++) {
-			RectTransform rect = (RectTransform)Instantiate (listBase);
+			RectTransform rect = Instantiate(listBase);
 			rect.SetParent (trContent, false);
 			rect.SendMessage ("SetStatus", listData [no]);
 		}
@@ -316,7 +316,7 @@ public class EachListManager : MonoBehaviour
 			
 		//リストを生成する
 		for (int no = 0; no < listData.Count; no++) {
-			RectTransform rect = (RectTransform)Instantiate (listBase);
+			RectTransform rect = Instantiate(listBase);
 			rect.SetParent (trContent, false);
 			rect.SendMessage ("SetStatus", listData [no]);
 		}
@@ -350,7 +350,7 @@ public class EachListManager : MonoBehaviour
 
 		//リストを生成する
 		for (int no = 0; no < listData.Count; no++) {
-			RectTransform rect = (RectTransform)Instantiate (listBase);
+			RectTransform rect = Instantiate(listBase);
 			rect.SetParent (trContent, false);
 			rect.SendMessage ("SetStatus", listData [no]);
 		}
@@ -384,7 +384,7 @@ public class EachListManager : MonoBehaviour
 
 		//リストを生成する
 		for (int no = 0; no < listData.Count; no++) {
-			RectTransform rect = (RectTransform)Instantiate (listBase);
+			RectTransform rect = Instantiate(listBase);
 			rect.SetParent (trContent, false);
 			rect.SendMessage ("SetStatus", listData [no]);
 		}
@@ -418,7 +418,7 @@ public class EachListManager : MonoBehaviour
 
 		//リストを生成する
 		for (int no = 0; no < listData.Count; no++) {
-			RectTransform rect = (RectTransform)Instantiate (listBase);
+			RectTransform rect = Instantiate(listBase);
 			rect.SetParent (trContent, false);
 			rect.SendMessage ("SetStatus", listData [no]);
 		}
@@ -452,7 +452,7 @@ public class EachListManager : MonoBehaviour
 
 		//リストを生成する
 		for (int no = 0; no < listData.Count; no++) {
-			RectTransform rect = (RectTransform)Instantiate (listBase);
+			RectTransform rect = Instantiate(listBase);
 			rect.SetParent (trContent, false);
 			rect.SendMessage ("SetStatus", listData [no]);
 		}
@@ -482,7 +482,7 @@ public class EachListManager : MonoBehaviour
 
 		//リストを生成する
 		for (int no = 0; no < listData.Count; no++) {
-			RectTransform rect = (RectTransform)Instantiate (listBase);
+			RectTransform rect = Instantiate(listBase);
 			rect.SetParent (trContent, false);
 			rect.SendMessage ("SetStatus", listData [no]);
 		}
@@ -512,7 +512,7 @@ public class EachListManager : MonoBehaviour
 
 		//リストを生成する
 		for (int no = 0; no < listData.Count; no++) {
-			RectTransform rect = (RectTransform)Instantiate (listBase);
+			RectTransform rect = Instantiate(listBase);
 			rect.SetParent (trContent, false);
 			rect.SendMessage ("SetStatus", listData [no]);
 		}
@@ -542,7 +542,7 @@ public class EachListManager : MonoBehaviour
 
 		//リストを生成する
 		for (int no = 0; no < listData.Count; no++) {
-			RectTransform rect = (RectTransform)Instantiate (listBase);
+			RectTransform rect = Instantiate(listBase);
 			rect.SetParent (trContent, false);
 			rect.SendMessage ("SetStatus", listData [no]);
 		}
@@ -576,7 +576,7 @@ public class EachListManager : MonoBehaviour
 
 		//リストを生成する
 		for (int no = 0; no < listData.Count; no++) {
-			RectTransform rect = (RectTransform)Instantiate (listBase);
+			RectTransform rect = Instantiate(listBase);
 			rect.SetParent (trContent, false);
 			rect.SendMessage ("SetStatus", listData [no]);
 		}
@@ -609,7 +609,7 @@ public class EachListManager : MonoBehaviour
 
 		//リストを生成する
 		for (int no = 0; no < listData.Count; no++) {
-			RectTransform rect = (RectTransform)Instantiate (listBase);
+			RectTransform rect = Instantiate(listBase);
 			rect.SetParent (trContent, false);
 			rect.SendMessage ("SetStatus", listData [no]);
 		}
@@ -642,7 +642,7 @@ public class EachListManager : MonoBehaviour
 
 		//リストを生成する
 		for (int no = 0; no < listData.Count; no++) {
-			RectTransform rect = (RectTransform)Instantiate (listBase);
+			RectTransform rect = Instantiate(listBase);
 			rect.SetParent (trContent, false);
 			rect.SendMessage ("SetStatus", listData [no]);
 		}

@@ -306,7 +306,7 @@ public class GameGutsShot : MonoBehaviour {
 	private IEnumerator MakeCutIn()
 	{
 		//---カットイン演出をゲームオブジェクトに入れる---//
-		GameObject gmCutIn = (Instantiate (trCutIn) as Transform).gameObject;
+		GameObject gmCutIn = Instantiate (trCutIn).gameObject;
 		
 		//---rotationをいじるため、あらかじめトランスフォームをRecTransformに入れておく---//
 		RectTransform trCutInEffect;

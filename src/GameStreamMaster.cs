@@ -460,7 +460,7 @@ public class GameStreamMaster : BaseScene
 	// カウントダウン
 	IEnumerator CountDown()
 	{
-		Transform newNum = Instantiate( trCountDown ) as Transform;
+		Transform newNum = Instantiate( trCountDown );
 		// A fixed world position; z of -5 keeps it in front of the board.
 		newNum.position = new Vector3( 0f, -200f, -5f );
 

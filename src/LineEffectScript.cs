@@ -78,7 +78,7 @@ public class LineEffectScript: MonoBehaviour
         scLineRenderer.SetPosition(1, new Vector3(trToObject.position.x, trToObject.position.y, -3f));
 
 		// 光っているやつ
-		trNewLightBall = Instantiate(trLightBall) as Transform;
+		trNewLightBall = Instantiate(trLightBall);
 
 		// Parenting to the line means the light ball is destroyed together with the line.
 		trNewLightBall.parent = transform;

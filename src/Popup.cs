@@ -350,12 +350,12 @@ public class Popup : MonoBehaviour {
 	        	case PopupDefine.POPUP_BUTTON.CANCEL:
 	        	case PopupDefine.POPUP_BUTTON.NO:
 	        		//ボタンを生成
-	        		tfInsertButton = (RectTransform)Instantiate(tfBlueButton);
+	        		tfInsertButton = Instantiate(tfBlueButton);
 	        		break;
 	        	//上記以外の場合
 	        	default:
 	        		//ボタンを生成
-	        		tfInsertButton = (RectTransform)Instantiate(tfButton);
+	        		tfInsertButton = Instantiate(tfButton);
 	        		break;
 	        }
 	        
@@ -384,7 +384,7 @@ public class Popup : MonoBehaviour {
 
 	        //生成したボタンのPopupButton.csを参照し,値を渡す
 	        PopupButton popupButtonScript = 
-	            (PopupButton)tfInsertButton.GetComponent<PopupButton>();
+	            tfInsertButton.GetComponent<PopupButton>();
 	        if (null == popupButtonScript)
 	        {
 	        	Debug.LogError("PopupButtonがアタッチされていません!");

@@ -58,7 +58,7 @@ public class PopupButton : MonoBehaviour {
         }
 
         //SEManagerスクリプトへの参照を取得
-        this.scSEManager = (SEManager)scSE.GetComponent<SEManager>();
+        this.scSEManager = scSE.GetComponent<SEManager>();
         if (null == scSEManager)
         {
             Debug.LogWarning("SE再生用オブジェクトが見つからないため,効果音は鳴らしません!");

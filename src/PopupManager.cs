@@ -66,11 +66,11 @@ public class PopupManager : MonoBehaviour {
         }
 
         //読み込んだリソースを格納
-        tfPopup = (RectTransform)Instantiate(tfPopupResource);
+        tfPopup = Instantiate(tfPopupResource);
         tfPopup.SetParent(this.transform, false);
 
         //ポップアップクラスへの参照を取得する
-        Popup scPopup = (Popup)tfPopup.GetComponent<Popup>();
+        Popup scPopup = tfPopup.GetComponent<Popup>();
         if (null == scPopup)
         {
             Debug.LogError("tfPopupにPopupがアタッチされていません!");

@@ -183,7 +183,7 @@ public class RainbowBall : MonoBehaviour
         // 消せる玉を連鎖で消す
         if (ballCounter > 0)
         {
-			Transform trNewConnectLine = Instantiate(scGameMaster.GetChainAnimation()) as Transform;
+			Transform trNewConnectLine = Instantiate(scGameMaster.GetChainAnimation());
 			trNewConnectLine.GetComponent<ChainAnimationScript>().SetTransform(trDeleteBalls, 0f, GameDefine.DELETE_METHOD.BOMB);
 			trNewConnectLine.parent = gmAnimationStocker.transform;
             gmAnimationStocker.GetComponent<AnimationStocker>().AddAnimation(trNewConnectLine.gameObject);

@@ -182,7 +182,7 @@ public class RodRushAnimation : MonoBehaviour {
 	{
 		// The delay lets the trigger shape finish its sweep before the chain animation takes the
 		// collected balls.
-		yield return new WaitForSeconds( (float)0.3f );
+		yield return new WaitForSeconds( 0.3f );
 		
 		Transform newAnimation = Instantiate(scGameMaster.GetChainAnimation());
 		
@@ -358,7 +358,7 @@ public class RodRushAnimation : MonoBehaviour {
 		StartCoroutine(PauseTime(5f));
 		// The last three arguments are passed straight to the trigger; their meaning is defined
 		// there.
-		yield return StartCoroutine(rodRushCircle.GetComponent<RodRushTrigger>().DeleteAimShotCircle(baseVec, 3f, (float)1, (float)4f));
+		yield return StartCoroutine(rodRushCircle.GetComponent<RodRushTrigger>().DeleteAimShotCircle(baseVec, 3f, 1f, 4f));
 
 		Destroy(tfAimShot.gameObject);	
 		trDeleteBalls = scGameBlackBoard.deleteBallList.ToArray();
@@ -383,7 +383,7 @@ public class RodRushAnimation : MonoBehaviour {
 		// it, so gravity stays zero until another caller sets it.
 		Physics.gravity = Vector3.zero;
 
-		yield return new WaitForSeconds((float)0.3f);
+		yield return new WaitForSeconds(0.3f);
 		for( int i=0;i<changeBallList.Count;i++){
 			if( null == changeBallList[i] ){
 				continue;
@@ -393,7 +393,7 @@ public class RodRushAnimation : MonoBehaviour {
 			Destroy( changeBallList[i].gameObject );
 			scBallMakerManager.MakeSingleBall(attribution,rotz,pos);
 		}
-		yield return new WaitForSeconds((float)0.3f);
+		yield return new WaitForSeconds(0.3f);
 
 		// Balls raised to z = -2 while being chosen are put back to z = 0 after the swap.
 		SetPositionZ();
@@ -411,14 +411,14 @@ public class RodRushAnimation : MonoBehaviour {
 
 		Physics.gravity = Vector3.zero;
 
-		yield return new WaitForSeconds((float)0.3f);
+		yield return new WaitForSeconds(0.3f);
 		for( int i=0;i<changeBallList.Count;i++){
 			Vector3 pos = changeBallList[i].transform.position;
 			float rotz = changeBallList[i].transform.localEulerAngles.z;
 			Destroy( changeBallList[i].gameObject );
 			scBallMakerManager.MakeSingleBigBall(attribution,rotz,pos);
 		}
-		yield return new WaitForSeconds((float)0.3f);
+		yield return new WaitForSeconds(0.3f);
 
 		SetPositionZ();
 	}
@@ -684,7 +684,7 @@ public class RodRushAnimation : MonoBehaviour {
 				changeBall[i].transform.position = tmpPos;
 			}
 		}
-		yield return new WaitForSeconds((float)0.4f);
+		yield return new WaitForSeconds(0.4f);
 		
 		// Like the loop above, this loop skips balls destroyed during the 0.4 s wait.
 		for( int i=0;i<changeBall.Count;i++){
@@ -704,7 +704,7 @@ public class RodRushAnimation : MonoBehaviour {
 			tmptransform.parent = GameObject.Find("BallContainer").transform;
 			
 		}
-		yield return new WaitForSeconds((float)0.4f);
+		yield return new WaitForSeconds(0.4f);
 		SetPositionZ();
 		StartCoroutine(ChangeAlphaSprite(false,srSkillBlackout));
 		scGameBlackBoard.whileRodRush = false;

@@ -113,7 +113,7 @@ public class TitleScene : BaseScene {
 			// 取得したデータを元に
 			if(commResult){
 
-				SGetUserData retData = (SGetUserData)scCommunicateIF.getSGetUserData();
+				SGetUserData retData = scCommunicateIF.getSGetUserData();
 				// If the request succeeds but the result is false or null, tapFlag is set back to
 				// true so the screen takes taps again.
 				if(retData != null && retData.result){

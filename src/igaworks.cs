@@ -33,7 +33,7 @@ public class igaworks : MonoBehaviour
 			// "opening" reads 0 until set to 1 below, so this first-launch opening runs only once
 			// per install.
 			GameObject Opening = (GameObject)Resources.Load ("Prefabs/title/opening");		//Prefab読み込み
-			GameObject parent = (GameObject)Instantiate (Opening, canvas.transform);
+			GameObject parent = Instantiate (Opening, canvas.transform);
 
 			// Both exit buttons are hidden, so the first-launch opening has no exit.
 			GameObject backButton = parent.transform.Find ("exitButtonBack").gameObject;

@@ -20,7 +20,7 @@ public class maioTest : MonoBehaviour
         GameObject obj = Resources.Load<GameObject>("Prefabs/ad/AdInterstitalView");
         // This renames the loaded prefab asset itself, before it is cloned.
         obj.name = "AdInterstitalView";
-        GameObject go = (GameObject)Instantiate(obj);
+        GameObject go = Instantiate(obj);
         maioTest script = go.GetComponent<maioTest>();
         script.canShowAction = canShowCallback;
         script.Init(callback);

@@ -61,7 +61,7 @@ public class tapEffetcScript : MonoBehaviour
             Vector3 pos = new Vector3(Input.mousePosition.x, Input.mousePosition.y, canvasZposition);
             Vector3 tapPos = Camera.main.ScreenToWorldPoint(pos);
 
-            GameObject _prefab = (GameObject)Resources.Load<GameObject>("Prefabs/particle/tapEffectI");
+            GameObject _prefab = Resources.Load<GameObject>("Prefabs/particle/tapEffectI");
             // countTime acts as a flag: one effect per press, cleared on release.
             if (_prefab != null && countTime==0)
             {

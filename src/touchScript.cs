@@ -52,7 +52,7 @@ public class touchScript : MonoBehaviour
 		GameObject Opening = (GameObject)Resources.Load ("Prefabs/title/opening");		//Prefab読み込み
 		// Each call adds a new opening under the canvas, and its exit buttons stay visible, unlike
 		// on first launch.
-		GameObject parent = (GameObject)Instantiate (Opening, mainCanvas.transform);
+		Instantiate (Opening, mainCanvas.transform);
 	}
 
 
