@@ -86,7 +86,7 @@ public class BallScript : MonoBehaviour
 
         // Fixed radius regardless of isBig; the larger size comes from the transform scale, which
         // the collider scales with.
-        col.radius = 0.7865f;
+        col.radius = GameDefine.COLLIDER_RADIUS_DEFAULT;
 
         gmParticleContainer = GameObject.Find("ParticleContainer");
 

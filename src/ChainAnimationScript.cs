@@ -474,7 +474,7 @@ public class ChainAnimationScript : BaseScene
             }
             else
             {
-                feverBaisuu = 3;
+                feverBaisuu = GameDefine.FEVER_BONUS;
             }
         }
         else

@@ -1299,7 +1299,7 @@ public class CommunicateIF : BaseScene {
         while (!www.isDone) {
             // Example: a request started at Time.time 10.0 is still polled at 24.9 and flagged as
             // timed out at the first frame where Time.time is at least 25.0.
-            if (Time.time - requestTime < 15.0f) {
+            if (Time.time - requestTime < CommunicateDefine.TIME_LIMIT) {
                 yield return null;
             } else {
                 timeOutFlg = true;

@@ -473,7 +473,7 @@ public class DownloadManager : BaseScene {
 		Debug.Log("一時保存先     : " + downloadTempPath);
 		
 		//10回失敗まで
-		while(failedCount < 10) {
+		while(failedCount < DownloadDefine.DONWLOAD_FAILED_COUNT) {
 			using(WWW www = new WWW(downloadURL)) {
 				//30秒待って読み込んでいない場合タイムアウトエラー
 				yield return StartCoroutine(ResponceCheckForTimeOutWWW(www,30f));

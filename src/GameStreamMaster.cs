@@ -387,7 +387,7 @@ public class GameStreamMaster : BaseScene
 		// itemFlg[1] adds 5 seconds to the limit. For example, with LIMIT_TIME 60 the display
 		// counts down from 65.
 		if (scGameBlackBoard.itemFlg [1]) {
-			timelimit += 5;
+			timelimit += GameDefine.PLUS_LIMIT_TIME;
 		}
 
 		// During fever this loop only yields: timerCount does not advance and the label is left
@@ -625,7 +625,7 @@ public class GameStreamMaster : BaseScene
 
 			int haveGold = scServerDataShareData.playerData.user_present_gold + scServerDataShareData.playerData.user_purchase_gold;
 
-			if( haveGold >= 5 ){
+			if( haveGold >= GameDefine.EXTEND_GOLD ){
 
 				// 保持しているゴールドが5枚以上の場合
 				// ゲーム延長用の通信

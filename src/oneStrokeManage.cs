@@ -114,14 +114,14 @@ public class oneStrokeManage : MonoBehaviour
         //一位数
         if (number < 10)
         {
-            return string.Empty + (char)(number.ToString()[0] + 65248);
+            return string.Empty + (char)(number.ToString()[0] + ConvertionConstant);
         }
         //二位数
         else if (number < 100)
         {
             int first = number / 10;
             int second = number % 10;
-            return string.Empty + (char)(first.ToString()[0] + 65248) + (char)(second.ToString()[0] + 65248);
+            return string.Empty + (char)(first.ToString()[0] + ConvertionConstant) + (char)(second.ToString()[0] + ConvertionConstant);
         }
         //三位数
         else if (number < 1000)
@@ -129,7 +129,7 @@ public class oneStrokeManage : MonoBehaviour
             int first = number / 100;
             int second = (number % 100) / 10;
             int third = number % 10;
-            return string.Empty + (char)(first.ToString()[0] + 65248) + (char)(second.ToString()[0] + 65248) + (char)(third.ToString()[0] + 65248);
+            return string.Empty + (char)(first.ToString()[0] + ConvertionConstant) + (char)(second.ToString()[0] + ConvertionConstant) + (char)(third.ToString()[0] + ConvertionConstant);
         }
         return "１";
     }

@@ -70,6 +70,6 @@ public class scoreChange : MonoBehaviour {
         score = scGameBlackBoard.gameScore;
         // Counts from 0 up to the stored game score over 1.5 seconds each time the object is
         // enabled.
-        StartCoroutine(scoreAnimation(0, score, 1.5f));
+        StartCoroutine(scoreAnimation(0, score, GameDefine.SCORE_CHANGE_TIME));
     }
 }
