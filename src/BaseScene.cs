@@ -648,7 +648,6 @@ public class BaseScene : PurchaseBase
         {
             List<MstItemPossession> itemPossessionList = new List<MstItemPossession>();
             List<MstItem> selectedItemList = new List<MstItem>();
-            MstItem selectedItem = new MstItem();
             GameObject masterObject = GameObject.Find("Master");
             MasterTable scMasterTable = masterObject.GetComponent<MasterTable>();
 
@@ -678,8 +677,7 @@ public class BaseScene : PurchaseBase
                         int masterId = selectedItemList[j].item_id;
                         if(finalId == masterId)
                         {
-                            selectedItem = selectedItemList[j];
-                            return selectedItem;
+                            return selectedItemList[j];
                         }
                     }
                 }
@@ -709,7 +707,6 @@ public class BaseScene : PurchaseBase
         try
         {
             List<MstItemPossession> itemPossessionList = new List<MstItemPossession>();
-            MstItemPossession selectedPossessionItem = new MstItemPossession();
             List<MstItem> selectedItemList = new List<MstItem>();
 
             foreach(MstItemPossession data in scServerDataShareData.itemPossessionList)
@@ -736,8 +733,7 @@ public class BaseScene : PurchaseBase
                         int masterId = selectedItemList[j].item_id;
                         if(finalId == masterId)
                         {
-                            selectedPossessionItem = itemPossessionList[i];
-                            return selectedPossessionItem;
+                            return itemPossessionList[i];
                         }
                     }
                 }

@@ -138,8 +138,7 @@ public class CheckDownloadList : MonoBehaviour {
 			}
 
 			//BOM対策
-			string encryptJson = www.text.DeleteBOM();
-			jsonText = encryptJson;
+			jsonText = www.text.DeleteBOM();
 		}
 	}
 

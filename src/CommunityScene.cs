@@ -1719,11 +1719,7 @@ public class CommunityScene : BaseScene
 	{
 		try{
 
-			SFriendData sFriendData = new SFriendData();
-
-			sFriendData = scCommunicateIF.getSFriendData();
-
-			SetFriendData(sFriendData);
+			SetFriendData(scCommunicateIF.getSFriendData());
 
 			// After a delete the friend list is rebuilt and shown, so the removed friend
 			// disappears.
@@ -1741,11 +1737,7 @@ public class CommunityScene : BaseScene
 	{
 		try{
 			
-			SFriendData sFriendData = new SFriendData();
-			
-			sFriendData = scCommunicateIF.getSFriendData();
-			
-			SetFriendData(sFriendData);
+			SetFriendData(scCommunicateIF.getSFriendData());
 			
 			// After approval the approval-waiting list is rebuilt and shown.
 			TapChangeApproval();
@@ -1762,11 +1754,7 @@ public class CommunityScene : BaseScene
 	{
 		try{
 			
-			SFriendData sFriendData = new SFriendData();
-			
-			sFriendData = scCommunicateIF.getSFriendData();
-			
-			SetFriendData(sFriendData);
+			SetFriendData(scCommunicateIF.getSFriendData());
 			
 			// After a cancel the request list is rebuilt and shown.
 			TapChangeRequest();
@@ -1783,11 +1771,7 @@ public class CommunityScene : BaseScene
 	{
 		try{
 			
-			SFriendData sFriendData = new SFriendData();
-			
-			sFriendData = scCommunicateIF.getSFriendData();
-			
-			SetFriendData(sFriendData);
+			SetFriendData(scCommunicateIF.getSFriendData());
 			
 			// Deny returns to the approval-waiting list, the same screen as approval.
 			TapChangeApproval();

@@ -254,11 +254,7 @@ public class InitMaster : MonoBehaviour
     /// </summary>
     IEnumerator loadItem()
     {
-        string mstPath = "";
-
-        mstPath = CreatePath("ItemData.txt");
-
-        yield return StartCoroutine(loadJsonText(mstPath));
+        yield return StartCoroutine(loadJsonText(CreatePath("ItemData.txt")));
 
         try
         {
@@ -291,11 +287,7 @@ public class InitMaster : MonoBehaviour
     /// </summary>
     IEnumerator loadCharacter()
     {
-        string mstPath = "";
-
-        mstPath = CreatePath("MstCharacter.txt");
-
-        yield return StartCoroutine(loadJsonText(mstPath));
+        yield return StartCoroutine(loadJsonText(CreatePath("MstCharacter.txt")));
 
         try
         {
@@ -326,11 +318,7 @@ public class InitMaster : MonoBehaviour
     /// </summary>
     IEnumerator loadCharaExp()
     {
-        string mstPath = "";
-
-        mstPath = CreatePath("MstCharaExp.txt");
-
-        yield return StartCoroutine(loadJsonText(mstPath));
+        yield return StartCoroutine(loadJsonText(CreatePath("MstCharaExp.txt")));
 
         try
         {
@@ -359,11 +347,7 @@ public class InitMaster : MonoBehaviour
     /// </summary>
     IEnumerator loadFish()
     {
-        string mstPath = "";
-
-        mstPath = CreatePath("MstFish.txt");
-
-        yield return StartCoroutine(loadJsonText(mstPath));
+        yield return StartCoroutine(loadJsonText(CreatePath("MstFish.txt")));
 
         try
         {
@@ -392,11 +376,7 @@ public class InitMaster : MonoBehaviour
     /// </summary>
     IEnumerator loadItemExp()
     {
-        string mstPath = "";
-
-        mstPath = CreatePath("MstItemExp.txt");
-
-        yield return StartCoroutine(loadJsonText(mstPath));
+        yield return StartCoroutine(loadJsonText(CreatePath("MstItemExp.txt")));
 
         try
         {
@@ -425,11 +405,7 @@ public class InitMaster : MonoBehaviour
     /// </summary>
     IEnumerator loadSkillExp()
     {
-        string mstPath = "";
-
-        mstPath = CreatePath("MstSkillExp.txt");
-
-        yield return StartCoroutine(loadJsonText(mstPath));
+        yield return StartCoroutine(loadJsonText(CreatePath("MstSkillExp.txt")));
 
         try
         {
@@ -458,11 +434,7 @@ public class InitMaster : MonoBehaviour
     /// </summary>
     IEnumerator loadSpecial()
     {
-        string mstPath = "";
-
-        mstPath = CreatePath("MstSpecial.txt");
-
-        yield return StartCoroutine(loadJsonText(mstPath));
+        yield return StartCoroutine(loadJsonText(CreatePath("MstSpecial.txt")));
 
         try
         {
@@ -491,11 +463,7 @@ public class InitMaster : MonoBehaviour
     /// </summary>
     IEnumerator loadMaterial()
     {
-        string mstPath = "";
-
-        mstPath = CreatePath("MstMaterial.txt");
-
-        yield return StartCoroutine(loadJsonText(mstPath));
+        yield return StartCoroutine(loadJsonText(CreatePath("MstMaterial.txt")));
 
         try
         {

@@ -149,13 +149,9 @@ public class InitUserData : MonoBehaviour
     {
         try
         {
-            string json = string.Empty;
-
             // An empty JSON array, which parses as zero records on the next start.
-            json = "[]";
-
             // ファイルを作成する
-            File.WriteAllText(path, json, Encoding.UTF8);
+            File.WriteAllText(path, "[]", Encoding.UTF8);
 
             return true;
         }

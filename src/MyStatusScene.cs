@@ -623,10 +623,7 @@ public class MyStatusScene : BaseScene
 
         try
         {
-            string areaName = string.Empty;
-            areaName = ConstDBValue.AREA_NAME[scServerDataShareData.playerData.user_area];
-
-            return (areaName);
+            return ConstDBValue.AREA_NAME[scServerDataShareData.playerData.user_area];
         }
         catch
         {
