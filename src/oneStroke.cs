@@ -147,7 +147,7 @@ public class oneStroke : MonoBehaviour
                     child.gameObject.GetComponent<Image>().sprite = Resources.Load<Sprite>("Sprite/oneStroke/pointNow");
                 }
             }
-            // clearTimeText is set but not read in the lines shown.
+            // clearTimeText is set but never read.
             string clearTimeText = transform.parent.name;
             // Reset at once so this block runs one time per clear; isWait takes over from the next
             // frame.

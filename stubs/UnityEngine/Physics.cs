@@ -37,13 +37,13 @@ namespace UnityEngine
 
     public static class Physics2D
     {
-        const int AllLayers = -5; // every layer but Ignore Raycast, as Unity's default
+        const int DefaultRaycastLayers = -5; // every layer but Ignore Raycast, as Unity's default
 
         // The collider on top (the last found) whose circle holds the point.
         public static Collider2D OverlapPoint(Vector2 point)
         {
             Collider2D hit = null;
-            foreach (var (c, center, r) in Circles(AllLayers))
+            foreach (var (c, center, r) in Circles(DefaultRaycastLayers))
                 if ((point - center).magnitude <= r) hit = c;
             return hit;
         }

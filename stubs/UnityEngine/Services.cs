@@ -57,11 +57,8 @@ namespace UnityEngine
     {
         static void Write(string prefix, object message) => Host.Log?.WriteLine(prefix + (message?.ToString() ?? "Null"));
         public static void Log(object message) => Write("", message);
-        public static void Log(object message, Object context) => Write("", message);
         public static void LogWarning(object message) => Write("Warning: ", message);
-        public static void LogWarning(object message, Object context) => Write("Warning: ", message);
         public static void LogError(object message) => Write("Error: ", message);
-        public static void LogError(object message, Object context) => Write("Error: ", message);
         public static void LogFormat(string format, params object[] args) => Write("", string.Format(format, args));
         public static void LogException(Exception e)
         {
@@ -109,7 +106,7 @@ namespace UnityEngine
         }
         static Store store;
         static string FilePath => Path.Combine(Application.persistentDataPath, "PlayerPrefs.json");
-        static Store S
+        static Store Loaded
         {
             get
             {
@@ -123,22 +120,22 @@ namespace UnityEngine
 
         static void Set<T>(Dictionary<string, T> into, string key, T value)
         {
-            S.ints.Remove(key); S.floats.Remove(key); S.strings.Remove(key);
+            Loaded.ints.Remove(key); Loaded.floats.Remove(key); Loaded.strings.Remove(key);
             into[key] = value;
             Save();
         }
-        public static void SetInt(string key, int value) => Set(S.ints, key, value);
-        public static void SetFloat(string key, float value) => Set(S.floats, key, value);
-        public static void SetString(string key, string value) => Set(S.strings, key, value ?? "");
+        public static void SetInt(string key, int value) => Set(Loaded.ints, key, value);
+        public static void SetFloat(string key, float value) => Set(Loaded.floats, key, value);
+        public static void SetString(string key, string value) => Set(Loaded.strings, key, value ?? "");
         public static int GetInt(string key) => GetInt(key, 0);
-        public static int GetInt(string key, int defaultValue) => S.ints.TryGetValue(key, out var v) ? v : defaultValue;
+        public static int GetInt(string key, int defaultValue) => Loaded.ints.TryGetValue(key, out var v) ? v : defaultValue;
         public static float GetFloat(string key) => GetFloat(key, 0f);
-        public static float GetFloat(string key, float defaultValue) => S.floats.TryGetValue(key, out var v) ? v : defaultValue;
+        public static float GetFloat(string key, float defaultValue) => Loaded.floats.TryGetValue(key, out var v) ? v : defaultValue;
         public static string GetString(string key) => GetString(key, "");
-        public static string GetString(string key, string defaultValue) => S.strings.TryGetValue(key, out var v) ? v : defaultValue;
-        public static void DeleteKey(string key) { S.ints.Remove(key); S.floats.Remove(key); S.strings.Remove(key); Save(); }
+        public static string GetString(string key, string defaultValue) => Loaded.strings.TryGetValue(key, out var v) ? v : defaultValue;
+        public static void DeleteKey(string key) { Loaded.ints.Remove(key); Loaded.floats.Remove(key); Loaded.strings.Remove(key); Save(); }
         public static void DeleteAll() { store = new Store(); Save(); }
-        public static void Save() => File.WriteAllText(FilePath, JsonSerializer.Serialize(S, new JsonSerializerOptions { NumberHandling = System.Text.Json.Serialization.JsonNumberHandling.AllowNamedFloatingPointLiterals }));
+        public static void Save() => File.WriteAllText(FilePath, JsonSerializer.Serialize(Loaded, new JsonSerializerOptions { NumberHandling = System.Text.Json.Serialization.JsonNumberHandling.AllowNamedFloatingPointLiterals }));
     }
 
     /// <summary>A prefab registered by the host; art (Sprite, Texture2D, AudioClip) is a blank placeholder; otherwise null.</summary>

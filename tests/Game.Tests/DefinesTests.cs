@@ -36,8 +36,8 @@ public class DefinesTests : FishingHarness
             balls.Add(ball.transform);
         }
         Host.Frame();
-        var blackBoard = Find<ServerDataShareData>("BlackBoard");
-        blackBoard.playerData.user_equip_attribution = -1;
+        var share = Find<ServerDataShareData>("BlackBoard");
+        share.playerData.user_equip_attribution = -1;
         var game = Find<GameBlackBoard>("BlackBoard");
         game.charaAttribution = -1;
         game.chainSoundNum = 17;
