@@ -44,6 +44,23 @@ public class EntryJobsTests : FishingHarness
             Assert.True((GameObject.Find(panel).transform.localPosition == SceneDefine.SCREEN_POSITION_IN) == (panel == shown), panel);
     }
 
+    /// <summary>A new player past the title and the terms, on the entry panel; the Entry scene's script.</summary>
+    EntryScript AgreedToTheTerms()
+    {
+        Downloaded();
+        TapTitle();
+        Host.Frames(60);
+        AssertPanel("Agreement");
+        var entry = Camera.GetComponent<EntryScript>();
+
+        entry.TapOkAgreement();
+        Host.Frames(30);
+        Answer(PopupDefine.POPUP_BUTTON.YES);
+        Host.Frames(130);
+        AssertPanel("UserEntry");
+        return entry;
+    }
+
     [Fact]
     public void AReturningUserLogsInToHomeWithTheHeaderFilled()
     {
@@ -95,17 +112,7 @@ public class EntryJobsTests : FishingHarness
     [Fact]
     public void ANewUserAgreesEntersNameAreaAndGenderAndIsRegistered()
     {
-        Downloaded();
-        TapTitle();
-        Host.Frames(60);
-        AssertPanel("Agreement");
-        var entry = Camera.GetComponent<EntryScript>();
-
-        entry.TapOkAgreement();
-        Host.Frames(30);
-        Answer(PopupDefine.POPUP_BUTTON.YES);
-        Host.Frames(130);
-        AssertPanel("UserEntry");
+        var entry = AgreedToTheTerms();
         GameObject.Find("InputName/Text").GetComponent<Text>().text = "太郎";
         GameObject.Find("AreaBox").GetComponent<AComboBox>().SelectedIndex = 12;   // 東京都
         Camera.SendMessage("TapGenderButton");
@@ -132,14 +139,7 @@ public class EntryJobsTests : FishingHarness
     [Fact]
     public void AnEntryResetAfterChoosingAPrefectureRegistersTheFirstPrefectureItShows()
     {
-        Downloaded();
-        TapTitle();
-        Host.Frames(60);
-        var entry = Camera.GetComponent<EntryScript>();
-        entry.TapOkAgreement();
-        Host.Frames(30);
-        Answer(PopupDefine.POPUP_BUTTON.YES);
-        Host.Frames(130);
+        var entry = AgreedToTheTerms();
         GameObject.Find("AreaBox").GetComponent<AComboBox>().SelectedIndex = 12;   // 東京都
         Camera.SendMessage("TapResetUserEntry");
         Host.Frames(150);

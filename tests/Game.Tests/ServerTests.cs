@@ -16,10 +16,7 @@ public class ServerTests : GameTest
     public void EscapeStatsAreInsertedThenUpdatedWithThePayDate()
     {
         ServerFixture.Restart(); // no rows yet: the engine's Random makes the same userId in every test
-        var b = new SceneBuild();
-        b.Obj("httpManager", typeof(httpManager), typeof(updateUserData));
-        Text debug = b.Add<Text>("httpManager/adCanvas/adDebugText");
-        b.Done();
+        Text debug = StatsManager();
         Assert.True(RunWhileWaiting(() => debug.text.StartsWith("insert:")));
         string userId = PlayerPrefs.GetString("userId");
         Assert.Equal("insert:" + userId, debug.text);
@@ -42,10 +39,7 @@ public class ServerTests : GameTest
         WebRequest.DefaultWebProxy = new WebProxy("http://127.0.0.1:" + port);   // no network
         try
         {
-            var b = new SceneBuild();
-            b.Obj("httpManager", typeof(httpManager), typeof(updateUserData));
-            Text debug = b.Add<Text>("httpManager/adCanvas/adDebugText");
-            b.Done();
+            Text debug = StatsManager();
             Assert.True(RunWhileWaiting(() => debug.text == "insert失敗"), debug.text);
             Assert.Equal("", PlayerPrefs.GetString("userId"));
         }
@@ -53,6 +47,16 @@ public class ServerTests : GameTest
         {
             WebRequest.DefaultWebProxy = proxy;
         }
+    }
+
+    /// <summary>httpManager with updateUserData, started; the debug text its replies are shown in.</summary>
+    static Text StatsManager()
+    {
+        var b = new SceneBuild();
+        b.Obj("httpManager", typeof(httpManager), typeof(updateUserData));
+        Text debug = b.Add<Text>("httpManager/adCanvas/adDebugText");
+        b.Done();
+        return debug;
     }
 
     /// <summary>httpManager answers on a thread-pool callback, so frames run while the answer is on its way.</summary>
