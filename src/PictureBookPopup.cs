@@ -55,8 +55,7 @@ public class PictureBookPopup : BaseScene
             // score, 3 fish id.
             int fishId = (int)scSpecialPopup.GetPopupStatus()[3];
             TblFishing fishing = scServerDataShareData.tblFishing.Find(key => key.fish_id == fishId);
-            // notCaught is true when the fish has NOT been caught: no fishing record, or a count of
-            // zero or less.
+            // Not caught: no fishing record, or a count of zero or less.
             if (null == fishing || 0 >= fishing.fish_count)
             {
                 notCaught = true;
