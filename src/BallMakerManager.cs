@@ -82,13 +82,12 @@ public class BallMakerManager :BaseScene{
 		madeBallNum++;		
 	}
 	public void MakeSingleBall(int kind, float deg , Vector3 makePosition){
-		// Here kind is an attribution ID and is turned into a fish index through
-		// attributionIndexList; the two-argument overload passes kind through unchanged.
-		trBallMaker[madeBallNum % GameDefine.BALLMAKER_NUM].GetComponent<BallMakerScript>().MakeSingleBall(attributionIndexList[kind],deg, makePosition);
+		// Here kind is an attribution ID; the ball templates are indexed by it, as SetBalls fills them.
+		trBallMaker[madeBallNum % GameDefine.BALLMAKER_NUM].GetComponent<BallMakerScript>().MakeSingleBall(kind,deg, makePosition);
 		madeBallNum++;
 	}
 	public void MakeSingleBigBall(int kind, float deg ,Vector3 makePosition){
-		trBallMaker[madeBallNum % GameDefine.BALLMAKER_NUM].GetComponent<BallMakerScript>().MakeSingleBigBall(attributionIndexList[kind],deg, makePosition);
+		trBallMaker[madeBallNum % GameDefine.BALLMAKER_NUM].GetComponent<BallMakerScript>().MakeSingleBigBall(kind,deg, makePosition);
 		madeBallNum++;
 	}
 

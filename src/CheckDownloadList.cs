@@ -128,7 +128,7 @@ public class CheckDownloadList : MonoBehaviour {
 	}
 
 	private IEnumerator GetServerVersionData(string fileName) {
-		using(WWW www = new WWW("http://content.example/Download/DownloadList/" + fileName)) {
+		using(WWW www = new WWW("https://content.example/Download/DownloadList/" + fileName)) {
 			yield return www;
 			if(www.error != null) {
 				Debug.LogError(www.error);

@@ -368,7 +368,7 @@ public class DownloadManager : BaseScene {
 		str += gender.ToString();
 		str += ".png";
 
-		url = "http://content.example/Download/DownloadFile" + str;
+		url = "https://content.example/Download/DownloadFile" + str;
 		localPath = Application.persistentDataPath + str;
 
 		downloadURL = url;
@@ -398,7 +398,7 @@ public class DownloadManager : BaseScene {
 		str += itemId.ToString();
 		str += ".png";
 
-		url = "http://content.example/Download/DownloadFile" + str;
+		url = "https://content.example/Download/DownloadFile" + str;
 		localPath = Application.persistentDataPath + str;
 
 		downloadURL = url;
@@ -426,7 +426,7 @@ public class DownloadManager : BaseScene {
 			return;
 		}
 
-		url = "http://content.example/Download/DownloadFile" + str;
+		url = "https://content.example/Download/DownloadFile" + str;
 		localPath = Application.persistentDataPath + str;
 		
 		downloadURL = url;
@@ -440,7 +440,7 @@ public class DownloadManager : BaseScene {
 		string str = string.Empty;
 
 		str = "/Master/" + fileName;
-		url = "http://content.example/Download/DownloadFile" + str;
+		url = "https://content.example/Download/DownloadFile" + str;
 		localPath = Application.persistentDataPath + str;
 		
 		downloadURL = url;

@@ -17,6 +17,7 @@ public class InitUserData : MonoBehaviour
     //------ Unity組込み関数 ------
     void Start()
     {
+        scUserDataTable = GameObject.Find("Common/UserData").GetComponent<UserDataTable>();
     }
     //------ Unity組込み関数 ------
 

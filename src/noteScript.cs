@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// A falling note; it reads its settings from the noteCreate object on its parent.
+/// A falling note; it reads its settings from the noteCreate object on its parent, when the parent
+/// is a noteCreate and not a noteCreateHard.
 /// </summary>
 public class noteScript : MonoBehaviour {
 
@@ -17,14 +18,16 @@ public class noteScript : MonoBehaviour {
     // Use this for initialization
     void Start () {
         background = gameObject.transform.parent.gameObject;
-        // The parent must have noteCreate; noteCreateHard alone gives a null reference here.
-        hardMode = background.GetComponent<noteCreate>().hardMode;
+        if (background.GetComponent<noteCreate>() != null)
+            hardMode = background.GetComponent<noteCreate>().hardMode;
     }
 
     void OnDestroy(){
         // Destruction by a hit or a miss both end the dance when this is the last note.
-        if (isLast)
+        if (isLast && background.GetComponent<noteCreate>() != null)
             background.GetComponent<noteCreate>().isPlaying = false;
+        else if (isLast)
+            background.GetComponent<noteCreateHard>().isPlaying = false;
     }
 	
 	// Update is called once per frame
@@ -38,8 +41,11 @@ public class noteScript : MonoBehaviour {
         if ( transform.localPosition.y < -400){
             GameObject missOrigin = (GameObject)Resources.Load("Prefabs/stage/dance/BAD");
             GameObject miss = Instantiate(missOrigin);
-            background.GetComponent<noteCreate>().scoreBad++;
-            background.GetComponent<noteCreate>().combo = 0;
+            // noteCreateHard keeps no bad count or combo.
+            if (background.GetComponent<noteCreate>() != null){
+                background.GetComponent<noteCreate>().scoreBad++;
+                background.GetComponent<noteCreate>().combo = 0;
+            }
             miss.transform.SetParent(transform.parent);
             miss.transform.localScale = Vector3.one;
             miss.transform.localPosition = Vector3.zero;

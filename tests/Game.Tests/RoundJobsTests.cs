@@ -26,13 +26,13 @@ public class RoundJobsTests : FishingHarness
         Assert.True(UntilScene("Home", 60 * 120), Output.ToString());
     }
 
-    /// <summary>Home: play, normal event, start with the equipment shown: GAME_START, then the Game scene.</summary>
-    void PlayFromHome()
+    /// <summary>Home: play, normal event, start with the equipment shown and this item: GAME_START, then the Game scene.</summary>
+    void PlayFromHome(int item = 1)
     {
         Camera.GetComponent<HomeScene>().TapPlayButton();
         Shown<HomeSelectEvent>().TapNormalButton();
         var select = Shown<HomeSelectItem>();
-        select.TapItem1(); // +5 s, 1000 CP
+        select.TapItem(item); // item 1: +5 s, 1000 CP
         select.TapStartButton();
         Assert.True(UntilScene("Game"), Output.ToString());
     }
@@ -111,6 +111,22 @@ public class RoundJobsTests : FishingHarness
         var chain = Row(0f, (0, -1f), (0, 0f), (0, 1f));
         Assert.All(chain, t => Assert.True(t == null));
         Assert.True(board.gameScore > 0);
+    }
+
+    [Fact]
+    public void ABallMadeForAnAttributionIsOfThatKindWhenItemThreeTookAFishOffTheList()
+    {
+        BootToHome();
+        PlayFromHome(3); // item 3: one fish leaves the round
+        UntilPlaying();
+        Assert.Equal(GameDefine.BALL_VARIETY + 1, Shared.fishList.Count);
+
+        // What the rod rush does to turn a ball into one of an attribution. Whichever fish left, no fish of
+        // the last basic attribution (blue) stands at its index 4 in the list any more.
+        Find<BallMakerManager>("BallMakerContainer").MakeSingleBall(4, 0f, new Vector3(0f, -6f, 0f));
+        Host.Frame();
+        var made = GameObject.Find("BallContainer").transform.Cast<Transform>().Single(t => t.position.y == -6f);
+        Assert.Equal(GameDefine.BALL_KIND.Blue, made.GetComponent<BallScript>().GetKind());
     }
 
     [Fact]
